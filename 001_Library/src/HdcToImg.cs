@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using System.IO;
+using System.Drawing.Imaging;
+using System.Drawing;
+using System.Runtime.InteropServices;
+
+namespace Library
+{
+    public class HdcToImg
+    {
+        private const string dlName = "fastlz.dll";
+
+        /// <summary>
+        /// int fastlz_decompress_xx(void *deBuffer,int lenth,void *outBuffer,int maxout);
+        /// </summary>
+        /// <param name="deByte">压缩的数据</param>
+        /// <param name="length">buffer长度</param>
+        /// <param name="output">解压后存的数组</param>
+        /// <param name="maxout">每个buffer数据的大小</param>
+        /// <returns>解压后的大小</returns>
+        [DllImport(dlName, CallingConvention = CallingConvention.Cdecl)]
+        private extern static int fastlz_decompress_xx(byte[] deByte, int length, byte[] output, int maxout);
+
+
+        public static Image HDCTOPNG(object hdcPath)
+        {
+            try
+            {
+                byte[] b;
+                //判断类型
+                if (hdcPath is string)
+                {
+                    FileStream fs = new FileStream((string)hdcPath, FileMode.Open);
+                    b = FileStreamToByte(fs);
+                    fs.Close();
+                    fs.Dispose();
+                }
+                else if (hdcPath is MemoryStream)
+                {
+                    b = (hdcPath as MemoryStream).ToArray();
+                }
+                else
+                {
+                    return null;
+                }
+
+                // The first 20 bytes are read as the Hdc_heard struct; a file shorter than 20
+                // bytes makes the copy throw and go to the fallback.
+                byte[] hdcHeard = b.Skip(0).Take(20).ToArray(); //文件头的信息
+                Hdc_heard t = new Hdc_heard();
+                t = (Hdc_heard)BytesToStruct(hdcHeard, t.GetType());
+
+                //准备byte[]
+                Bitmap yy = new Bitmap(t.width, t.height);
+                Rectangle rect = new Rectangle(0, 0, yy.Width, yy.Height);
+                BitmapData bmpData = yy.LockBits(rect, ImageLockMode.ReadWrite, yy.PixelFormat);
+                IntPtr ptr = bmpData.Scan0;
+                // Sized at 4 bytes per pixel for the default 32bpp ARGB bitmap. The same size is
+                // passed as maxout so the native decoder stays inside this buffer.
+                byte[] rgbValues = new byte[t.width * t.height * 4];
+
+                //获取后面的buffer字段
+                byte[] sutBuffer = b.Skip(20).Take(b.Length - 20).ToArray();
+                int nn = fastlz_decompress_xx(sutBuffer,
+                            sutBuffer.Length, rgbValues, t.width * t.height * 4);
+
+                //解压图片
+                Marshal.Copy(rgbValues, 0, ptr, nn);
+                yy.UnlockBits(bmpData);
+                return yy;
+            }
+            catch (Exception)
+            {
+                ErrorInfo.MessageBox.MsgSysInfo(Language.StringHDC2Image);
+                // Any failure shows a message and returns a 10x10 blank bitmap rather than null.
+                // Only an unsupported argument type returns null.
+                return new Bitmap(10, 10);
+            }
+        }
+        private static byte[] FileStreamToByte(FileStream readFile)
+        {
+            BinaryReader binaryReader = new BinaryReader(readFile);
+            binaryReader.BaseStream.Seek(0, SeekOrigin.Begin);
+            return binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
+        }
+        private static Object BytesToStruct(byte[] bytes, Type strcutType)
+        {
+            // Copies exactly the marshalled size of the struct, so bytes must be at least that
+            // long. The unmanaged buffer is always freed in the finally block.
+            int size = Marshal.SizeOf(strcutType);
+            IntPtr buffer = Marshal.AllocHGlobal(size);
+            try
+            {
+                Marshal.Copy(bytes, 0, buffer, size);
+                return Marshal.PtrToStructure(buffer, strcutType);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+        }
+    }
+}
