@@ -200,31 +200,31 @@ namespace Library
             // append the result unconditionally.
             switch (AlignType)
             {
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER://居中
+                case RTGUI_ALIGN.MiddleCenter://居中
                     CppMess = "->setTextAlign(RTGUI_ALIGN_CENTER);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER_VERTICAL://垂直居中
+                case RTGUI_ALIGN.MiddleLeft://垂直居中
                     CppMess = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_CENTER_VERTICAL);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_VERTICAL://右中
+                case RTGUI_ALIGN.MiddleRight://右中
                     CppMess = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_CENTER_VERTICAL);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER_HORIZONTAL://水平居中
+                case RTGUI_ALIGN.TopCenter://水平居中
                     CppMess = "->setTextAlign(RTGUI_ALIGN_TOP | RTGUI_ALIGN_CENTER_HORIZONTAL);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_LEFT_TOP://左上
+                case RTGUI_ALIGN.TopLeft://左上
                     CppMess = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_TOP);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_TOP://右上
+                case RTGUI_ALIGN.TopRight://右上
                     CppMess = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_TOP);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM://底
+                case RTGUI_ALIGN.BottomCenter://底
                     CppMess = "->setTextAlign(RTGUI_ALIGN_BOTTOM | RTGUI_ALIGN_CENTER_HORIZONTAL);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_LEFT://左下
+                case RTGUI_ALIGN.BottomLeft://左下
                     CppMess = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_BOTTOM);";
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_RIGHT://右下
+                case RTGUI_ALIGN.BottomRight://右下
                     CppMess = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_BOTTOM);";
                     break;
                 default:
@@ -243,31 +243,31 @@ namespace Library
             ContentAlignment TestAlign = ContentAlignment.TopLeft;
             switch (AlignType)
             {
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER_HORIZONTAL:     /* 水平居中 */
+                case RTGUI_ALIGN.TopCenter:     /* 水平居中 */
                     TestAlign = ContentAlignment.TopCenter;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_LEFT_TOP:             /* 对齐到左上角 */
+                case RTGUI_ALIGN.TopLeft:             /* 对齐到左上角 */
                     TestAlign = ContentAlignment.TopLeft;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_TOP:             /* 对齐到右上角 */
+                case RTGUI_ALIGN.TopRight:             /* 对齐到右上角 */
                     TestAlign = ContentAlignment.TopRight;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER:                /* 居中 */
+                case RTGUI_ALIGN.MiddleCenter:                /* 居中 */
                     TestAlign = ContentAlignment.MiddleCenter;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER_VERTICAL:       /* 垂直居中 */
+                case RTGUI_ALIGN.MiddleLeft:       /* 垂直居中 */
                     TestAlign = ContentAlignment.MiddleLeft;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_VERTICAL:        /* 右中 */
+                case RTGUI_ALIGN.MiddleRight:        /* 右中 */
                     TestAlign = ContentAlignment.MiddleRight;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM:                /* 对齐到底部 */
+                case RTGUI_ALIGN.BottomCenter:                /* 对齐到底部 */
                     TestAlign = ContentAlignment.BottomCenter;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_LEFT:   /* 对齐到左边，垂直方向底部对齐 */
+                case RTGUI_ALIGN.BottomLeft:   /* 对齐到左边，垂直方向底部对齐 */
                     TestAlign = ContentAlignment.BottomLeft;
                     break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_RIGHT:  /* 对齐到右边，垂直方向底部对齐 */
+                case RTGUI_ALIGN.BottomRight:  /* 对齐到右边，垂直方向底部对齐 */
                     TestAlign = ContentAlignment.BottomRight;
                     break;
                 default:
@@ -444,6 +444,7 @@ namespace Library
         /// <returns></returns>
         public static Image GetImgFrmStream(MemoryStream msbyts)
         {
+            if (msbyts == null || msbyts.Length == 0) return null;
             return Image.FromStream(msbyts);
         }
 
@@ -766,42 +767,42 @@ namespace Library
                     TextFormatFlags thisFlags = TextFormatFlags.NoPadding;
                     switch (PmWidget.Align)
                     {
-                        case RTGUI_ALIGN.RTGUI_ALIGN_LEFT_TOP:      /* 左上 */
+                        case RTGUI_ALIGN.TopLeft:      /* 左上 */
                             pointf = new Point(0, 0);
                             thisFlags |= TextFormatFlags.Default;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_TOP://横向居中，纵向上边
+                        case RTGUI_ALIGN.TopCenter://横向居中，纵向上边
                             // The position is computed from the cropped size. A 100-pixel-wide
                             // control with 40 pixels of text gives x = 30. Text wider than the
                             // control gives a negative offset and is clipped on both sides.
                             pointf = new Point((siz.Width - size.Width) / 2, 0);
                             thisFlags |= TextFormatFlags.HorizontalCenter;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_TOP://横向右边，纵向上边
+                        case RTGUI_ALIGN.TopRight://横向右边，纵向上边
                             pointf = new Point((siz.Width - size.Width), 0);
                             thisFlags |= TextFormatFlags.Right;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_CENTER_VERTICAL:    /* 垂直居中 */
+                        case RTGUI_ALIGN.MiddleLeft:    /* 垂直居中 */
                             pointf = new Point(0, (siz.Height - size.Height) / 2);
                             thisFlags |= TextFormatFlags.VerticalCenter;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_CENTER://横向垂直居中
+                        case RTGUI_ALIGN.MiddleCenter://横向垂直居中
                             pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height) / 2);
                             thisFlags |= TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_VERTICAL://横向右边，纵向垂直居中
+                        case RTGUI_ALIGN.MiddleRight://横向右边，纵向垂直居中
                             pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height) / 2);
                             thisFlags |= TextFormatFlags.Right | TextFormatFlags.VerticalCenter;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_LEFT:    /* 左下 */
+                        case RTGUI_ALIGN.BottomLeft:    /* 左下 */
                             pointf = new Point(0, (siz.Height - size.Height));
                             thisFlags |= TextFormatFlags.Bottom;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM://纵向下边，横向居中
+                        case RTGUI_ALIGN.BottomCenter://纵向下边，横向居中
                             pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height));
                             thisFlags |= TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter;
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_RIGHT://纵向底部，横向右边
+                        case RTGUI_ALIGN.BottomRight://纵向底部，横向右边
                             pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height));
                             thisFlags |= TextFormatFlags.Bottom | TextFormatFlags.Right;
                             break;
@@ -823,31 +824,31 @@ namespace Library
                     Size size = bitm.Size;
                     switch (PmWidget.Align)
                     {
-                        case RTGUI_ALIGN.RTGUI_ALIGN_LEFT_TOP:      /* 左上 */
+                        case RTGUI_ALIGN.TopLeft:      /* 左上 */
                             pointf = new Point(0, 0);
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_TOP:      //横向居中，纵向上边
+                        case RTGUI_ALIGN.TopCenter:      //横向居中，纵向上边
                             pointf = new Point((siz.Width - size.Width) / 2, 0);
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_TOP://横向右边，纵向上边
+                        case RTGUI_ALIGN.TopRight://横向右边，纵向上边
                             pointf = new Point((siz.Width - size.Width), 0);
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_CENTER_VERTICAL:    /* 垂直居中 */
+                        case RTGUI_ALIGN.MiddleLeft:    /* 垂直居中 */
                             pointf = new Point(0, (siz.Height - size.Height) / 2);
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_CENTER://横向垂直居中
+                        case RTGUI_ALIGN.MiddleCenter://横向垂直居中
                             pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height) / 2);
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT_VERTICAL://横向右边，纵向垂直居中
+                        case RTGUI_ALIGN.MiddleRight://横向右边，纵向垂直居中
                             pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height) / 2);
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_LEFT:    /* 左下 */
+                        case RTGUI_ALIGN.BottomLeft:    /* 左下 */
                             pointf = new Point(0, (siz.Height - size.Height));
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM://纵向下边，横向居中
+                        case RTGUI_ALIGN.BottomCenter://纵向下边，横向居中
                             pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height));
                             break;
-                        case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_RIGHT://纵向底部，横向右边
+                        case RTGUI_ALIGN.BottomRight://纵向底部，横向右边
                             pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height));
                             break;
                         default:

@@ -17,8 +17,8 @@ namespace Library
         public bool haveRes = false;
          #region Widget 基本属性
         private int _X,_Y,__Width,__Height;
-        private RTGUI_ALIGN align = RTGUI_ALIGN.RTGUI_ALIGN_LEFT;
-        private RTGUI_FONT use_font = RTGUI_FONT.RTGUI_FONT_12;
+        private RTGUI_ALIGN align = RTGUI_ALIGN.TopLeft;
+        private RTGUI_FONT use_font = RTGUI_FONT.FONT12;
         private bool _hide;
         public Image backImage;
         public string _backImagePath;
@@ -48,7 +48,7 @@ namespace Library
             [CategoryAttribute("位置属性"), DescriptionAttribute("高度")]
             public int _Height { get { return this.Size.Height; } set { __Height = value; this.Size = new Size(this.Size.Width, __Height); } }
 
-            [CategoryAttribute("外观"), DescriptionAttribute("设置文字的对齐方式"), DefaultValue(RTGUI_ALIGN.RTGUI_ALIGN_LEFT)]
+            [CategoryAttribute("外观"), DescriptionAttribute("设置文字的对齐方式"), DefaultValue(RTGUI_ALIGN.TopLeft)]
             public RTGUI_ALIGN Align { get { return align; } set { align = value; Refresh(); } }
 
             [CategoryAttribute("外观"), DescriptionAttribute("设置字体大小")]
@@ -115,7 +115,7 @@ namespace Library
                 // plus the default image extension. Renaming the widget later leaves the file
                 // under the old name. Widgets with the same Name overwrite each other's copy. A
                 // failed copy throws out of the PathBackImage setter.
-                File.Copy(RecPath, NewRecPath + string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat, true);
+                File.Copy(RecPath, Path.Combine(NewRecPath, string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat), true);
                 RecPath = string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat;
                 return true;
             }
@@ -138,15 +138,15 @@ namespace Library
             {
                 switch (align)
                 {
-                    case RTGUI_ALIGN.RTGUI_ALIGN_CENTER: TextAlign = ContentAlignment.TopCenter; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT: TextAlign = ContentAlignment.TopRight; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_LEFT: TextAlign = ContentAlignment.TopLeft; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_VCENTER_LEFT: TextAlign = ContentAlignment.MiddleLeft; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_VCENTER_CENTER: TextAlign = ContentAlignment.MiddleCenter; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_VCENTER_RIGHT: TextAlign = ContentAlignment.MiddleRight; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_CENTER: TextAlign = ContentAlignment.BottomCenter; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_LEFT: TextAlign = ContentAlignment.BottomLeft; break;
-                    case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_RIGHT: TextAlign = ContentAlignment.BottomRight; break;
+                    case RTGUI_ALIGN.TopCenter: TextAlign = ContentAlignment.TopCenter; break;
+                    case RTGUI_ALIGN.TopRight: TextAlign = ContentAlignment.TopRight; break;
+                    case RTGUI_ALIGN.TopLeft: TextAlign = ContentAlignment.TopLeft; break;
+                    case RTGUI_ALIGN.MiddleLeft: TextAlign = ContentAlignment.MiddleLeft; break;
+                    case RTGUI_ALIGN.MiddleCenter: TextAlign = ContentAlignment.MiddleCenter; break;
+                    case RTGUI_ALIGN.MiddleRight: TextAlign = ContentAlignment.MiddleRight; break;
+                    case RTGUI_ALIGN.BottomCenter: TextAlign = ContentAlignment.BottomCenter; break;
+                    case RTGUI_ALIGN.BottomLeft: TextAlign = ContentAlignment.BottomLeft; break;
+                    case RTGUI_ALIGN.BottomRight: TextAlign = ContentAlignment.BottomRight; break;
                 }
                 string TypeStr = "LABEL|BUTTON";
                 // The type's full name is upper-cased and cut after its last dot, so
@@ -225,8 +225,8 @@ namespace Library
 
         #region Widget 基本属性
         private int _X, _Y, __Width, __Height;
-        private RTGUI_ALIGN align = RTGUI_ALIGN.RTGUI_ALIGN_LEFT;
-        private RTGUI_FONT use_font = RTGUI_FONT.RTGUI_FONT_12;
+        private RTGUI_ALIGN align = RTGUI_ALIGN.TopLeft;
+        private RTGUI_FONT use_font = RTGUI_FONT.FONT12;
         private bool _hide;
         public Image backImage;
         public string _backImagePath;
@@ -312,7 +312,7 @@ namespace Library
             // Unlike the Control version, this copies without first asking
             // AddWidgetStr.Ctrl_haveRec, so any non-empty path is copied and haveRes is always
             // true on success.
-            File.Copy(_backImagePath, NewRecPath + string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat, true);
+            File.Copy(_backImagePath, Path.Combine(NewRecPath, string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat), true);
             // The stored path is replaced by the bare resource name. After this, PathBackImage
             // returns "name_bgImage" plus the extension rather than the path that was picked.
             _backImagePath = string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat;
@@ -336,15 +336,15 @@ namespace Library
         {
             switch (align)
             {
-                case RTGUI_ALIGN.RTGUI_ALIGN_CENTER: TextAlign = ContentAlignment.TopCenter; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_RIGHT: TextAlign = ContentAlignment.TopRight; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_LEFT: TextAlign = ContentAlignment.TopLeft; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_VCENTER_LEFT: TextAlign = ContentAlignment.MiddleLeft; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_VCENTER_CENTER: TextAlign = ContentAlignment.MiddleCenter; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_VCENTER_RIGHT: TextAlign = ContentAlignment.MiddleRight; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_CENTER: TextAlign = ContentAlignment.BottomCenter; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_LEFT: TextAlign = ContentAlignment.BottomLeft; break;
-                case RTGUI_ALIGN.RTGUI_ALIGN_BOTTOM_RIGHT: TextAlign = ContentAlignment.BottomRight; break;
+                case RTGUI_ALIGN.TopCenter: TextAlign = ContentAlignment.TopCenter; break;
+                case RTGUI_ALIGN.TopRight: TextAlign = ContentAlignment.TopRight; break;
+                case RTGUI_ALIGN.TopLeft: TextAlign = ContentAlignment.TopLeft; break;
+                case RTGUI_ALIGN.MiddleLeft: TextAlign = ContentAlignment.MiddleLeft; break;
+                case RTGUI_ALIGN.MiddleCenter: TextAlign = ContentAlignment.MiddleCenter; break;
+                case RTGUI_ALIGN.MiddleRight: TextAlign = ContentAlignment.MiddleRight; break;
+                case RTGUI_ALIGN.BottomCenter: TextAlign = ContentAlignment.BottomCenter; break;
+                case RTGUI_ALIGN.BottomLeft: TextAlign = ContentAlignment.BottomLeft; break;
+                case RTGUI_ALIGN.BottomRight: TextAlign = ContentAlignment.BottomRight; break;
             }
             base.OnPaint(e);
         }

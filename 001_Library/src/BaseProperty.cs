@@ -192,21 +192,21 @@ namespace Library
             switch (AlignType)
             {
                 // 在控件中心
-                case RTGUI_ALIGN.CENTER: tempStr = "->setTextAlign(RTGUI_ALIGN_CENTER);"; break;
+                case RTGUI_ALIGN.MiddleCenter: tempStr = "->setTextAlign(RTGUI_ALIGN_CENTER);"; break;
                 //  左  水平居中
-                case RTGUI_ALIGN.VCENTER: tempStr = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_CENTER_VERTICAL);"; break;
+                case RTGUI_ALIGN.MiddleLeft: tempStr = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_CENTER_VERTICAL);"; break;
                 //  右 水平居中
-                case RTGUI_ALIGN.RIGHT: tempStr = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_CENTER_VERTICAL);"; break;
+                case RTGUI_ALIGN.MiddleRight: tempStr = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_CENTER_VERTICAL);"; break;
                 //  顶部 垂直居中
-                case RTGUI_ALIGN.TOP: tempStr = "->setTextAlign(RTGUI_ALIGN_TOP | RTGUI_ALIGN_CENTER_HORIZONTAL);"; break;
+                case RTGUI_ALIGN.TopCenter: tempStr = "->setTextAlign(RTGUI_ALIGN_TOP | RTGUI_ALIGN_CENTER_HORIZONTAL);"; break;
                 //  右 顶部
-                case RTGUI_ALIGN.TOPRIGHT: tempStr = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_TOP);"; break;
+                case RTGUI_ALIGN.TopRight: tempStr = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_TOP);"; break;
                 //  底部 垂直居中
-                case RTGUI_ALIGN.DOWN: tempStr = "->setTextAlign(RTGUI_ALIGN_BOTTOM | RTGUI_ALIGN_CENTER_HORIZONTAL);"; break;
+                case RTGUI_ALIGN.BottomCenter: tempStr = "->setTextAlign(RTGUI_ALIGN_BOTTOM | RTGUI_ALIGN_CENTER_HORIZONTAL);"; break;
                 //  左 底部
-                case RTGUI_ALIGN.DOWNLEFT: tempStr = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_BOTTOM);"; break;
+                case RTGUI_ALIGN.BottomLeft: tempStr = "->setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_BOTTOM);"; break;
                 //  右 底部
-                case RTGUI_ALIGN.DOWNRIGHT: tempStr = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_BOTTOM);"; break;
+                case RTGUI_ALIGN.BottomRight: tempStr = "->setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_BOTTOM);"; break;
 
             }
             return tempStr;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using RTGUIBase;
-using ErrorInfo;
+using static Library.ErrorInfo;
 using System.ComponentModel;
 using System.Drawing.Design;
 
@@ -33,7 +33,7 @@ namespace Library
         private string _currentCtrl = string.Empty;
         string event_func = String.Empty;
         RTGUI_BORDER_STYLE style = RTGUIBase.RTGUI_BORDER_STYLE.RTGUI_BORDER_NONE;
-        cardStyle orient = cardStyle.HORIZONTAL;
+        cardStyle orient = cardStyle.水平;
         int _selectIndex = 0;
         /// <summary>
         /// When true, each container-type child's PmWidget is marked not visible (see

@@ -21,7 +21,7 @@ namespace Library
         rtgui_PmWidget _widget;
         int _selNum;
         int _norSize = 120;
-        RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.HORIZONTAL;
+        RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.水平;
         private ArrayList cbmplist = new ArrayList(2);
         private Dictionary<String, MemoryStream> items = new Dictionary<string, MemoryStream>();
         string[] SList;
@@ -59,7 +59,7 @@ namespace Library
                 // resized smaller than that image.
                 if (items.First().Key.ToLower().EndsWith(".9.png"))
                 {
-                    this.MinimumSize = items.First().Value.GetImgFrmStream().Size;
+                    this.MinimumSize = AddWidgetStr.GetImgFrmStream(items.First().Value).Size;
                 }
                 this.Invalidate();
             }
@@ -255,19 +255,18 @@ namespace Library
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            int _selectNum = 0;
-
             base.OnPaint(e);
             int maxheigth = 0;
             int hig = 0;
             int dt = 0;
             Dictionary<int, Image> aa = GetSortControls();
+            int _selectNum = selNum;
 
             // With no images, or with Zoom 0, nothing is painted at all, not even the foreground
             // overlay.
             if (aa.Count == 0 || Zoom == 0) { return; }
 
-            if (Orient == RTGUI_ORIENTATION.HORIZONTAL)
+            if (Orient == RTGUI_ORIENTATION.水平)
             {
                 this.HorizontalScroll.Visible = false;//不显示水平滚动条
                 this.HorizontalScroll.Enabled = false;//不显示水平滚动条
@@ -482,7 +481,7 @@ namespace Library
                 foreach (KeyValuePair<String, MemoryStream> entry in BmpListc)
                 {
                     SList[dict.Count] = entry.Key.ToString();
-                    dict.Add(dict.Count, entry.Value.GetImgFrmStream());
+                    dict.Add(dict.Count, AddWidgetStr.GetImgFrmStream(entry.Value));
                     maps.Add(entry.Value);
                 }
             }
@@ -498,7 +497,7 @@ namespace Library
             StringBuilder sbSetCode = new StringBuilder();
             sbSetCode.Append(BaseProperty.CppBaseProperty(this, PmWidget));
             var upAlign = string.Format("{0}->setDirection(CarouselImage::{1});", Name,
-          Orient == RTGUI_ORIENTATION.HORIZONTAL ? "HORIZONTAL" : "VERTICAL");
+          Orient == RTGUI_ORIENTATION.水平 ? "HORIZONTAL" : "VERTICAL");
             sbSetCode.AppendLine("    " + upAlign + "");
             sbSetCode.AppendLine("    " + Name + "->setForeImage(getImage(" + BaseProperty.Cpp_ImgPathOrNULL(ForeImagePath) + "));");
             var StrList = BmpListc.GetEnumerator();

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using RTGUIBase;
 using Library;
 using System.Design;
-using ErrorInfo;
 using System.Drawing;
 using System.Data;
 using System.Drawing.Design;
@@ -25,7 +24,7 @@ namespace Library
     
     public class combobox : ComboBox, RTGUIBase.rtgui_widget, ISerializable 
     {
-        private RTGUI_FONT use_font = RTGUI_FONT.RTGUI_FONT_NONE;   //使用字体
+        private RTGUI_FONT use_font = RTGUI_FONT.DEFAULT;   //使用字体
         private string[] stringsValue;
         private IContainer components = null;
         string event_func = String.Empty;
@@ -225,7 +224,7 @@ namespace Library
             code.Append(pro);
 
             // FONT_NONE keeps the device default font, and no font line is emitted.
-            if (this.font != RTGUI_FONT.RTGUI_FONT_NONE)
+            if (this.font != RTGUI_FONT.DEFAULT)
             {
                 pro = String.Format("RTGUI_WIDGET_FONT({0}) = rtgui_font_refer(\"hz\", {1});",
               this.Name, (int)this.font) + Environment.NewLine;

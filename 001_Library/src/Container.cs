@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using RTGUIBase;
 using System.Drawing;
-using ErrorInfo;
 using System.ComponentModel;
 using System.Drawing.Design;
 

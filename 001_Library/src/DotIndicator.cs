@@ -23,7 +23,7 @@ namespace Library
         private int _selNum = 1;
         private int _gap = 15;
         private int _nums = 4;
-        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.RTGUI_HORIZONTAL;
+        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.水平;
         private System.IO.MemoryStream selimage = new System.IO.MemoryStream();
         private System.IO.MemoryStream norimage = new System.IO.MemoryStream();
 
@@ -241,7 +241,7 @@ namespace Library
             Image norImg = AddWidgetStr.GetImgFrmStream(norImage);
             int ix, iy, i;
 
-            if (Orient == RTGUI_ORIENTATION.RTGUI_VERTICAL)
+            if (Orient == RTGUI_ORIENTATION.垂直)
             {
                 ix = (this.Width - selImg.Width) / 2 - 1;
                 iy = (this.Height - ((_nums - 1) * _gap + _nums * selImg.Height)) / 2 - 1;
@@ -316,7 +316,7 @@ namespace Library
 
             // Any orientation other than vertical is written as HORIZONTAL. The line gets its
             // four-space indent when appended below.
-            direc = string.Format("{0}->setDirection(DotIndicator::{1});", Name, (Orient == RTGUI_ORIENTATION.RTGUI_VERTICAL ? "VERTICAL" : "HORIZONTAL")) + Environment.NewLine;
+            direc = string.Format("{0}->setDirection(DotIndicator::{1});", Name, (Orient == RTGUI_ORIENTATION.垂直 ? "VERTICAL" : "HORIZONTAL")) + Environment.NewLine;
 
             cpp.Append("    " + direc);
             cpp.AppendLine("    " + Name + "->setDotImage(getImage(" + BaseProperty.Cpp_ImgPathOrNULL(PathNormalImage) + "), getImage(" + BaseProperty.Cpp_ImgPathOrNULL(PathSelImage) + "));");

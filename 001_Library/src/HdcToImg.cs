@@ -7,6 +7,20 @@ using System.Runtime.InteropServices;
 
 namespace Library
 {
+    /// <summary>
+    /// .hdc文件头(20字节)
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct Hdc_heard
+    {
+        public int width;
+        public int height;
+        // 保留
+        public int reserved1;
+        public int reserved2;
+        public int reserved3;
+    }
+
     public class HdcToImg
     {
         private const string dlName = "fastlz.dll";

@@ -190,7 +190,7 @@ namespace Library
         {
             base.OnPaint(e);
             // The border is drawn after the base paint so it stays on top of the background.
-            rtgui_draw.rtgui_draw_border(e.Graphics, new Rectangle() { X = 0, Y = 0, Width = this.Width, Height = this.Height }, RTGUI_BORDER_STYLE.None);
+            rtgui_draw.rtgui_draw_border(e.Graphics, new Rectangle() { X = 0, Y = 0, Width = this.Width, Height = this.Height }, RTGUI_BORDER_STYLE.RTGUI_BORDER_NONE);
         }
         #endregion
         #region C++代码
@@ -242,25 +242,25 @@ namespace Library
             #region 设置对其方式
 
 
-            if (PmWidget.Align == RTGUI_ALIGN.CENTER)
+            if (PmWidget.Align == RTGUI_ALIGN.MiddleCenter)
                 fun = "setTextAlign(RTGUI_ALIGN_CENTER);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.LEFT_CENTER)
+            if (PmWidget.Align == RTGUI_ALIGN.MiddleLeft)
                 fun = "setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_CENTER_VERTICAL);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.RIGHT_CENTER)
+            if (PmWidget.Align == RTGUI_ALIGN.MiddleRight)
                 fun = "setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_CENTER_VERTICAL);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.TOP_CENTER)
+            if (PmWidget.Align == RTGUI_ALIGN.TopCenter)
                 fun = "setTextAlign(RTGUI_ALIGN_TOP | RTGUI_ALIGN_CENTER_HORIZONTAL);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.TOP_LEFT)
+            if (PmWidget.Align == RTGUI_ALIGN.TopLeft)
                 fun = "setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_TOP);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.TOP_RIGHT)
+            if (PmWidget.Align == RTGUI_ALIGN.TopRight)
                 fun = "setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_TOP);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.BOTTOM_CENTER)
+            if (PmWidget.Align == RTGUI_ALIGN.BottomCenter)
                 fun = "setTextAlign(RTGUI_ALIGN_BOTTOM | RTGUI_ALIGN_CENTER_HORIZONTAL);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.BOTTOM_LEFT)
+            if (PmWidget.Align == RTGUI_ALIGN.BottomLeft)
                 fun = "setTextAlign(RTGUI_ALIGN_LEFT | RTGUI_ALIGN_BOTTOM);" + Environment.NewLine;
-            if (PmWidget.Align == RTGUI_ALIGN.BOTTOM_RIGHT)
+            if (PmWidget.Align == RTGUI_ALIGN.BottomRight)
                 fun = "setTextAlign(RTGUI_ALIGN_RIGHT | RTGUI_ALIGN_BOTTOM);" + Environment.NewLine;
-
+            sb.Append("    " + fun);
             #endregion
             return sb;
         }

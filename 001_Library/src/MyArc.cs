@@ -35,6 +35,7 @@ namespace Library
             GraphicsPath path = new GraphicsPath();
             // Bounding square of the circle: for x = y = r = 100 this is (0, 0, 200, 200).
             path.AddArc(this.x-this.r,this.y-this.r, this.r*2, this.r*2, start_angle,end_angle);
+            path.CloseFigure();
             Region region = new Region(path);
             this.Region = region;
         }

@@ -122,13 +122,13 @@ namespace Library
             Graphics g = e.Graphics;
             if (NorIamge != null)
             {
-                Dot9Png.DrawImgWithImgFormat(e, NorIamge, NorPathImage, new Point(0, 0));
+                Dot9Png.DrawImgWithImgFormat(e, NorIamge, NorPathImage, new Point(0, 0), this);
             }
             else
             {
                 if (SelIamge != null)
                 {
-                    Dot9Png.DrawImgWithImgFormat(e, SelIamge, SelPathImage, new Point(0, 0));
+                    Dot9Png.DrawImgWithImgFormat(e, SelIamge, SelPathImage, new Point(0, 0), this);
                 }
             }
         }

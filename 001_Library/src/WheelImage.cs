@@ -99,7 +99,7 @@ namespace Library
             get { return _selNum; }
         }
 
-        RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.RTGUI_HORIZONTAL;
+        RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.水平;
         /// <summary>
         /// 轮换滚动的方向
         /// </summary>
@@ -320,7 +320,7 @@ namespace Library
             if (sortItems.Count == 0) return;
 
             Rectangle p = new Rectangle(new Point(0, 0), this.Size);
-            if (Orient == RTGUI_ORIENTATION.RTGUI_HORIZONTAL)
+            if (Orient == RTGUI_ORIENTATION.水平)
             {
                 //隐藏水平滚动条
                 this.HorizontalScroll.Visible = false;
@@ -578,7 +578,7 @@ namespace Library
 
             ret.Append(BaseProperty.CppBaseProperty(this, PmWidget));
 
-            line = string.Format("{0}->setDirection(WheelImage::{1});", this.Name, (Orient == RTGUI_ORIENTATION.RTGUI_HORIZONTAL ? "HORIZONTAL" : "VERTICAL"));
+            line = string.Format("{0}->setDirection(WheelImage::{1});", this.Name, (Orient == RTGUI_ORIENTATION.水平 ? "HORIZONTAL" : "VERTICAL"));
             ret.AppendLine("    " + line);
 
             ret.AppendLine("    " + this.Name + "->setForeImage(getImage(" + BaseProperty.Cpp_ImgPathOrNULL(ForeImagePath) + "));");

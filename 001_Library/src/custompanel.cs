@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using RTGUIBase;
-using RTGUIBase.GlobalSetting;
+using static RTGUIBase.GlobalSetting;
 
 namespace Library
 {
@@ -41,7 +41,7 @@ namespace Library
                 _widget = AddWidgetStr.SetPmWidget(value, this._widget);
             }
         }
-        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL;
+        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.垂直;
         [Category("外观"), Description("方向")]
         public RTGUI_ORIENTATION Orient
         {

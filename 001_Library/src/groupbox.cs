@@ -27,7 +27,7 @@ namespace Library
         private RTGUI_BORDER_STYLE style = RTGUI_BORDER_STYLE.RTGUI_BORDER_NONE;
         private string event_func = String.Empty;
         private int no = 0;
-        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.RTGUI_ORIENTATION_HORIZONTAL;
+        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.水平;
         /// <summary>
         /// These one-shot flags tell OnPaint to swap Width and Height once after Orient changes.
         /// </summary>
@@ -201,9 +201,9 @@ namespace Library
                 if (this.orient != value)
                 {
                     this.orient = value;
-                    if (this.orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_HORIZONTAL)
+                    if (this.orient == RTGUI_ORIENTATION.水平)
                         this.isHorizontal = true;
-                    if (this.orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL)
+                    if (this.orient == RTGUI_ORIENTATION.垂直)
                         this.isVertical = true;
                     this.Invalidate();
                     this.Refresh();
@@ -216,18 +216,18 @@ namespace Library
         {
             base.OnPaint(e);
             Rectangle pincorrem_rect = new Rectangle(0, 0, Width, Height);
-            RTGUIBase.rtgui_draw.rtgui_draw_border(e.Graphics, pincorrem_rect, border_style);
+            rtgui_draw.rtgui_draw_border(e.Graphics, pincorrem_rect, border_style);
             // Swaps Width and Height by addition and subtraction without a temporary; 100x40
             // becomes 40x100. Setting the size triggers a fresh paint, and clearing the flag keeps
             // it from swapping back.
-            if (this.orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL & isVertical)
+            if (this.orient == RTGUI_ORIENTATION.垂直 & isVertical)
             {
                 Width += Height;
                 Height = Width - Height;
                 Width -= Height;
                 isVertical = false;
             }
-            else if (this.orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_HORIZONTAL & isHorizontal)
+            else if (this.orient == RTGUI_ORIENTATION.水平 & isHorizontal)
             {
                 Width += Height;
                 Height = Width - Height;

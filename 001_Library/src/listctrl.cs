@@ -47,7 +47,7 @@ namespace Library
         public MemoryStream ScrollBarMemary = new MemoryStream();
         private IContainer components = null;
         private int _itemGap = 5;
-        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.VERTICAL;
+        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.垂直;
 
         public listctrl()
         {
@@ -135,7 +135,7 @@ namespace Library
         /// </summary>
         private void refreshPointToNext(Control c)
         {
-            if (this.Orient == RTGUI_ORIENTATION.VERTICAL)
+            if (this.Orient == RTGUI_ORIENTATION.垂直)
             {
                 if (base.Controls.Count > 0)
                 {
@@ -285,7 +285,7 @@ namespace Library
                 int maxPropertyLength = 0;
                 int totalLength = 0;
                 Rectangle cliRect = new Rectangle(new Point(0, 0), this.Size);
-                if (this.Orient == RTGUI_ORIENTATION.VERTICAL)
+                if (this.Orient == RTGUI_ORIENTATION.垂直)
                 {
                     this.HorizontalScroll.Visible = false;
                     // Scroll position is reset to 0 so children are placed relative to the
@@ -360,7 +360,7 @@ namespace Library
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(BaseProperty.CppBaseProperty(this, this.PmWidget));
-            sb.AppendLine("    " + this.Name + "->setDirection(ListCtrl::" + ((this.Orient == RTGUI_ORIENTATION.VERTICAL) ? "VERTICAL" : "HORIZONTAL") + ");");
+            sb.AppendLine("    " + this.Name + "->setDirection(ListCtrl::" + ((this.Orient == RTGUI_ORIENTATION.垂直) ? "VERTICAL" : "HORIZONTAL") + ");");
             sb.AppendLine(string.Format("{0}{1}->setItemGap({2});", "    ", this.Name, this.itemGap));
             // Parent must be set; the add-to-parent call is generated from its type and name.
             sb.Append(BaseProperty.Cpp_returnStrAddWidget(this.Parent.GetType().ToString(), this.Parent.Name, this.Name));

@@ -37,7 +37,7 @@ namespace Library
 					rect = rtgui_rect_inflate(rect,-1);
 					rtgui_draw_shaded_rect(g,rect,Color.FromArgb(255,255,255),Color.FromArgb(127,127,127));
 					break; 
-				case RTGUI_BORDER_STYLE.RTGUI_BORDER_FLAT: // flat
+				case RTGUI_BORDER_STYLE.RTGUI_BORDER_SIMPLE: // flat
 					g.DrawRectangle(new Pen(Color.FromArgb(192,192,192)),rect);
 					break; 
 				// The extra style is a single black frame, with no inner ring.
@@ -47,9 +47,8 @@ namespace Library
 				case RTGUI_BORDER_STYLE.RTGUI_BORDER_STATIC: // static
 					rtgui_draw_shaded_rect(g,rect,Color.FromArgb(127,127,127),Color.FromArgb(255,255,255));
 					break; 
-				// Dot and none styles draw nothing here, and neither does any other unlisted
+				// The none style draws nothing here, and neither does any other unlisted
 				// style.
-				case RTGUI_BORDER_STYLE.RTGUI_BORDER_DOT:
 				case RTGUI_BORDER_STYLE.RTGUI_BORDER_NONE:
 				default:
 					break; 

@@ -28,7 +28,7 @@ namespace Library
         private int tick = 10;
         private int th_width = 8;
         private int val = 0;
-        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.RTGUI_ORIENTATION_HORIZONTAL;
+        private RTGUI_ORIENTATION orient = RTGUI_ORIENTATION.水平;
 
         MemoryStream barimage = new MemoryStream();
         public string _pathBarImage;
@@ -325,7 +325,7 @@ namespace Library
             Image sliderBmp = sliderimage.Length > 0 ? AddWidgetStr.GetImgFrmStream(sliderimage) : null;
             Image barBmp = barimage.Length > 0 ? AddWidgetStr.GetImgFrmStream(barimage) : null;
 
-            if (orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL)
+            if (orient == RTGUI_ORIENTATION.垂直)
             {
                 // The track runs from halfheight to Height - halfheight, so each end sits under
                 // the thumb's centre. maxheight is the travel of the thumb's top edge.
@@ -455,7 +455,7 @@ namespace Library
             // value, and last the line that adds the widget to its parent.
             sb.Append(BaseProperty.CppBaseProperty(this, this.PmWidget));
 
-            str = Orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL ? "VERTICAL" : "HORIZONTAL";
+            str = Orient == RTGUI_ORIENTATION.垂直 ? "VERTICAL" : "HORIZONTAL";
             str = string.Format("{0}->setDirection(Slider::{1});", this.Name, str) + Environment.NewLine;
             sb.Append("    " + str);
 
@@ -483,7 +483,7 @@ namespace Library
             int rage = max - min;
             int thumbsize = 1 + thumb_width / 2;
             int length, pos;
-            if (orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL)
+            if (orient == RTGUI_ORIENTATION.垂直)
             {
                 pos = e.Y;
                 pos -= thumbsize;
@@ -526,7 +526,7 @@ namespace Library
                 int rage = max - min;
                 int thumbsize = 1 + thumb_width / 2;
                 int length, pos;
-                if (orient == RTGUI_ORIENTATION.RTGUI_ORIENTATION_VERTICAL)
+                if (orient == RTGUI_ORIENTATION.垂直)
                 {
                     pos = e.Y;
                     pos -= thumbsize;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using RTGUIBase;
-using ErrorInfo;
 using DevComponents.DotNetBar.Controls;
 using System.Runtime.InteropServices;
 using System.Text;

@@ -148,6 +148,7 @@ namespace RTGUIBase
             var textNode = doc.CreateTextNode(Settings.ProjectName);
             rootEle.AppendChild(projectName);
             projectName.AppendChild(textNode);
+            (doc.DocumentElement ?? (System.Xml.XmlNode)doc).AppendChild(rootEle);
         }
     }
 }

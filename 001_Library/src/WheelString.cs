@@ -1,0 +1,62 @@
+using System.Text;
+using System.Windows.Forms;
+
+namespace Library
+{
+    /// <summary>
+    /// Design-time string wheel; its strings are drawn in ForeColor.
+    /// </summary>
+    public class WheelString : UserControl, RTGUIBase.rtgui_widget
+    {
+        private rtgui_PmWidget _widget;
+
+        public WheelString()
+        {
+            _widget = new rtgui_PmWidget(this);
+        }
+
+        public rtgui_PmWidget PmWidget
+        {
+            set
+            {
+                _widget = AddWidgetStr.SetPmWidget(value, _widget);
+            }
+            get
+            {
+                return _widget;
+            }
+        }
+
+        /// <summary>
+        /// Colour the string drawstr is drawn in: the ForeColor, whatever the string.
+        /// </summary>
+        public System.Drawing.Color GetDrawColorByStr(string drawstr)
+        {
+            return this.ForeColor;
+        }
+
+        public StringBuilder getCreateCode()
+        {
+            StringBuilder createstr = new StringBuilder();
+            createstr.Append(BaseProperty.CppBaseProperty(this, PmWidget));
+            // Parent must be set, or this throws.
+            createstr.Append(BaseProperty.Cpp_returnStrAddWidget(this.Parent.GetType().ToString(), this.Parent.Name, this.Name));
+            return createstr;
+        }
+
+        public string getName
+        {
+            get
+            {
+                return this.Name;
+            }
+        }
+        public string getType
+        {
+            get
+            {
+                return "WheelString";
+            }
+        }
+    }
+}
