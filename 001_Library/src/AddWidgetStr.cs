@@ -61,7 +61,14 @@ namespace Library
                     //
                     if (designer is IComponentInitializer)
                     {
-                        ((IComponentInitializer)designer).InitializeNewComponent(null);
+                        try
+                        {
+                            ((IComponentInitializer)designer).InitializeNewComponent(null);
+                        }
+                        catch (NotImplementedException)
+                        {
+                            // Mono's designers do not implement it.
+                        }
                     }
 
                     // 更新控件

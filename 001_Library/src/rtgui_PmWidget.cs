@@ -20,8 +20,9 @@ namespace Library
         private string _font = "点阵";
         private int fontSize = 16;
         private string _pathBackImage = string.Empty;
-        // Kept alive while the font taken from it is in use.
+        // Kept alive, one per font file, while the fonts taken from it are in use.
         private PrivateFontCollection fc;
+        private string fcPath;
         public Image backImage;
 
         public rtgui_PmWidget(Control ctrl)
@@ -85,8 +86,12 @@ namespace Library
                 string fontPath = Path.Combine(Application.StartupPath + "/temp", font);
                 if (font.ToLower().EndsWith(".ttf") && File.Exists(fontPath))
                 {
-                    fc = new PrivateFontCollection();
-                    fc.AddFontFile(fontPath);
+                    if (fcPath != fontPath)
+                    {
+                        fc = new PrivateFontCollection();
+                        fc.AddFontFile(fontPath);
+                        fcPath = fontPath;
+                    }
                     return new Font(fc.Families[0], size, FontStyle.Regular);
                 }
                 return new Font("宋体", size, FontStyle.Regular);
