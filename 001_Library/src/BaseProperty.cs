@@ -116,6 +116,12 @@ namespace Library
                 case ("multitextbox"):
                     ret = "MultiTextBox";
                     break;
+                case ("textbox"):
+                    ret = "TextBox";
+                    break;
+                case ("carouselimage"):
+                    ret = "CarouselImage";
+                    break;
                 case ("button"):
                     ret = "Button";
                     break;

@@ -59,8 +59,8 @@ namespace Library
             ForeColor = (Color)info.GetValue("ForeColor", typeof(Color));
             Width = (int)info.GetValue("Width", typeof(int));
             Height = (int)info.GetValue("Height", typeof(int));
-            SelectedIndex = (int)info.GetValue("SelectIndex", typeof(int));
             CombbItems = (string[])info.GetValue("CombbItems", typeof(string[]));
+            SelectedIndex = (int)info.GetValue("SelectIndex", typeof(int));
         }
 
         [Category("外观")]

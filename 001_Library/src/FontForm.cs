@@ -15,7 +15,7 @@ namespace Library
             fontlist = Fontlist;
             // A bare "点阵" value gets the same " 16" suffix as the first entry inserted at load, so
             // the two can match.
-            ParaFont = value == "点阵" ? "点阵 16" : value;
+            ParaFont = value == "点阵" ? Language.StringMatrix + " 16" : value;
         }
 
         public string SelectedFont()

@@ -224,6 +224,9 @@ namespace Library
                 l.Text = " abcdefghijklmnopqrstuvwxyz \n "
                        + "ABCDEFGHIJKLMNOPQRSTUVWXYZ \n "
                        + "1234567890.:,;'\"(!?)+-*/=";
+                fc = new PrivateFontCollection();
+                fc.AddFontFile(Path.Combine(Application.StartupPath + "/temp", sd.Name));
+                l.Font = new Font(fc.Families[0], l.Font.Size);
                 l.Size = new Size(gb.Width - (l.Location.X * 2), gb.Height - (l.Location.Y * 2));
                 gb.Controls.Add(l);
                 gb.Controls[0].Location = new Point(20, 20);

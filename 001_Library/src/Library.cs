@@ -219,7 +219,8 @@ namespace Library
             // transparent BackColor (alpha 0) emits a transparent background.
             if (PmWidget.MSBgImg.Length > 0 && PmWidget.PathBackImage.Length > 0)
             {
-                fun = BaseProperty.Cpp_BgImg(PmWidget.PathBackImage);
+                // Cpp_BgImg names the last widget written; the page sets its own background.
+                fun = "setBackground(getImage(\"" + PmWidget.PathBackImage.Substring(PmWidget.PathBackImage.IndexOf("\\") + 1) + "\"));";
                 sb.Append("    " + fun + Environment.NewLine);
             }
             else if (int.Parse(this.BackColor.A.ToString()) == 0)

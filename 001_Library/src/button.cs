@@ -36,6 +36,9 @@ namespace Library
         public StringBuilder getCreateCode()
         {
             StringBuilder createstr = new StringBuilder();
+            // rtgui_BaseWidget draws the preview from its Align and font: write the same ones.
+            PmWidget.Align = Align;
+            PmWidget.FontSize = (int)font;
             createstr.Append(BaseProperty.CppBaseProperty(this, PmWidget));
             // Empty text emits no setLabel call.
             if (this.Text.Length > 0)

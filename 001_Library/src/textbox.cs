@@ -64,11 +64,11 @@ namespace Library
             set
             {
                 isDigit = value;
-                // This checks Control.Text, not Textd. Text that int.Parse rejects, including
+                // This checks Textd, the text the host edits. Text that int.Parse rejects, including
                 // values outside the int range, only shows a message, and isDigit stays set.
-                if (isDigit && Text.Length > 0)
+                if (isDigit && Textd.Length > 0)
                 {
-                    try { int i = int.Parse(Text); }
+                    try { int i = int.Parse(Textd); }
                     catch (Exception) { ErrorInfo.MessageBox.MsgSysErr(Language.StringValueNotDigit); }
                 }
             }
