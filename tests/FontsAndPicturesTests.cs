@@ -143,7 +143,7 @@ namespace Library.Tests
         }
 
         [Fact]
-        public void TtfPreviewShowsTheSampleInThatFont() // needs the proposed FontResource.B_DoubleClick fix
+        public void TtfPreviewShowsTheSampleInThatFont()
         {
             TestUtil.NewProject();
             string ttf = Path.Combine(Dir(), "fap_view.ttf");
