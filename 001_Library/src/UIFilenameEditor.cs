@@ -46,10 +46,7 @@ namespace Library
             try
             {
                 // Chinese file names and extensions that do not match the content are refused here.
-                foreach (string file in dlg.FileNames)
-                {
-                    AddWidgetStr.SetImageMemory(file, true);
-                }
+                Dictionary<string, MemoryStream> read = dlg.FileNames.ToDictionary(file => file, file => AddWidgetStr.SetImageMemory(file, true));
                 if (type == typeof(string))
                 {
                     return dlg.FileName;
@@ -58,15 +55,12 @@ namespace Library
                 Dictionary<string, MemoryStream> streams = new Dictionary<string, MemoryStream>();
                 foreach (string file in dlg.FileNames)
                 {
-                    MemoryStream ms = new MemoryStream();
+                    MemoryStream ms = read[file];
                     // .hdc pictures are decoded and kept as png, so the widgets can draw them.
                     if (Path.GetExtension(file).ToUpper() == ".HDC")
                     {
+                        ms = new MemoryStream();
                         AddWidgetStr.SetImage(file).Save(ms, ImageFormat.Png);
-                    }
-                    else
-                    {
-                        ms = AddWidgetStr.SetImageMemory(file, false);
                     }
                     // The key is the picture's name in the picture folder, used by getCreateCode.
                     streams[widget.saveBgResource(file)] = ms;
