@@ -150,6 +150,10 @@ namespace Library.Tests
             withRoot.LoadXml("<Project/>");
             s.Save(withRoot);
             Assert.Equal("demo", withRoot.SelectSingleNode("/Project/Settings/ProjectName")?.InnerText);
+            // Each instance saves its own name, not that of GlobalSetting.Settings.
+            var other = new XmlDocument();
+            new GlobalSetting { ProjectName = "other" }.Save(other);
+            Assert.Equal("other", other.SelectSingleNode("/Settings/ProjectName")?.InnerText);
         }
 
         [Fact]

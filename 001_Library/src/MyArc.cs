@@ -37,6 +37,7 @@ namespace Library
             path.AddArc(this.x-this.r,this.y-this.r, this.r*2, this.r*2, start_angle,end_angle);
             path.CloseFigure();
             Region region = new Region(path);
+            path.Dispose();
             this.Region = region;
         }
 
@@ -44,6 +45,7 @@ namespace Library
         {
             // The pen is created with ForeColor but its colour is overwritten by Line_color, so
             // ForeColor has no effect on the stroke.
+            this.pen?.Dispose();
             this.pen = new Pen(this.ForeColor, (float)this.Thickness);
             if (this.AntiAlias)
             {

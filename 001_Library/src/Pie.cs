@@ -113,6 +113,7 @@ namespace Library
         {
             // The pen's colour is replaced by Line_color below, so only Thickness carries over
             // from this step.
+            pen?.Dispose();
             pen = new Pen(this.ForeColor, this.Thickness);
             if (AntiAlias == true)
             {
@@ -122,8 +123,9 @@ namespace Library
             {
                 // The box starts at 1,1 with side 2R-1 so that the slice stays inside the region,
                 // which starts at 0,0 with side 2R+2.
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(fill_color))
                 e.Graphics.FillPie(
-                    new System.Drawing.SolidBrush(fill_color),
+                    brush,
                     1,
                     1,
                     R * 2 - 1,
@@ -158,6 +160,7 @@ namespace Library
             // Points outside the slice are not part of the control.
             gp.AddPie(0, 0, R * 2 + 2, R * 2 + 2, Start_angle, End_angle);
             System.Drawing.Region rg = new Region(gp);
+            gp.Dispose();
             Region = rg;
         }
 
@@ -167,19 +170,19 @@ namespace Library
         /// <param name="e"></param>
         protected override void OnResize(System.EventArgs e)
         {
-
-            // R comes from the larger side. For 100x60, R=48 and the square spans 1 to 96, so the
-            // lower part of the circle is cut off at height 60.
+            base.OnResize(e);
+            // R comes from the smaller side, so the circle fits the control. For 100x60, R=28 and
+            // the square spans 1 to 56.
             if (Width > Height)
-            {
-                R = Width / 2 - 2;
-            }
-            else
             {
                 R = Height / 2 - 2;
             }
+            else
+            {
+                R = Width / 2 - 2;
+            }
             // The fields are set directly, so the X and Y setters' Refresh is not triggered. For
-            // Location (10,20) with R=48, the centre is (59,69).
+            // Location (10,20) with R=28, the centre is (39,49).
             x = Location.X + R + 1;
             y = Location.Y + R + 1;
             Refresh();

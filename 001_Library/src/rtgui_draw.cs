@@ -38,11 +38,11 @@ namespace Library
 					rtgui_draw_shaded_rect(g,rect,Color.FromArgb(255,255,255),Color.FromArgb(127,127,127));
 					break; 
 				case RTGUI_BORDER_STYLE.RTGUI_BORDER_SIMPLE: // flat
-					g.DrawRectangle(new Pen(Color.FromArgb(192,192,192)),rect);
+					using (Pen p = new Pen(Color.FromArgb(192,192,192))) g.DrawRectangle(p,rect);
 					break; 
 				// The extra style is a single black frame, with no inner ring.
 				case RTGUI_BORDER_STYLE.RTGUI_BORDER_EXTRA: // extra
-					g.DrawRectangle(new Pen(Color.FromArgb(0,0,0)),rect);
+					using (Pen p = new Pen(Color.FromArgb(0,0,0))) g.DrawRectangle(p,rect);
 					break; 
 				case RTGUI_BORDER_STYLE.RTGUI_BORDER_STATIC: // static
 					rtgui_draw_shaded_rect(g,rect,Color.FromArgb(127,127,127),Color.FromArgb(255,255,255));
@@ -73,11 +73,13 @@ namespace Library
 			g.DrawLine(p,rect.X,rect.Y,rect.X,rect.Y+rect.Height);
 			g.DrawLine(p,rect.X+1,rect.Y,rect.X+rect.Width,rect.Y);
 			// rb
+			p.Dispose();
 			p = new Pen(c2);
 			// The right and bottom lines are drawn after the left and top ones, so c2 covers the
 			// shared corners. The right edge sits at X+Width-1, so for (0,0,10,10) it is column 9.
 			g.DrawLine(p,rect.X+rect.Width-1,rect.Y,rect.X+rect.Width-1,rect.Y+rect.Height);
 			g.DrawLine(p,rect.X,rect.Y+rect.Height-1,rect.X+rect.Width,rect.Y+rect.Height-1);
+			p.Dispose();
 		}
 
 		//----------------------------------------------------//
@@ -120,6 +122,7 @@ namespace Library
 			g.DrawLine(p,rect.X,rect.Y+rect.Height-1,rect.X+rect.Width-1,rect.Y+rect.Height-1);
 			g.DrawLine(p,rect.X,rect.Y,rect.X,rect.Y+rect.Height-1);
 			g.DrawLine(p,rect.X+rect.Width-1,rect.Y,rect.X+rect.Width-1,rect.Y+rect.Height-1);
+			p.Dispose();
 		}
 
 		public static void rtgui_draw_selected(Graphics g,Rectangle rect)
@@ -132,6 +135,8 @@ namespace Library
             // The fill is inset 3 pixels on the left, 2 on the right, 1 on top and 2 at the
             // bottom. A 20-pixel width gives 15 pixels, from X+3 to X+17.
             g.FillRectangle(brush, rect.X+3,rect.Y+1,rect.Width-5,rect.Height-3);
+            p.Dispose();
+            brush.Dispose();
 		}
 
 	}

@@ -145,7 +145,7 @@ namespace RTGUIBase
         {
             var rootEle = doc.CreateElement("Settings");
             var projectName = doc.CreateElement("ProjectName");
-            var textNode = doc.CreateTextNode(Settings.ProjectName);
+            var textNode = doc.CreateTextNode(ProjectName);
             rootEle.AppendChild(projectName);
             projectName.AppendChild(textNode);
             (doc.DocumentElement ?? (System.Xml.XmlNode)doc).AppendChild(rootEle);
