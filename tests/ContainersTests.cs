@@ -125,6 +125,11 @@ namespace Library.Tests
             p.Controls.Add(g);
             g.Orient = RTGUI_ORIENTATION.垂直;
             Assert.Equal(new Size(40, 100), g.Size);
+            // Restored while vertical, it keeps its shape when painted.
+            groupbox back = RoundTrip(g);
+            p.Controls.Add(back);
+            back.Refresh();
+            Assert.Equal(new Size(40, 100), back.Size);
             g.Orient = RTGUI_ORIENTATION.水平;
             Assert.Equal(new Size(100, 40), g.Size);
             p.Close();
@@ -219,14 +224,16 @@ namespace Library.Tests
             Assert.Contains("static void on_tick(struct rtgui_timer *timer, void *parameter)", t.getEventCode(new StringBuilder()).ToString());
             Assert.EndsWith("rtgui_timer_t *tick", t.getHeaderCode(new StringBuilder(), 0).ToString());
             string code = t.getCreateCode("page1").ToString();
-            Assert.Contains("tick=rtgui_timer_create(RT_TICK_PER_SECOND/2,RT_TIMER_FLAG_PERIODIC|TIMER_FLAG_ONE_SHOT,on_tick,page1);", code);
+            Assert.Contains("tick=rtgui_timer_create(RT_TICK_PER_SECOND/2,RT_TIMER_FLAG_PERIODIC|RT_TIMER_FLAG_ONE_SHOT,on_tick,page1);", code);
             Assert.Contains("rtgui_timer_start(tick);", code);
             t.TIMER_FLAG_PERIODIC = t.TIMER_FLAG_ONE_SHOT = false;
             Assert.Contains("(RT_TICK_PER_SECOND/2,RT_NULL,on_tick,", t.getCreateCode("page1").ToString());
+            t.TIMER_FLAG_HARD_TIMER = true;
 
             timer back = RoundTrip(t);
             Assert.Equal("tick", back.Name);
             Assert.Equal("RT_TICK_PER_SECOND/2", back.time);
+            Assert.Contains("(RT_TICK_PER_SECOND/2,RT_TIMER_FLAG_HARD_TIMER,on_tick,", back.getCreateCode("page1").ToString());
         }
 
         [Fact]

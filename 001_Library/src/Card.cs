@@ -335,9 +335,9 @@ namespace Library
         public int selectIndex
         {
             get { return _selectIndex; }
-            // Clamped to the range 0 to Controls.Count inclusive. For example, with 3 children, 5
-            // becomes 3 and -2 becomes 0.
-            set { _selectIndex = (value > 0) ? ((value > this.Controls.Count) ? this.Controls.Count : value) : 0; }
+            // Clamped to the range 0 to Controls.Count - 1. For example, with 3 children, 5
+            // becomes 2 and -2 becomes 0.
+            set { _selectIndex = (value > 0) ? ((value >= this.Controls.Count) ? Math.Max(this.Controls.Count - 1, 0) : value) : 0; }
         }
 
         [Category("外观"), Description("多重子控件")]

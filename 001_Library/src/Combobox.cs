@@ -61,6 +61,9 @@ namespace Library
             Height = (int)info.GetValue("Height", typeof(int));
             CombbItems = (string[])info.GetValue("CombbItems", typeof(string[]));
             SelectedIndex = (int)info.GetValue("SelectIndex", typeof(int));
+            font = (RTGUI_FONT)info.GetValue("font", typeof(RTGUI_FONT));
+            Event_func = (string)info.GetValue("Event_func", typeof(string));
+            Onselected_func = (string)info.GetValue("Onselected_func", typeof(string));
         }
 
         [Category("外观")]
@@ -132,8 +135,8 @@ namespace Library
             {
                 foreach (String s in Items)
                 {
-                    // Item text is written as-is inside C quotes.
-                    strbuilder.Append("{\"" + s + "\",RT_NULL}," + Environment.NewLine);
+                    // Backslashes and double quotes in the item text are escaped for the C string.
+                    strbuilder.Append("{\"" + s.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",RT_NULL}," + Environment.NewLine);
                 }
             }
             else
@@ -266,6 +269,9 @@ namespace Library
             info.AddValue("ForeColor", ForeColor);
             info.AddValue("CombbItems", CombbItems);
             info.AddValue("SelectIndex", SelectedIndex);
+            info.AddValue("font", font);
+            info.AddValue("Event_func", Event_func);
+            info.AddValue("Onselected_func", Onselected_func);
         }
 
         public String getName { get { return this.Name; } }

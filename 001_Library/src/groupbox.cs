@@ -107,10 +107,9 @@ namespace Library
 
             this.border_style = (RTGUI_BORDER_STYLE)info.GetValue("border_style", typeof(RTGUI_BORDER_STYLE));
 
-            // Assigning Orient through the property sets a swap flag only when the value differs
-            // from the default horizontal, so a saved vertical box swaps its sides once on first
-            // paint.
-            this.Orient = (RTGUI_ORIENTATION)info.GetValue("Orient", typeof(RTGUI_ORIENTATION));
+            // The saved Width and Height already fit the saved orientation, so it is set on the
+            // field: the property would set a swap flag and the first paint would swap them again.
+            this.orient = (RTGUI_ORIENTATION)info.GetValue("Orient", typeof(RTGUI_ORIENTATION));
         }
 
 

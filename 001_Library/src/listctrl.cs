@@ -164,6 +164,8 @@ namespace Library
 
         private void Listctrl_ControlMoved(object sender, ControlEventArgs e)
         {
+            e.Control.LocationChanged -= new EventHandler(this.AddedControl_LocationChanged);
+            e.Control.SizeChanged -= new EventHandler(this.AddedControl_SizeChanged);
             this.needRePaint = true;
         }
 

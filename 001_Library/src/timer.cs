@@ -34,13 +34,17 @@ namespace Library
         public timer(SerializationInfo info, StreamingContext context)
             : this()
         {
-            // Only "time" and "Name" are restored; the callback name and every flag keep the
-            // defaults set by this(), so a deserialized timer is periodic with callback "<old
-            // default name>_timeout".
             this.time = (string)info.GetValue("time", typeof(string));
             // Name is restored after this() has already used up an id and built the default
-            // callback name from the new name, so Timeout_func does not follow the restored name.
+            // callback name from the new name, so the saved callback name is restored as well.
             this.Name = (string)info.GetValue("Name", typeof(string));
+            this.Timeout_func = (string)info.GetValue("Timeout_func", typeof(string));
+            this.TIMER_FLAG_DEACTIVATED = (bool)info.GetValue("TIMER_FLAG_DEACTIVATED", typeof(bool));
+            this.TIMER_FLAG_ACTIVATED = (bool)info.GetValue("TIMER_FLAG_ACTIVATED", typeof(bool));
+            this.TIMER_FLAG_ONE_SHOT = (bool)info.GetValue("TIMER_FLAG_ONE_SHOT", typeof(bool));
+            this.TIMER_FLAG_PERIODIC = (bool)info.GetValue("TIMER_FLAG_PERIODIC", typeof(bool));
+            this.TIMER_FLAG_HARD_TIMER = (bool)info.GetValue("TIMER_FLAG_HARD_TIMER", typeof(bool));
+            this.TIMER_FLAG_SOFT_TIMER = (bool)info.GetValue("TIMER_FLAG_SOFT_TIMER", typeof(bool));
         }
 
         public String Name
@@ -213,15 +217,15 @@ namespace Library
             }
             if (TIMER_FLAG_ONE_SHOT)
             {
-                falgStr += "|TIMER_FLAG_ONE_SHOT";
+                falgStr += "|RT_TIMER_FLAG_ONE_SHOT";
             }
             if (TIMER_FLAG_HARD_TIMER)
             {
-                falgStr += "|TIMER_FLAG_HARD_TIMER";
+                falgStr += "|RT_TIMER_FLAG_HARD_TIMER";
             }
             if (TIMER_FLAG_SOFT_TIMER)
             {
-                falgStr += "|TIMER_FLAG_SOFT_TIMER";
+                falgStr += "|RT_TIMER_FLAG_SOFT_TIMER";
             }
             // "RT_NULL" is 7 characters, so a length above 7 means at least one flag was added.
             // Substring(8) drops "RT_NULL|": "RT_NULL|RT_TIMER_FLAG_PERIODIC" becomes
@@ -247,6 +251,13 @@ namespace Library
             // Keys must match the ones read back in the deserialization constructor.
             info.AddValue("Name", this.Name);
             info.AddValue("time", this.time);
+            info.AddValue("Timeout_func", this.Timeout_func);
+            info.AddValue("TIMER_FLAG_DEACTIVATED", this.TIMER_FLAG_DEACTIVATED);
+            info.AddValue("TIMER_FLAG_ACTIVATED", this.TIMER_FLAG_ACTIVATED);
+            info.AddValue("TIMER_FLAG_ONE_SHOT", this.TIMER_FLAG_ONE_SHOT);
+            info.AddValue("TIMER_FLAG_PERIODIC", this.TIMER_FLAG_PERIODIC);
+            info.AddValue("TIMER_FLAG_HARD_TIMER", this.TIMER_FLAG_HARD_TIMER);
+            info.AddValue("TIMER_FLAG_SOFT_TIMER", this.TIMER_FLAG_SOFT_TIMER);
         }
 
         public string getName
