@@ -20,8 +20,8 @@ namespace Library
         private rtgui_PmWidget _widget;
 
         /// <summary>
-        /// Min, Max and the value are kept within 0 &lt;= Min &lt;= Max. OnPaint, the mouse
-        /// handlers and getCreateCode read these fields directly.
+        /// Min, Max and the value are kept within 0 &lt;= Min &lt;= value &lt;= Max. OnPaint,
+        /// the mouse handlers and getCreateCode read these fields directly.
         /// </summary>
         private int min = 0;
         private int max = 100;
@@ -149,6 +149,7 @@ namespace Library
                 {
                     min = value;
                 }
+                if (val < min) { val = min; }
                 this.Invalidate();
             }
         }
@@ -172,6 +173,7 @@ namespace Library
                 {
                     max = value;
                 }
+                if (val > max) { val = max; }
                 this.Invalidate();
             }
         }
@@ -192,9 +194,9 @@ namespace Library
             get { return val; }
             set
             {
-                // The value is clamped to 0..Max before repainting. The mouse handlers assign
+                // The value is clamped to Min..Max before repainting. The mouse handlers assign
                 // through this property, so their results are clamped the same way.
-                val = value < 0 ? 0 : value > max ? max : value;
+                val = value < min ? min : value > max ? max : value;
                 this.Invalidate();
             }
         }
@@ -216,9 +218,10 @@ namespace Library
             get { return orient; }
             set
             {
+                // Width and height are swapped when the direction changes, so a 160 x 20 horizontal
+                // slider becomes 20 x 160.
+                if (orient != value) { this.Size = new Size(this.Height, this.Width); }
                 orient = value;
-                // Width and height are swapped, so a 160 x 20 horizontal slider becomes 20 x 160.
-                this.Size = new Size(this.Height, this.Width);
                 this.Invalidate();
             }
         }
@@ -342,7 +345,7 @@ namespace Library
                         { rect = new Rectangle(new Point(x, y), normalBmp.Size); }
                         else
                         { rect = new Rectangle(new Point(x, y - halfheight), new Size(normalBmp.Width, this.Height - y)); }
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(normalimage), rect);
+                        g.DrawImage(normalBmp, rect);
                         y += normalBmp.Height;
                     }
                 }
@@ -351,10 +354,10 @@ namespace Library
                 {
                     // The bar fills upward from the bottom. For example, with Height 160 and a
                     // thumb 20 high, maxheight is 140. With min 0, max 100 and val 50, currheigh
-                    // is 70 and the bar starts at y 90.
+                    // is 70 and the bar starts at y 80, the thumb's centre.
                     int currheigh = (val - min) * maxheight / rage;
                     x = (this.Width - (barBmp == null ? 0 : barBmp.Width)) / 2;
-                    y = this.Height - currheigh;
+                    y = this.Height - halfheight - currheigh;
                     // At Max the bar starts at the top end of the track.
                     if (val == max) { y = halfheight; }
                     while (this.Height - halfheight - y > 0)
@@ -364,7 +367,7 @@ namespace Library
                         { rect = new Rectangle(new Point(x, y), barBmp.Size); }
                         else
                         { rect = new Rectangle(new Point(x, y - halfheight), new Size(barBmp.Width, this.Height - y)); }
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(barimage), rect);
+                        g.DrawImage(barBmp, rect);
                         y += barBmp.Height;
                     }
                 }
@@ -381,7 +384,7 @@ namespace Library
                     { rect = new Rectangle(new Point(currpos, 0), sliderBmp.Size); }
                     else
                     { rect = new Rectangle(new Point(currpos, maxheight - (val - min) * maxheight / rage), sliderBmp.Size); }
-                    g.DrawImage(AddWidgetStr.GetImgFrmStream(sliderimage), rect);
+                    g.DrawImage(sliderBmp, rect);
                 }
             }
             else
@@ -401,16 +404,17 @@ namespace Library
                         { rect = new Rectangle(new Point(x, y), normalBmp.Size); }
                         else
                         { rect = new Rectangle(new Point(x - halfwidth, y), new Size(this.Width - x, normalBmp.Height)); }
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(normalimage), rect);
+                        g.DrawImage(normalBmp, rect);
                         x += normalBmp.Width;
                     }
                 }
 
                 if (barBmp != null)
                 {
-                    // The bar grows from the left end of the track to currwidth. For example, with
-                    // Width 160, min 0, max 100 and val 50, currwidth is 80.
-                    int currwidth = (val - min) * this.Width / rage;
+                    // The bar grows from the left end of the track to currwidth, the thumb's centre.
+                    // For example, with Width 160, a thumb 20 wide, min 0, max 100 and val 50,
+                    // currwidth is 80.
+                    int currwidth = halfwidth + (val - min) * maxwidth / rage;
                     y = (this.Height - (barBmp == null ? 0 : barBmp.Height)) / 2;
                     x = halfwidth;
                     // At Max the bar runs to the right end of the track.
@@ -424,7 +428,7 @@ namespace Library
                         { rect = new Rectangle(new Point(x, y), barBmp.Size); }
                         else
                         { rect = new Rectangle(new Point(x, y), new Size(currwidth - x, barBmp.Height)); }
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(barimage), rect);
+                        g.DrawImage(barBmp, rect);
                         x += barBmp.Width;
                     }
                 }
@@ -442,9 +446,12 @@ namespace Library
                     { rect = new Rectangle(new Point(this.Width - sliderBmp.Width, currpos), sliderBmp.Size); }
                     else
                     { rect = new Rectangle(new Point((maxwidth) * (val - min) / (max - min == 0 ? 1 : max - min), currpos), sliderBmp.Size); }
-                    g.DrawImage(AddWidgetStr.GetImgFrmStream(sliderimage), rect);
+                    g.DrawImage(sliderBmp, rect);
                 }
             }
+            if (normalBmp != null) { normalBmp.Dispose(); }
+            if (sliderBmp != null) { sliderBmp.Dispose(); }
+            if (barBmp != null) { barBmp.Dispose(); }
         }
 
         public StringBuilder getCreateCode()
@@ -485,7 +492,8 @@ namespace Library
             int length, pos;
             if (orient == RTGUI_ORIENTATION.垂直)
             {
-                pos = e.Y;
+                // A vertical slider counts from the bottom, where OnPaint puts Min.
+                pos = this.Height - e.Y;
                 pos -= thumbsize;
                 length = this.Height - 2 * thumbsize;
             }
@@ -528,7 +536,7 @@ namespace Library
                 int length, pos;
                 if (orient == RTGUI_ORIENTATION.垂直)
                 {
-                    pos = e.Y;
+                    pos = this.Height - e.Y;
                     pos -= thumbsize;
                     length = this.Height - 2 * thumbsize;
                 }
