@@ -79,7 +79,7 @@ namespace Library.Tests
             TestUtil.NewProject();
             var s = new slider { Min = 20 };          // 160 wide, thumb_width 8: track 5..155
             Mouse(s, "OnMouseMove", 80);
-            Assert.Equal(0, s.value);                 // moving without a pressed button does nothing
+            Assert.Equal(20, s.value);                // Min raises the value; moving without a pressed button does nothing
             Mouse(s, "OnMouseDown", 80); Mouse(s, "OnMouseUp", 80); Mouse(s, "OnMouseClick", 80);
             Assert.Equal(60, s.value);                // 20 + (80*75 + 75) / 150
             Bitmap b = TestUtil.Snapshot(s);          // the thumb moves to 140 * 40 / 80, the bar grows under it
@@ -92,6 +92,20 @@ namespace Library.Tests
             Mouse(s, "OnMouseUp", 2);
             Mouse(s, "OnMouseMove", 80);
             Assert.Equal(20, s.value);
+            s.value = 5;
+            Assert.Equal(20, s.value);
+            s.Orient = RTGUI_ORIENTATION.垂直;         // 20 x 160, Min at the bottom
+            Mouse(s, "OnMouseClick", 10);             // at y 5, near the top
+            Assert.Equal(100, s.value);
+            s.Max = 50;                               // lowering Max takes the value down with it
+            Assert.Equal(50, s.value);
+        }
+
+        [Fact]
+        public void DotIndicatorWithoutANormalPictureShowsTheSelectedDot()
+        {
+            TestUtil.NewProject();
+            Assert.True(Is(TestUtil.Snapshot(new DotIndicator { PathNormalImage = "" }), 50, 10, Res("dot_selected")));
         }
 
         [Fact]

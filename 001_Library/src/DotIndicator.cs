@@ -234,7 +234,7 @@ namespace Library
             // not painted over.
             if (BackgroundImage == null)
             {
-                g.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), r);
+                using (SolidBrush brush = new System.Drawing.SolidBrush(this.BackColor)) { g.FillRectangle(brush, r); }
             }
             Rectangle src = new Rectangle(new Point(0, 0), this.Size);
             Image selImg = AddWidgetStr.GetImgFrmStream(selImage);
@@ -258,12 +258,12 @@ namespace Library
                     {
                         src = new Rectangle(new Point(ix, iy), selImg.Size);
 
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(selImage), src);
+                        g.DrawImage(selImg, src);
                     }
-                    else if (norImage != null)
+                    else if (norImg != null)
                     {
                         src = new Rectangle(new Point(ix, iy), norImg.Size);
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(norImage), src);
+                        g.DrawImage(norImg, src);
                     }
                 }
             }
@@ -282,15 +282,17 @@ namespace Library
                     if (j == selNum)
                     {
                         src = new Rectangle(new Point(x, y), selImg.Size);
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(selImage), src);
+                        g.DrawImage(selImg, src);
                     }
-                    else if (norImage != null)
+                    else if (norImg != null)
                     {
                         src = new Rectangle(new Point(x, y), norImg.Size);//最简单调用：x,y,原始大小
-                        g.DrawImage(AddWidgetStr.GetImgFrmStream(norImage), src);
+                        g.DrawImage(norImg, src);
                     }
                 }
             }
+            selImg.Dispose();
+            if (norImg != null) { norImg.Dispose(); }
         }
 
         [Description("事件回调函数，可处理控件所有事件"), Category("事件")]
