@@ -77,6 +77,7 @@ namespace Library
                 (Height - pbCode.Height) / 2,
                 pbCode.Width,
                 pbCode.Height));
+            pbCode.Dispose();
         }
         public string getName
         {

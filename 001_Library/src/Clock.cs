@@ -321,6 +321,8 @@ namespace Library
             g.Dispose();
 
             tmp.Dispose();
+            path.Dispose();
+            mtrx.Dispose();
             return dst;
         }
 

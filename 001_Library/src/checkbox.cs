@@ -184,6 +184,7 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
             // image in a 50-pixel control sits at (50-40)/2-1 = 4.
             Dot9Png.DrawImgWithImgFormat(e, PreImg, PathPressed_image,
                 new Point((this.Width - PreImg.Width) / 2 - 1, (this.Height - PreImg.Height) / 2 - 1), this);
+            PreImg.Dispose();
         }
         else 
         {
@@ -192,6 +193,7 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
             Image UnPreImg = AddWidgetStr.GetImgFrmStream(Unpressed_image);
             Dot9Png.DrawImgWithImgFormat(e, UnPreImg, PathUnpressed_image,
                 new Point((this.Width - UnPreImg.Width) / 2 - 1, (this.Height - UnPreImg.Height) / 2 - 1), this);  
+            UnPreImg.Dispose();
             }
         }
 

@@ -93,6 +93,7 @@ namespace Library
                 int x = (this.Width - imgd.Width) / 2;
                 int y = (this.Height - imgd.Height) / 2;
                 Dot9Png.DrawImgWithImgFormat(e, imgd, ImagePath, new Point(x, y),this);
+                imgd.Dispose();
             }
             
         }

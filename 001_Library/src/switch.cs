@@ -160,6 +160,7 @@ namespace Library
                     Image img = AddWidgetStr.GetImgFrmStream(BackSelImg);
                     position = new Point((this.Width - img.Width) / 2, (this.Height - img.Height) / 2);
                     Dot9Png.DrawImgWithImgFormat(e, img, PathBackSelImage, position, this);
+                    img.Dispose();
                 }
             }
             else
@@ -169,6 +170,7 @@ namespace Library
                     Image img = AddWidgetStr.GetImgFrmStream(BackNorImg);
                     position = new Point((this.Width - img.Width) / 2, (this.Height - img.Height) / 2);
                     Dot9Png.DrawImgWithImgFormat(e, img, PathBackNorImage, position, this);
+                    img.Dispose();
                 }
             }
             // Text is drawn after the background so it sits on top of the image.
