@@ -136,6 +136,21 @@ namespace Library.Tests
         }
 
         [Fact]
+        public void CarouselAndWheelPaintWithoutPicturesAndWithNormalSizeZero()
+        {
+            TestUtil.NewProject();
+            // Size 0 lays the smaller neighbours under the selected picture.
+            var pics = new Dictionary<string, Image> { ["a.png"] = Image.FromFile(Picture("a.png", Color.Red)), ["b.png"] = Image.FromFile(Picture("b.png", Color.Lime)) };
+            var car = new CarouselImage { ShowNum = 3, norSize = 0, CBmpList = new ArrayList { pics, pics.Keys.ToArray() } };
+            Bitmap b = TestUtil.Snapshot(car);
+            Assert.True(Is(b, 100, 50, Color.Red) && Centre(b, Color.Lime, true) < 0);
+            car.CBmpList = new ArrayList { new Dictionary<string, Image>(), new string[0] };
+            Assert.Empty(car.BmpListc);
+            TestUtil.Snapshot(car);
+            TestUtil.Snapshot(new WheelImage { BmpList = null });
+        }
+
+        [Fact]
         public void CarouselAndWheelLayPicturesAroundTheSelectedOneUnderTheForeground()
         {
             TestUtil.NewProject();

@@ -107,9 +107,12 @@ namespace Library
             get { return orient; }
             set
             {
+                if (orient == value)
+                {
+                    return;
+                }
                 orient = value;
-                // Each assignment swaps width and height, even when the orientation does not
-                // change.
+                // Turning the carousel swaps width and height.
                 Size = new System.Drawing.Size(this.Height, this.Width);
                 Invalidate();
             }
@@ -143,7 +146,7 @@ namespace Library
                             }
                         }
                     }
-                    if (dt.Count > 0)
+                    if (cbmplist[0] is Dictionary<String, System.Drawing.Image>)
                     {
                         BmpListc = dt;
                         // The converted stream dictionary replaces entry 0, so the cast in
@@ -264,7 +267,7 @@ namespace Library
 
             // With no images, or with Zoom 0, nothing is painted at all, not even the foreground
             // overlay.
-            if (aa.Count == 0 || Zoom == 0) { return; }
+            if (aa.Count == 0 || Zoom == 0) { foreach (Image img in aa.Values) img.Dispose(); return; }
 
             if (Orient == RTGUI_ORIENTATION.水平)
             {
@@ -313,7 +316,7 @@ namespace Library
                     // Scale factor is 1 / (1 + zoom/100 * distance). With norSize 120, Zoom 25 and
                     // distance 2: nextSize = 180 and orpro ≈ 0.667, so a 90 px wide image is drawn
                     // 60 px wide, centred 240 * 0.667 = 160 px from the middle.
-                    double orpro = norSize / nextSize;
+                    double orpro = 1 / (1 + zoomSize * (ShowNum / 2 - i));
                     Image cImage;
                     if ((_selectNum - (ShowNum / 2 - i)) >= 0)
                     {
@@ -343,6 +346,7 @@ namespace Library
                     NextPoint.X = this.Width / 2 - ((int)(tempSize * orpro) + cBitmap.Width / 2);
                     NextPoint = new Point(NextPoint.X, ((this.Height - cBitmap.Height) / 2) - 1);
                     DrawImageByDot9Png(cBitmap, e, NextPoint);
+                    cBitmap.Dispose();
                 }
 
                 //绘制选中项右边图片
@@ -351,7 +355,7 @@ namespace Library
                     int tempSize = (i - ShowNum / 2) * norSize;
                     //下一个控件大小=原控件大小+(i-showNum/2)*原控件大小*zoom/100
                     double nextSize = norSize + (norSize * zoomSize * (i - ShowNum / 2));
-                    double orpro = norSize / nextSize;
+                    double orpro = 1 / (1 + zoomSize * (i - ShowNum / 2));
                     // The % wraps forward past the last image. With 3 images, selection 0 and
                     // offset 4, this gives index 1.
                     Image cImage = aa[(_selectNum + i - ShowNum / 2) % aa.Count];
@@ -360,6 +364,7 @@ namespace Library
                     ThisPoint.X = this.Width / 2 + ((int)(tempSize * orpro) - cBitmap.Width / 2);
                     ThisPoint = new Point(ThisPoint.X, ((this.Height - cBitmap.Height) / 2) - 1);
                     DrawImageByDot9Png(cBitmap, e, ThisPoint);
+                    cBitmap.Dispose();
                 }
 
                 // The selected image is drawn at full size. Its top edge is placed as if it were
@@ -381,10 +386,11 @@ namespace Library
                     if (ctrl.Height > maxheigth)
                         maxheigth = ctrl.Height;
 
-                    hig += ctrl.Height;
+                    hig += ctrl.Width;
                 }
-                // This compares heights even though it controls the horizontal scroll bar.
-                if (this.Height > hig)
+                // The horizontal scroll bar is shown once the summed width of all images reaches
+                // the control width.
+                if (this.Width > hig)
                 {
                     this.HorizontalScroll.Visible = false;//不显示水平滚动条
                     this.HorizontalScroll.Enabled = false;//不显示水平滚动条
@@ -405,7 +411,7 @@ namespace Library
                     int tempSize = (ShowNum / 2 - i) * norSize;
                     //下一个控件大小=原控件大小+((showNum/2)-i)*原控件大小*zoom/100
                     double nextSize = norSize + (norSize * zoomSize * (ShowNum / 2 - i));
-                    double orpro = norSize / nextSize;
+                    double orpro = 1 / (1 + zoomSize * (ShowNum / 2 - i));
                     Image cImage;
                     if ((_selectNum - (ShowNum / 2 - i)) >= 0)
                     {
@@ -427,6 +433,7 @@ namespace Library
                     NextPoint.Y = this.Height / 2 - ((int)(tempSize * orpro) + cBitmap.Height / 2);
                     NextPoint = new Point(((this.Width - cBitmap.Width) / 2) - 1, NextPoint.Y);
                     DrawImageByDot9Png(cBitmap, e, NextPoint);
+                    cBitmap.Dispose();
                 }
 
                 //绘制选中项图片下边的图片
@@ -435,13 +442,14 @@ namespace Library
                     int tempSize = (i - ShowNum / 2) * norSize;
                     //下一个控件大小=原控件大小+(i-showNum/2)*原控件大小*zoom/100
                     double nextSize = norSize + (norSize * zoomSize * (i - ShowNum / 2));
-                    double orpro = norSize / nextSize;
+                    double orpro = 1 / (1 + zoomSize * (i - ShowNum / 2));
                     Image cImage = aa[(_selectNum + i - ShowNum / 2) % aa.Count];
                     Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * orpro), (int)(cImage.Height * orpro)));
 
                     ThisPoint.Y = this.Height / 2 + ((int)(tempSize * orpro) - cBitmap.Height / 2);
                     ThisPoint = new Point(((this.Width - cBitmap.Width) / 2) - 1, ThisPoint.Y);
                     DrawImageByDot9Png(cBitmap, e, ThisPoint);
+                    cBitmap.Dispose();
                 }
                 ThisPoint = new Point(((this.Width - aa[_selectNum].Width) / 2) - 1, ((this.Height - aa[_selectNum].Height) / 2) - 1);
                 DrawImageByDot9Png(aa[_selectNum], e, ThisPoint);
@@ -454,6 +462,12 @@ namespace Library
                 Image pimage = AddWidgetStr.GetImgFrmStream(ForeImg);
                 System.Drawing.Point LocationPoint = new System.Drawing.Point((this.Width - pimage.Width) / 2, (this.Height - pimage.Height) / 2);
                 Dot9Png.DrawImgWithImgFormat(e, pimage, ForeImagePath, LocationPoint, this);
+                pimage.Dispose();
+            }
+            // The images are decoded again on every paint, so each paint releases its own.
+            foreach (Image img in aa.Values)
+            {
+                img.Dispose();
             }
         }
 

@@ -135,10 +135,10 @@ namespace Library
             }
             set
             {
-                items = value;
+                items = value ?? new Dictionary<string, AnimData>();
                 // Keeps the selection valid for the new list by falling back to 0 when it is past
-                // the end; a null list leaves it unchanged. Unlike the other setters this does not
-                // set IsAdded.
+                // the end; a null list is kept as an empty one. Unlike the other setters this does
+                // not set IsAdded.
                 _selNum = items != null ? (_selNum >= items.Count ? 0 : _selNum) : _selNum;
                 base.Invalidate();
             }
@@ -412,7 +412,7 @@ namespace Library
                 }
 
                 //决定是否显示水平滚动条
-                if (this.Height > itemsHeight)
+                if (this.Width > itemsHeight)
                 {
                     this.HorizontalScroll.Visible = false;
                     this.HorizontalScroll.Enabled = false;
@@ -461,6 +461,12 @@ namespace Library
                 Image img = AddWidgetStr.GetImgFrmStream(foreimg);
                 Point pt = new Point((this.Width - img.Width) / 2, (this.Height - img.Height) / 2);
                 Dot9Png.DrawImgWithImgFormat(e, img, ForeImagePath, pt, this);
+                img.Dispose();
+            }
+            // The images are decoded again on every paint, so each paint releases its own.
+            foreach (Image img in sortItems.Values)
+            {
+                img.Dispose();
             }
         }
 
