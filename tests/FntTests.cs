@@ -36,14 +36,22 @@ namespace Library.Tests
             return "t16.fnt";
         }
 
-        static void AssertGlyphs(Control c)
+        /// <summary>Expects the glyphs of text cut into rows rowW px wide, drawn rowH px apart from y top.</summary>
+        static void AssertGlyphs(Control c, string text, int rowW, int rowH, int top)
         {
             c.BackColor = Color.White; c.ForeColor = Color.Red;
             Bitmap shot = TestUtil.Snapshot(c);
-            for (int y = 0; y < 16; y++)
+            for (int y = 0; y < c.Height; y++)
                 for (int x = 0; x < c.Width; x++)
                 {
-                    bool on = x < 24 && (x < 8 ? On(x, y, 1) : On(x - 8, y, 2));
+                    bool on = false;
+                    int col = y < top || x >= rowW ? int.MaxValue : (y - top) / rowH * rowW + x, gy = (y - top) % rowH;
+                    foreach (char ch in text)
+                    {
+                        int w = ch == 'A' ? 8 : 16;
+                        if (col < w) { on = gy < 16 && On(col, gy, w / 8); break; }
+                        col -= w;
+                    }
                     Assert.True((on ? Color.Red : Color.White).ToArgb() == shot.GetPixel(x, y).ToArgb(), $"pixel {x},{y}");
                 }
         }
@@ -53,15 +61,16 @@ namespace Library.Tests
         {
             var lbl = new label { Size = new Size(40, 20), Textd = "A中" };
             lbl.PmWidget.font = AddFont();
-            AssertGlyphs(lbl);
+            AssertGlyphs(lbl, "A中", 40, 20, 0);
         }
 
         [Fact]
-        public void MultiTextBoxDrawsFntGlyphs()
+        public void MultiTextBoxDrawsFntGlyphsInRows()
         {
-            var box = new MultiTextBox { Size = new Size(32, 20), Textd = "A中" };
+            // Rows take 16 px (the width rounded down to 8) each, centred in the 20 px row height.
+            var box = new MultiTextBox { Size = new Size(20, 80), Textd = "A中A中A" };
             box.PmWidget.font = AddFont();
-            AssertGlyphs(box);
+            AssertGlyphs(box, box.Textd, 16, 20, 2);
         }
 
         [Fact]

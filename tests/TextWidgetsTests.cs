@@ -16,19 +16,34 @@ namespace Library.Tests
             TestUtil.NewProject();
             var p = new page { Name = "page1" };
             var t = new textbox { Name = "textbox1", Textd = "42" };
-            var m = new MultiTextBox { Name = "multi1", Textd = "STR_HELLO", RowHeight = 24 };
+            var m = new MultiTextBox { Name = "multi1", Textd = "Say \"hi\"\\\r\nBye", RowHeight = 24 };
+            var l = new label { Name = "label1", Textd = m.Textd };
             p.Controls.Add(t);
             p.Controls.Add(m);
+            p.Controls.Add(l);
             string tc = t.getCreateCode().ToString(), mc = m.getCreateCode().ToString();
             Assert.Contains("textbox1 = new TextBox();", tc);
-            Assert.Contains("textbox1->enableMask();", tc);
+            Assert.DoesNotContain("enableMask", tc);
             Assert.Contains("addChild(textbox1);", tc);
+            t.RTGUI_TEXTBOX_MASK = true;
+            Assert.Contains("textbox1->enableMask();", t.getCreateCode().ToString());
             Assert.Contains("multi1 = new MultiTextBox();", mc);
-            Assert.Contains("multi1->addText(STR_HELLO);", mc);
+            // Text becomes a C string literal with its quotes, backslash and line break escaped.
+            Assert.Contains("multi1->addText(\"Say \\\"hi\\\"\\\\\\r\\nBye\");", mc);
+            Assert.Contains("label1->setLabel(\"Say \\\"hi\\\"\\\\\\r\\nBye\");", l.getCreateCode().ToString());
             Assert.Contains("multi1->setRowHeight(24);", mc);
             // A row height below the font size is raised to it.
             m.RowHeight = 3;
             Assert.Contains("multi1->setRowHeight(16);", m.getCreateCode().ToString());
+        }
+
+        [Fact]
+        public void MultiTextBoxDrawsEachLineOnceInTheNextRow()
+        {
+            var m = new MultiTextBox { Size = new System.Drawing.Size(100, 60), Textd = "A\r\nB", BackColor = System.Drawing.Color.White };
+            var shot = TestUtil.Snapshot(m);
+            Func<int, bool> inked = row => Enumerable.Range(row * 20, 20).Any(y => Enumerable.Range(0, 100).Any(x => shot.GetPixel(x, y).ToArgb() != System.Drawing.Color.White.ToArgb()));
+            Assert.Equal(new[] { true, true, false }, new[] { inked(0), inked(1), inked(2) });
         }
 
         [Fact]

@@ -62,17 +62,17 @@ namespace Library
                     // give y = 3, and taller text starts at 0.
                     string displayStr = string.Empty;
                     string str1 = content;
-                    // tempstr drops one character for each one drawn, so after a row str1 holds
-                    // what is left.
-                    string tempstr = content.Replace("\r\n", "");
+                    // tempstr starts as each line and drops one character for each one drawn, so
+                    // after a row str1 holds what is left of that line.
+                    string tempstr = string.Empty;
                     int linecount = 0;
                     ///先拆分换行
                     foreach (string str2 in content.Split(new[] { "\r\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        str1 = str2;
+                        str1 = tempstr = str2;
                         mSize = TextRenderer.MeasureText(str1, font);
                         ///再分行
-                        for (int i = 0; i <= mSize.Width / this.Width + 1; i++)
+                        for (int i = 0; i <= mSize.Width / this.Width + 1 && str1.Length > 0; i++)
                         {
                             displayStr = string.Empty;
                             int pchw = str1.Length;
@@ -128,13 +128,13 @@ namespace Library
                     System.Drawing.Point startPoint = new System.Drawing.Point(0, rowHeight - bmpSize.Height > 0 ? (rowHeight - bmpSize.Height) / 2 : 0);
                     System.Drawing.Size rectSize = new System.Drawing.Size(this.Width, bmpSize.Height);
                     int y = 0;
-                    for (int i = 0; i <= bmpSize.Width / this.Width; i++)
+                    for (int i = 0; i <= bmpSize.Width / Math.Max(this.Width - this.Width % 8, 1); i++)
                     {
-                        // The source x and the slice width are rounded down to multiples of 8. At
-                        // Width 100, row 1 reads from x 96 and is 96 px wide.
-                        y = this.Width * i % 8 == 0 ? this.Width * i : this.Width * i - (this.Width * i % 8);
+                        // The slice width is the width rounded down to a multiple of 8, and each row
+                        // reads on from the last. At Width 100, row 2 reads from x 192, 96 px wide.
+                        y = (this.Width - this.Width % 8) * i;
                         System.Drawing.Size displayRectSize = new System.Drawing.Size(this.Width - (this.Width % 8), rectSize.Height);
-                        g.DrawImage(bmp, new System.Drawing.Rectangle(new System.Drawing.Point(0, rowHeight * i), displayRectSize), new System.Drawing.Rectangle(new System.Drawing.Point(y, 0), displayRectSize), System.Drawing.GraphicsUnit.Pixel);
+                        g.DrawImage(bmp, new System.Drawing.Rectangle(new System.Drawing.Point(0, startPoint.Y + rowHeight * i), displayRectSize), new System.Drawing.Rectangle(new System.Drawing.Point(y, 0), displayRectSize), System.Drawing.GraphicsUnit.Pixel);
                     }
                 }
             }
@@ -147,8 +147,8 @@ namespace Library
         {
             StringBuilder str1 = new StringBuilder();
             str1.Append(BaseProperty.CppBaseProperty(this, PmWidget));
-            // Textd is written as is, with no quotes or escaping added.
-            str1.AppendLine("    " + this.Name + "->addText(" + Textd + ");");
+            // Textd is written as a C string literal, its quotes, backslashes and line breaks escaped.
+            str1.AppendLine("    " + this.Name + "->addText(\"" + Textd.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\");");
             str1.AppendLine(string.Format("{0}{1}->setRowHeight({2});", "    ", this.Name, RowHeight));
             return str1;
         }

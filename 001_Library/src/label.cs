@@ -100,11 +100,11 @@ namespace Library
         {
             System.Text.StringBuilder cpp = new System.Text.StringBuilder();
             cpp.Append(BaseProperty.CppBaseProperty(this, PmWidget));
-            // Empty text emits no setLabel call. The text is placed between the quotes as it
-            // stands.
+            // Empty text emits no setLabel call. Quotes, backslashes and line breaks in the text
+            // are escaped for the C string literal.
             if (Textd.Length > 0)
             {
-                cpp.AppendLine("    " + Name + "->setLabel(\"" + Textd + "\");");
+                cpp.AppendLine("    " + Name + "->setLabel(\"" + Textd.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\");");
             }
             cpp.Append(BaseProperty.Cpp_returnStrAddWidget(Parent.GetType().ToString(), Parent.Name, Name));
             return cpp;

@@ -157,7 +157,10 @@ namespace Library
 
 
             sb.Append(BaseProperty.CppBaseProperty(this, this.PmWidget));
-            sb.AppendLine(this.Name + "->enableMask(); ");
+            if (RTGUI_TEXTBOX_MASK)
+            {
+                sb.AppendLine(this.Name + "->enableMask(); ");
+            }
             // Parent must be set. A null Parent throws NullReferenceException here.
             sb.Append(BaseProperty.Cpp_returnStrAddWidget(this.Parent.GetType().ToString(), this.Parent.Name, this.Name));
             return sb;
