@@ -53,9 +53,9 @@ namespace Library.Tests
             p.Controls.Add(b);
 
             Assert.Equal(0, DarkPixels(TestUtil.Snapshot(b)));
-            b.Text = "OK";
+            b.Text = "\"OK\"";
             Assert.True(DarkPixels(TestUtil.Snapshot(b)) > 0);
-            Assert.Contains("button1->setLabel(\"OK\");", b.getCreateCode().ToString());
+            Assert.Contains("button1->setLabel(\"\\\"OK\\\"\");", b.getCreateCode().ToString());
         }
 
         static int DarkPixels(Bitmap bmp)

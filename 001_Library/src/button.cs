@@ -40,10 +40,11 @@ namespace Library
             PmWidget.Align = Align;
             PmWidget.FontSize = (int)font;
             createstr.Append(BaseProperty.CppBaseProperty(this, PmWidget));
-            // Empty text emits no setLabel call.
+            // Empty text emits no setLabel call. Quotes, backslashes and line breaks in the text
+            // are escaped for the C string literal.
             if (this.Text.Length > 0)
             {
-                createstr.AppendLine("    " + this.Name + "->setLabel(\"" + this.Text + "\");");
+                createstr.AppendLine("    " + this.Name + "->setLabel(\"" + this.Text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\");");
             }
             // Parent must be set, or this throws.
             createstr.Append(BaseProperty.Cpp_returnStrAddWidget(this.Parent.GetType().ToString(), this.Parent.Name, this.Name));
