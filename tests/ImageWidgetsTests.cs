@@ -216,5 +216,31 @@ namespace Library.Tests
             b = TestUtil.Snapshot(box);
             Assert.True(!Is(b, 2, 2, Color.Red) && Is(b, 45, 25, Color.Red));
         }
+
+        [Fact]
+        public void NinePatchSlicesKeepTheirPlacesWithUnevenEdgesOrAnOffsetClip()
+        {
+            TestUtil.NewProject();
+            // As above but 12x16, with 2 fixed rows at the top and 9 at the bottom.
+            string png = Picture("bg.9.png", Color.Transparent, 12, 16, bmp =>
+            {
+                for (int x = 0; x < 12; x++)
+                    for (int y = 0; y < 16; y++)
+                    {
+                        bool mx = x >= 4 && x <= 7, my = y >= 3 && y <= 5;
+                        bmp.SetPixel(x, y, x % 11 == 0 || y % 15 == 0 ? (x % 11 == 0 && my || y % 15 == 0 && mx ? Color.Black : Color.Transparent)
+                            : mx && my ? Color.Lime : mx || my ? Color.Blue : Color.Red);
+                    }
+            });
+            // The bottom-left corner is copied from the bottom rows.
+            Assert.True(Is(TestUtil.Snapshot(new imagebox { Size = new Size(100, 60), ImagePath = png }), 2, 55, Color.Red));
+            // Drawn into a clip of 60x40 at (20,10), the right edge stops above the bottom-right corner and the bottom
+            // edge lies along the clip's bottom, with nothing beyond it.
+            var b = new Bitmap(100, 60);
+            using (var g = Graphics.FromImage(b))
+                Dot9Png.Draw9DotPng(Image.FromFile(png), new PaintEventArgs(g, new Rectangle(20, 10, 60, 40)));
+            Assert.True(Is(b, 77, 45, Color.Red) && Is(b, 50, 45, Color.Blue)
+                && Enumerable.Range(0, 60).All(y => b.GetPixel(85, y).A == 0));
+        }
     }
 }

@@ -142,6 +142,7 @@ namespace Library
             Point p4 = new Point(rightRight_Top, bottomRight_Right);
 
             Dot9DotPng(temp, p1, p2, p3, p4);
+            temp.Dispose();
         }
 
 
@@ -172,18 +173,18 @@ namespace Library
                 new Rectangle(BR.X, BR.Y, img.Width - BR.X - 1, img.Height - BR.Y - 1), GraphicsUnit.Pixel);//右下角            
 
             g.DrawImage(img,
-                new Rectangle(drawRect.X, drawRect.Y + TL.Y, TL.X, drawRect.Bottom - TL.Y - (img.Height - BL.Y)),
+                new Rectangle(drawRect.X, drawRect.Y + TL.Y, TL.X, drawRect.Height - TL.Y - (img.Height - BL.Y)),
                 new Rectangle(1, TL.Y, TL.X, img.Height - TL.Y - (img.Height - BL.Y)), GraphicsUnit.Pixel);//左侧
 
-            g.DrawImage(img, new Rectangle(drawRect.X + TL.X, drawRect.Y, drawRect.Right - TL.X - (img.Width - TR.X),
+            g.DrawImage(img, new Rectangle(drawRect.X + TL.X, drawRect.Y, drawRect.Width - TL.X - (img.Width - TR.X),
                 TL.Y), new Rectangle(TL.X, 1, TR.X - TL.X, TL.Y), GraphicsUnit.Pixel);//上
 
             g.DrawImage(img, new Rectangle(drawRect.Right - (img.Width - TR.X), drawRect.Y + TR.Y, 
-                img.Width - TR.X, drawRect.Bottom - TL.Y - (img.Height - BL.Y)), 
+                img.Width - TR.X, drawRect.Height - TL.Y - (img.Height - BL.Y)), 
                 new Rectangle(TR.X, TR.Y, img.Width - TR.X - 1, BR.Y - TR.Y), GraphicsUnit.Pixel);//右侧
 
-            g.DrawImage(img, new Rectangle(drawRect.X + TL.X,drawRect.Y + drawRect.Bottom - (img.Height - BL.Y), 
-                drawRect.Right - TL.X - (img.Width - TR.X), img.Height - BL.Y),
+            g.DrawImage(img, new Rectangle(drawRect.X + TL.X,drawRect.Bottom - (img.Height - BL.Y), 
+                drawRect.Width - TL.X - (img.Width - TR.X), img.Height - BL.Y),
                 new Rectangle(BL.X, BL.Y, BR.X - BL.X, img.Height - BL.Y - 1), GraphicsUnit.Pixel);//下
 
             // The centre source is inset by one pixel from TL and shortened to match, which keeps
@@ -211,7 +212,8 @@ namespace Library
             // Only the file name decides the mode; drawImg itself is not checked for markers.
             if (ImgPath.ToLower().EndsWith(".9.png"))
             {
-                e1.Graphics.DrawImage(SetBgImg(drawImg, ctrl.ClientRectangle), new Point(0, 0));
+                using (Image bg = SetBgImg(drawImg, ctrl.ClientRectangle))
+                    e1.Graphics.DrawImage(bg, new Point(0, 0));
             }
             else
             {
@@ -326,7 +328,7 @@ namespace Library
                 new Rectangle(p2.X + 1, 1, img.Width - p2.X - 2, p1.Y), GraphicsUnit.Pixel);//右上角
 
             g.DrawImage(b, new Rectangle(rect.X + 1, rect.Bottom - (img.Height - p3.Y - 1), p1.X, img.Height - p3.Y),
-                new Rectangle(1, img.Height - p1.Y - 1, p1.X, img.Height - p3.Y - 1), GraphicsUnit.Pixel);//左下角
+                new Rectangle(1, p3.Y + 1, p1.X, img.Height - p3.Y - 1), GraphicsUnit.Pixel);//左下角
 
             g.DrawImage(b,
                 new Rectangle(rect.Width - (img.Width - p2.X), rect.Height - (img.Height - p3.Y),
@@ -334,10 +336,9 @@ namespace Library
                 new Rectangle(p2.X + 1, p3.Y + 1, img.Width - p2.X - 2, img.Height - p3.Y - 2),
                 GraphicsUnit.Pixel);//右下角            
 
-            // The left strip's height is computed from p1.Y alone, which assumes the top and
-            // bottom fixed sections match.
+            // The left strip ends where the bottom-left corner starts.
             g.DrawImage(b,
-                new Rectangle(rect.X + 1, rect.Y + p1.Y, p1.X, rect.Height - (p1.Y - 1) * 2 - 3),
+                new Rectangle(rect.X + 1, rect.Y + p1.Y, p1.X, rect.Height - (img.Height - p3.Y - 1) - p1.Y),
                 new Rectangle(1, p1.Y, p1.X, img.Height - p1.Y - (img.Height - p3.Y)), GraphicsUnit.Pixel);//左侧
 
             g.DrawImage(b, new Rectangle(rect.X + p1.X, rect.Y + 1, rect.Right - p1.X - (img.Width - p2.X) + 1,
@@ -355,6 +356,9 @@ namespace Library
                 rect.Width - (img.Width - p2.X) - p1.X - 1, rect.Height - (img.Height - p3.Y) - p1.Y - 1),
                 new Rectangle(p1.X + 1, p1.Y + 1, p2.X - p1.X, p3.Y - p1.Y), GraphicsUnit.Pixel);//中
 
+            g.Dispose();
+            b.Dispose();
+            tempImg.Dispose();
             return temp;
         }
 
