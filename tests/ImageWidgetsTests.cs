@@ -241,6 +241,13 @@ namespace Library.Tests
                 Dot9Png.Draw9DotPng(Image.FromFile(png), new PaintEventArgs(g, new Rectangle(20, 10, 60, 40)));
             Assert.True(Is(b, 77, 45, Color.Red) && Is(b, 50, 45, Color.Blue)
                 && Enumerable.Range(0, 60).All(y => b.GetPixel(85, y).A == 0));
+            // A RadioBox repainting only a part of itself still lays the picture over all of it.
+            var r = new RadioBox { Size = new Size(100, 60) };
+            r.PmWidget.PathBackImage = png;
+            using (var g = Graphics.FromImage(b))
+                typeof(RadioBox).GetMethod("OnPaintBackground", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(r, new object[] { new PaintEventArgs(g, new Rectangle(50, 20, 20, 20)) });
+            Assert.True(Is(b, 51, 21, Color.Lime));
         }
     }
 }

@@ -152,8 +152,8 @@ namespace Library
         /// </summary>
         private static void Dot9DotPng(Image img,Point TL,Point TR,Point BL,Point BR)
         {
-            // The clip rectangle is used as the target, so a partial repaint lays out all nine
-            // slices inside the invalidated area only.
+            // The clip rectangle is used as the target, so the caller passes the control's client
+            // area: the clip of a partial repaint would hold all nine slices.
             Rectangle drawRect = e.ClipRectangle;//e-控件的作图区域
             Graphics g = e.Graphics;
             // The source starts at 1 to skip the marker row and column on the outer edge.

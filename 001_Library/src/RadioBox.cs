@@ -141,7 +141,7 @@ namespace Library
             // case-insensitively, so "Bg.9.PNG" qualifies.
             if (_widget.backImage != null && _widget.PathBackImage.ToLower().EndsWith(".9.png"))
             {
-                Dot9Png.Draw9DotPng(_widget.backImage, pevent);
+                Dot9Png.Draw9DotPng(_widget.backImage, new PaintEventArgs(pevent.Graphics, ClientRectangle));
             }
         }
         #endregion
