@@ -232,6 +232,7 @@ namespace Library.Tests
             File.Delete(b);
             Assert.Equal(Color.Red.ToArgb(), img.GetPixel(5, 3).ToArgb());
             Assert.Equal(Color.Red.ToArgb(), new Bitmap(ms).GetPixel(5, 3).ToArgb());
+            Assert.Equal(0, AddWidgetStr.SetImageMemory(Picture(dir, "c.png", Color.Red)).Position); // read from its start
         }
 
         [Fact]
@@ -245,6 +246,8 @@ namespace Library.Tests
             Assert.Equal(noMatch, Assert.Throws<Exception>(() => AddWidgetStr.ExtenMatch(bmp)).Message);
             Assert.Equal(noMatch, Assert.Throws<Exception>(() => AddWidgetStr.SetImageMemory(bmp, true)).Message);
             AddWidgetStr.ExtenMatch(Picture(dir, "p.PNG", Color.Red));
+            new Bitmap(6, 4).Save(Path.Combine(dir, "p.jpeg"), ImageFormat.Jpeg);
+            AddWidgetStr.ExtenMatch(Path.Combine(dir, "p.jpeg"));
             Assert.True(AddWidgetStr.SetImageMemory(bmp).Length > 0); // widgets reloading a checked picture skip the checks
         }
 

@@ -54,6 +54,10 @@ namespace Library.Tests
             l.PmWidget.PathBackImage = "";
             Assert.Null(l.BackgroundImage);
             Assert.DoesNotContain("getImage(", l.getCreateCode().ToString());
+            // So does a rooted path to a missing file.
+            l.PmWidget.PathBackImage = png;
+            l.PmWidget.PathBackImage = Path.Combine(dir, "gone.png");
+            Assert.Null(l.BackgroundImage);
         }
 
         [Fact]
@@ -74,6 +78,23 @@ namespace Library.Tests
             Assert.True(right > left, "no text drawn");
             Assert.InRange((left + right) / 2, 57, 63);
             Assert.InRange((top + bottom) / 2, 17, 23);
+        }
+
+        [Fact]
+        public void AmpersandIsDrawnOnce()
+        {
+            TestUtil.NewProject();
+            Func<string, int> inkWidth = t =>
+            {
+                Bitmap bmp = TestUtil.Snapshot(new label { Size = new Size(120, 40), BackColor = Color.White, ForeColor = Color.Black, Textd = t });
+                int left = bmp.Width, right = -1;
+                for (int x = 0; x < bmp.Width; x++)
+                    for (int y = 0; y < bmp.Height; y++)
+                        if (bmp.GetPixel(x, y).R < 128) { left = Math.Min(left, x); right = Math.Max(right, x); }
+                return right - left + 1;
+            };
+            // "&&" shows two ampersands, each as wide as the one "&" shows.
+            Assert.InRange(inkWidth("&&"), 2 * inkWidth("&"), 2 * inkWidth("&") + 3);
         }
 
         [Fact]

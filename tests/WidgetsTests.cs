@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using Xunit;
 
 namespace Library.Tests
@@ -42,6 +44,19 @@ namespace Library.Tests
             Assert.Contains("panel1->hide();", pn.getCreateCode().ToString());
             cd.Enable = true;
             Assert.DoesNotContain("hide()", pn.getCreateCode().ToString());
+        }
+
+        [Fact]
+        public void BackgroundPathBecomesTheResourceNameAndCanBeSetBackAsIs()
+        {
+            string pic = Path.Combine(TestUtil.NewProject(), "bg.png");
+            new Bitmap(8, 8).Save(pic, ImageFormat.Png);
+            var b = new button { Name = "button1", PathBackImage = pic };
+            var g = new groupbox { Name = "groupbox1", PathBackImage = pic };
+            // Restoring the stored values, as a designer does, copies nothing and keeps them.
+            b.PathBackImage = b.PathBackImage;
+            g.PathBackImage = g.PathBackImage;
+            Assert.Equal(new[] { "button1_bgImage.bmp", "groupbox1_bgImage.bmp" }, new[] { b.PathBackImage, g.PathBackImage });
         }
 
         [Fact]

@@ -37,11 +37,12 @@ namespace Library
                 return;
             }
 
+            IComponent comp = null;
             try
             {
                 {
                     // 创建控件
-                    IComponent comp = surfaceHost.CreateComponent(ctrlType);
+                    comp = surfaceHost.CreateComponent(ctrlType);
                     if (comp == null)
                     {
                         return;
@@ -91,8 +92,11 @@ namespace Library
                     ((Control)comp).Parent = parentCtrl;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // A half-created component is taken out of the host again and the error is shown.
+                if (comp != null) surfaceHost.DestroyComponent(comp);
+                ErrorInfo.MessageBox.MsgSysErr(ex.Message);
             }
         }
         #endregion
@@ -325,9 +329,10 @@ namespace Library
         public static bool Ctrl_haveRec(string RecPath)
         {
             if (RecPath == null) return false;
-            // Any path with an extension counts as present without touching the disk. Only
-            // extensionless paths are checked with File.Exists.
-            if (Path.HasExtension(RecPath)) return true;
+            // A bare resource name with an extension (a picture already copied into the project)
+            // counts as present without touching the disk. Rooted and extensionless paths are
+            // checked with File.Exists.
+            if (Path.HasExtension(RecPath) && !Path.IsPathRooted(RecPath)) return true;
             return File.Exists(RecPath);
         }
         /// <summary>
@@ -436,10 +441,11 @@ namespace Library
 
             // The file is copied fully into memory so the stream stays usable after the file
             // handle is closed. The length is cast to int, which caps the file at 2 GB.
-            FileStream filestream = new FileStream(filepath, FileMode.Open);
+            FileStream filestream = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             MemoryStream memoryStream = new MemoryStream((int)filestream.Length);
             filestream.CopyTo(memoryStream);
             filestream.Dispose();
+            memoryStream.Position = 0;
 
             return memoryStream;
         }
@@ -465,11 +471,12 @@ namespace Library
             // bitmap back.
             if (string.IsNullOrEmpty(txt)) return Display(new Bitmap(1, 1), txt, pblcAttr);
             Font font = pblcAttr.getControl().Font;
-            Size size = TextRenderer.MeasureText(Graphics.FromImage(new Bitmap(10, 10)), txt, font, new Size(), TextFormatFlags.NoPadding);
+            Size size;
+            using (Graphics measureG = Graphics.FromImage(new Bitmap(10, 10))) size = TextRenderer.MeasureText(measureG, txt, font, new Size(), TextFormatFlags.NoPadding);
             // The 3 extra pixels give the drawn string room beyond the measured width, which was
             // measured with NoPadding.
             Bitmap bitm = new Bitmap(size.Width + 3, size.Height);
-            Graphics.FromImage(bitm).DrawString(txt, font, Brushes.Black, new Point(0, 0));
+            using (Graphics g = Graphics.FromImage(bitm)) g.DrawString(txt, font, Brushes.Black, new Point(0, 0));
             return Display(bitm, txt, pblcAttr);
         }
 
@@ -509,9 +516,9 @@ namespace Library
             Brush displayBrush;
             Brush fillBrush = Brushes.Transparent;
             graph.FillRectangle(fillBrush, new Rectangle(0, 0, display.Width, display.Height));
-            // The control's BackColor is used only when no image comes back from the background
-            // stream. Otherwise the background stays transparent so the image shows through.
-            Color bgCol = AddWidgetStr.GetImgFrmStream(pblcAttr.MSBgImg) == null ? pblcAttr.getControl().BackColor : Color.Transparent;
+            // The control's BackColor is used only when the background stream is empty. Otherwise
+            // the background stays transparent so the image shows through.
+            Color bgCol = pblcAttr.MSBgImg == null || pblcAttr.MSBgImg.Length == 0 ? pblcAttr.getControl().BackColor : Color.Transparent;
             Color frCol = pblcAttr.getControl().ForeColor;
             // A WheelString control chooses its colour per string, so it overrides ForeColor.
             if (pblcAttr.getControl().GetType().Name.ToUpper().Equals("WHEELSTRING"))
@@ -527,8 +534,10 @@ namespace Library
                     else
                         displayBrush = new SolidBrush(bgCol);
                     graph.FillRectangle(displayBrush, new Rectangle(x * lineWidth + x * spaceWidth, y * lineWidth + y * spaceWidth, lineWidth, lineWidth));
+                    displayBrush.Dispose();
                 }
             }
+            graph.Dispose();
             return display;
         }
 
@@ -717,15 +726,19 @@ namespace Library
                     // A single & would be read as a mnemonic prefix by TextRenderer. Doubling it
                     // keeps the measured width in line with the text.
                     string tempStr = drawStr1 == null ? "" : drawStr1.Replace("&", "&&"); //为了能正常显示&，加&转义
-                    Font font = PmWidget.GetCtrlFont;
-                    font = new Font(font.FontFamily, font.Size, FontStyle.Regular);
+                    Font font;
+                    using (Font ctrlFont = PmWidget.GetCtrlFont) font = new Font(ctrlFont.FontFamily, ctrlFont.Size, FontStyle.Regular);
                     Size size = TextRenderer.MeasureText(tempStr, font); //可以读出空格+文字的长度
                     Bitmap demoImg = new Bitmap(size.Width, size.Height);
                     using (Graphics memoG = Graphics.FromImage(demoImg))
+                    using (SolidBrush brush = new SolidBrush(frCol))
+                    using (StringFormat prefix = new StringFormat { HotkeyPrefix = HotkeyPrefix.Hide })
                     {
                         memoG.TextRenderingHint = TextRenderingHint.AntiAlias;
-                        memoG.DrawString(tempStr, font, new SolidBrush(frCol), new Point(0, 0));
+                        // Drawn with the same prefix rule as the measuring, so "&&" gives one "&".
+                        memoG.DrawString(tempStr, font, brush, new Point(0, 0), prefix);
                     }
+                    font.Dispose();
 
                     //算出实际占用大小，对文字图片进行裁剪
                     int yTop = 0, xLeft = 0, xRight = 0, yBottom = 0;
@@ -821,6 +834,7 @@ namespace Library
                     Rectangle rectDest = new Rectangle(pointf, new Size(locationRight.X - xLeft + 1, locationRight.Y - yTop + 1));
                     //只绘制裁剪后的目标矩形，避免动态增减控件时界面卡顿
                     e.Graphics.DrawImage(demoImg, rectDest, rectToDraw, GraphicsUnit.Pixel);
+                    demoImg.Dispose();
                 }
                 else
                 {
@@ -918,7 +932,7 @@ namespace Library
                         extension = "wmf";
                         break;
                     case "b96b3cae-0728-11d3-9d7b-0000f81ef32e":
-                        extension = "jpg";
+                        extension = "jpg|jpeg";
                         break;
                     case "b96b3caf-0728-11d3-9d7b-0000f81ef32e":
                         extension = "png";
@@ -927,7 +941,7 @@ namespace Library
                         extension = "gif";
                         break;
                     case "b96b3cb1-0728-11d3-9d7b-0000f81ef32e":
-                        extension = "tiff";
+                        extension = "tiff|tif";
                         break;
                     case "b96b3cb2-0728-11d3-9d7b-0000f81ef32e":
                         extension = "exif";
@@ -939,11 +953,11 @@ namespace Library
                         extension = "flashpix";
                         break;
                     case "b96b3cb5-0728-11d3-9d7b-0000f81ef32e":
-                        extension = "icon";
+                        extension = "icon|ico";
                         break;
                 }
                 //比较对文件扩展名判断和对文件实际内容判断，不匹配采取相应后续措施，防止木马
-                if (!file.EndsWith(extension, StringComparison.CurrentCultureIgnoreCase))
+                if (!Array.Exists(extension.Split('|'), ext => file.EndsWith(ext, StringComparison.CurrentCultureIgnoreCase)))
                 {
                     throw new Exception(string.Format(ErrorInfo.AddWidget.StringFileNoMatch, file));
                 }

@@ -96,7 +96,8 @@ namespace Library
                             this.BackgroundImage = backImage = AddWidgetStr.SetImage(_backImagePath);
                         }
                         // haveRes records whether the picture was copied into the resource folder.
-                        // It stays false when AddWidgetStr.Ctrl_haveRec rejects the path.
+                        // It stays false when AddWidgetStr.Ctrl_haveRec rejects the path or the path
+                        // is a bare resource name, which is not copied again.
                         this.haveRes = saveBgResource(_backImagePath);
                     }
                     else
@@ -110,13 +111,13 @@ namespace Library
             public bool saveBgResource(string RecPath)
             {
                 string NewRecPath = RTGUIBase.GlobalSetting.Settings.PictureRecPath();
-                if (!AddWidgetStr.Ctrl_haveRec(RecPath)) { return false; }
+                if (!AddWidgetStr.Ctrl_haveRec(RecPath) || !AddWidgetStr.Ctrl_IsPathRooted(RecPath)) { return false; }
                 // The copy is named from the widget's current Name, for example "btn1_bgImage"
                 // plus the default image extension. Renaming the widget later leaves the file
                 // under the old name. Widgets with the same Name overwrite each other's copy. A
                 // failed copy throws out of the PathBackImage setter.
                 File.Copy(RecPath, Path.Combine(NewRecPath, string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat), true);
-                RecPath = string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat;
+                _backImagePath = string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat;
                 return true;
             }
 
@@ -165,42 +166,44 @@ namespace Library
             private void drowTextOnWidget(ContentAlignment txtAlgn,PaintEventArgs e)
             {
                 Graphics graphics = e.Graphics;
+                SolidBrush brush = new SolidBrush(this.ForeColor);
                 SizeF sizef = graphics.MeasureString(this.Text, this.Font);
                 switch (txtAlgn)
                 {
                     case ContentAlignment.TopLeft:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(0, 0));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(0, 0));
                         break;
                     case ContentAlignment.TopCenter:
                         // The text is centred with a 1-pixel left nudge. A width of 100 and a text
                         // width of 40 give x = 29. The bottom rows use no nudge.
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF((this.Width - sizef.Width) / 2 - 1, 0));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF((this.Width - sizef.Width) / 2 - 1, 0));
                         break;
                     case ContentAlignment.TopRight:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(this.Width - sizef.Width, 0));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(this.Width - sizef.Width, 0));
                         break;
                     case ContentAlignment.MiddleLeft:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(0, (this.Height - sizef.Height) / 2 - 1));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(0, (this.Height - sizef.Height) / 2 - 1));
                         break;
                     case ContentAlignment.MiddleCenter:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF((this.Width - sizef.Width) / 2 - 1, (this.Height - sizef.Height) / 2 - 1));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF((this.Width - sizef.Width) / 2 - 1, (this.Height - sizef.Height) / 2 - 1));
                         break;
                     case ContentAlignment.MiddleRight:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(this.Width - sizef.Width, (this.Height - sizef.Height) / 2 - 1));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(this.Width - sizef.Width, (this.Height - sizef.Height) / 2 - 1));
                         break;
                     case ContentAlignment.BottomLeft:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(0, this.Height - sizef.Height));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(0, this.Height - sizef.Height));
                         break;
                     case ContentAlignment.BottomCenter:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF((this.Width - sizef.Width) / 2 , this.Height - sizef.Height));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF((this.Width - sizef.Width) / 2 , this.Height - sizef.Height));
                         break;
                     case ContentAlignment.BottomRight:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(this.Width - sizef.Width, this.Height - sizef.Height));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(this.Width - sizef.Width, this.Height - sizef.Height));
                         break;
                     default:
-                        graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(0, 0));
+                        graphics.DrawString(this.Text, this.Font, brush, new PointF(0, 0));
                         break;
                 }
+                brush.Dispose();
             }
         #endregion
 
@@ -309,9 +312,9 @@ namespace Library
         public bool saveBgResource()
         {
             string NewRecPath = RTGUIBase.GlobalSetting.Settings.PictureRecPath();
-            // Unlike the Control version, this copies without first asking
-            // AddWidgetStr.Ctrl_haveRec, so any non-empty path is copied and haveRes is always
-            // true on success.
+            // As in the Control version, only a rooted picture that exists is copied; the bare
+            // resource name this returns leaves haveRes false.
+            if (!AddWidgetStr.Ctrl_haveRec(_backImagePath) || !AddWidgetStr.Ctrl_IsPathRooted(_backImagePath)) { return false; }
             File.Copy(_backImagePath, Path.Combine(NewRecPath, string.Format("{0}_bgImage", Name) + RTGUIBase.GlobalSetting.Settings.DefaultImageFormat), true);
             // The stored path is replaced by the bare resource name. After this, PathBackImage
             // returns "name_bgImage" plus the extension rather than the path that was picked.
