@@ -36,7 +36,7 @@ namespace Library
         cardStyle orient = cardStyle.水平;
         int _selectIndex = 0;
         /// <summary>
-        /// When true, each container-type child's PmWidget is marked not visible (see
+        /// When false, each container-type child's PmWidget is marked hidden (Visibled, see
         /// setContainerCtrlVisiblity).
         /// </summary>
         bool _enable = false;
