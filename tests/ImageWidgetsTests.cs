@@ -26,6 +26,19 @@ namespace Library.Tests
             return f;
         }
 
+        /// <summary>A 12 x h nine-patch: a transparent 1 px frame whose black runs mark columns 4..7 and rows top..bottom
+        /// as the stretch area; inside, red corners, blue edges and a green middle.</summary>
+        static string NinePatch(int h, int top, int bottom) => Picture("bg.9.png", Color.Transparent, 12, h, bmp =>
+        {
+            for (int x = 0; x < 12; x++)
+                for (int y = 0; y < h; y++)
+                {
+                    bool mx = x >= 4 && x <= 7, my = y >= top && y <= bottom, fx = x % 11 == 0, fy = y % (h - 1) == 0;
+                    bmp.SetPixel(x, y, fx || fy ? (fx && my || fy && mx ? Color.Black : Color.Transparent)
+                        : mx && my ? Color.Lime : mx || my ? Color.Blue : Color.Red);
+                }
+        });
+
         static Color Res(string name) =>
             new Bitmap(typeof(checkbox).Assembly.GetManifestResourceStream("Library.Properties.Resources." + name + ".png")).GetPixel(0, 0);
 
@@ -189,18 +202,7 @@ namespace Library.Tests
         public void NinePatchPictureIsStretchedOverTheControl()
         {
             TestUtil.NewProject();
-            // 12x12: a transparent 1 px frame whose black runs 4..7 mark the stretch area; inside, red corners,
-            // blue edges and a green middle.
-            string png = Picture("bg.9.png", Color.Transparent, 12, 12, bmp =>
-            {
-                for (int x = 0; x < 12; x++)
-                    for (int y = 0; y < 12; y++)
-                    {
-                        bool mx = x >= 4 && x <= 7, my = y >= 4 && y <= 7;
-                        bmp.SetPixel(x, y, x % 11 == 0 || y % 11 == 0 ? (x % 11 == 0 && my || y % 11 == 0 && mx ? Color.Black : Color.Transparent)
-                            : mx && my ? Color.Lime : mx || my ? Color.Blue : Color.Red);
-                    }
-            });
+            string png = NinePatch(12, 4, 7);
             var box = new imagebox { Size = new Size(100, 60), ImagePath = png };
             Assert.Equal("bg.9.png", box.ImagePath);
             Bitmap b = TestUtil.Snapshot(box);
@@ -221,17 +223,8 @@ namespace Library.Tests
         public void NinePatchSlicesKeepTheirPlacesWithUnevenEdgesOrAnOffsetClip()
         {
             TestUtil.NewProject();
-            // As above but 12x16, with 2 fixed rows at the top and 9 at the bottom.
-            string png = Picture("bg.9.png", Color.Transparent, 12, 16, bmp =>
-            {
-                for (int x = 0; x < 12; x++)
-                    for (int y = 0; y < 16; y++)
-                    {
-                        bool mx = x >= 4 && x <= 7, my = y >= 3 && y <= 5;
-                        bmp.SetPixel(x, y, x % 11 == 0 || y % 15 == 0 ? (x % 11 == 0 && my || y % 15 == 0 && mx ? Color.Black : Color.Transparent)
-                            : mx && my ? Color.Lime : mx || my ? Color.Blue : Color.Red);
-                    }
-            });
+            // 12x16, with 2 fixed rows at the top and 9 at the bottom.
+            string png = NinePatch(16, 3, 5);
             // The bottom-left corner is copied from the bottom rows.
             Assert.True(Is(TestUtil.Snapshot(new imagebox { Size = new Size(100, 60), ImagePath = png }), 2, 55, Color.Red));
             // Drawn into a clip of 60x40 at (20,10), the right edge stops above the bottom-right corner and the bottom
