@@ -311,10 +311,8 @@ namespace Library
                 for (int i = 0; i < ShowNum / 2; i++)
                 {
                     int tempSize = ((ShowNum / 2) - i) * norSize;
-                    //下一个控件大小=原控件大小+((showNum/2)-i)*原控件大小*zoom/100
-                    double nextSize = norSize + (norSize * zoomSize * (ShowNum / 2 - i));
                     // Scale factor is 1 / (1 + zoom/100 * distance). With norSize 120, Zoom 25 and
-                    // distance 2: nextSize = 180 and orpro ≈ 0.667, so a 90 px wide image is drawn
+                    // distance 2: orpro ≈ 0.667, so a 90 px wide image is drawn
                     // 60 px wide, centred 240 * 0.667 = 160 px from the middle.
                     double orpro = 1 / (1 + zoomSize * (ShowNum / 2 - i));
                     Image cImage;
@@ -353,8 +351,6 @@ namespace Library
                 for (int i = ShowNum - 1; i > ShowNum / 2; i--)
                 {
                     int tempSize = (i - ShowNum / 2) * norSize;
-                    //下一个控件大小=原控件大小+(i-showNum/2)*原控件大小*zoom/100
-                    double nextSize = norSize + (norSize * zoomSize * (i - ShowNum / 2));
                     double orpro = 1 / (1 + zoomSize * (i - ShowNum / 2));
                     // The % wraps forward past the last image. With 3 images, selection 0 and
                     // offset 4, this gives index 1.
@@ -409,8 +405,6 @@ namespace Library
                 for (int i = 0; i < ShowNum / 2; i++)
                 {
                     int tempSize = (ShowNum / 2 - i) * norSize;
-                    //下一个控件大小=原控件大小+((showNum/2)-i)*原控件大小*zoom/100
-                    double nextSize = norSize + (norSize * zoomSize * (ShowNum / 2 - i));
                     double orpro = 1 / (1 + zoomSize * (ShowNum / 2 - i));
                     Image cImage;
                     if ((_selectNum - (ShowNum / 2 - i)) >= 0)
@@ -440,8 +434,6 @@ namespace Library
                 for (int i = ShowNum - 1; i > ShowNum / 2; i--)
                 {
                     int tempSize = (i - ShowNum / 2) * norSize;
-                    //下一个控件大小=原控件大小+(i-showNum/2)*原控件大小*zoom/100
-                    double nextSize = norSize + (norSize * zoomSize * (i - ShowNum / 2));
                     double orpro = 1 / (1 + zoomSize * (i - ShowNum / 2));
                     Image cImage = aa[(_selectNum + i - ShowNum / 2) % aa.Count];
                     Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * orpro), (int)(cImage.Height * orpro)));
