@@ -42,7 +42,7 @@ namespace Library
                 bool isSingle = gb2312.GetByteCount(ch.ToString()) != 2;
                 int start = info.DataOffset + GetGB2312FontOffset(ch.ToString(), info.Height);
                 List<byte> glyph = new List<byte>(new ArraySegment<byte>(fonts, start, isSingle ? halfBytes : fullBytes));
-                DrawFontAsColumnScanWholeAngle(pt, bitm, glyph, fontSize, pblcAttr, drawstr, isSingle);
+                DrawGlyphByRowScan(pt, bitm, glyph, fontSize, pblcAttr, drawstr, isSingle);
                 pt.X += isSingle ? halfWidth : info.Width;
             }
             return bitm;

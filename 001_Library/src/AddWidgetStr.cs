@@ -251,40 +251,40 @@ namespace Library
         public static ContentAlignment Ctrl_returnTextAlign(RTGUI_ALIGN AlignType)
         {
             // Values not listed here map to TopLeft.
-            ContentAlignment TestAlign = ContentAlignment.TopLeft;
+            ContentAlignment textAlign = ContentAlignment.TopLeft;
             switch (AlignType)
             {
                 case RTGUI_ALIGN.TopCenter:     /* 水平居中 */
-                    TestAlign = ContentAlignment.TopCenter;
+                    textAlign = ContentAlignment.TopCenter;
                     break;
                 case RTGUI_ALIGN.TopLeft:             /* 对齐到左上角 */
-                    TestAlign = ContentAlignment.TopLeft;
+                    textAlign = ContentAlignment.TopLeft;
                     break;
                 case RTGUI_ALIGN.TopRight:             /* 对齐到右上角 */
-                    TestAlign = ContentAlignment.TopRight;
+                    textAlign = ContentAlignment.TopRight;
                     break;
                 case RTGUI_ALIGN.MiddleCenter:                /* 居中 */
-                    TestAlign = ContentAlignment.MiddleCenter;
+                    textAlign = ContentAlignment.MiddleCenter;
                     break;
                 case RTGUI_ALIGN.MiddleLeft:       /* 垂直居中 */
-                    TestAlign = ContentAlignment.MiddleLeft;
+                    textAlign = ContentAlignment.MiddleLeft;
                     break;
                 case RTGUI_ALIGN.MiddleRight:        /* 右中 */
-                    TestAlign = ContentAlignment.MiddleRight;
+                    textAlign = ContentAlignment.MiddleRight;
                     break;
                 case RTGUI_ALIGN.BottomCenter:                /* 对齐到底部 */
-                    TestAlign = ContentAlignment.BottomCenter;
+                    textAlign = ContentAlignment.BottomCenter;
                     break;
                 case RTGUI_ALIGN.BottomLeft:   /* 对齐到左边，垂直方向底部对齐 */
-                    TestAlign = ContentAlignment.BottomLeft;
+                    textAlign = ContentAlignment.BottomLeft;
                     break;
                 case RTGUI_ALIGN.BottomRight:  /* 对齐到右边，垂直方向底部对齐 */
-                    TestAlign = ContentAlignment.BottomRight;
+                    textAlign = ContentAlignment.BottomRight;
                     break;
                 default:
                     break;
             }
-            return TestAlign;
+            return textAlign;
         }
 
         /// <summary>
@@ -490,7 +490,7 @@ namespace Library
             int count = 0;
             for (i = 0; i < str.Length; i++)
             {
-                if (str[i] >= (char)0x4E00 && str[i] <= (char)0x9FCB)
+                if (str[i] >= 0x4E00 && str[i] <= 0x9FCB)
                 {
                     count++;
                 }
@@ -514,8 +514,7 @@ namespace Library
             Bitmap display = new Bitmap(bmp.Width * (lineWidth + spaceWidth), bmp.Height * (lineWidth + spaceWidth));
             Graphics graph = Graphics.FromImage(display);
             Brush displayBrush;
-            Brush fillBrush = Brushes.Transparent;
-            graph.FillRectangle(fillBrush, new Rectangle(0, 0, display.Width, display.Height));
+            graph.FillRectangle(Brushes.Transparent, new Rectangle(0, 0, display.Width, display.Height));
             // The control's BackColor is used only when the background stream is empty. Otherwise
             // the background stays transparent so the image shows through.
             Color bgCol = pblcAttr.MSBgImg == null || pblcAttr.MSBgImg.Length == 0 ? pblcAttr.getControl().BackColor : Color.Transparent;
@@ -543,53 +542,53 @@ namespace Library
 
         private static int FNTOFFSET;
         /// <summary>
-        /// Returns the byte offset of one character's glyph in a bitmap font table. i is the bytes
+        /// Returns the byte offset of one character's glyph in a bitmap font table. fullBytes is the bytes
         /// per full-width glyph, with each row rounded up to whole bytes. For font_size 16 that is
         /// (16+7)/8*16 = 32.
         /// </summary>
         public static int GetGB2312FontOffset(string utf8_char, int font_size)
         {
-            int i = (font_size + 7) / 8 * font_size;//自动按字节取余
-            byte[] m_qhwm = System.Text.Encoding.GetEncoding("UTF-8").GetBytes(utf8_char);
+            int fullBytes = (font_size + 7) / 8 * font_size;//自动按字节取余
+            byte[] gbBytes = System.Text.Encoding.GetEncoding("UTF-8").GetBytes(utf8_char);
             //把UTF8编码转化为GB2312编码
-            m_qhwm = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("UTF-8"), System.Text.Encoding.GetEncoding("GB2312"), m_qhwm);
-            int offset1 = 0, offset = 0;
+            gbBytes = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("UTF-8"), System.Text.Encoding.GetEncoding("GB2312"), gbBytes);
+            int rowOffset = 0, offset = 0;
             // A two-byte GB2312 result is indexed by row and cell, each counted from 161 and 94
             // cells per row. Bytes 176,161 at size 16 give (176-161)*94*32 + 0 = 45120.
-            if (m_qhwm.Length == 2)//GB2312编码中的双字节编码为两位
+            if (gbBytes.Length == 2)//GB2312编码中的双字节编码为两位
             {
                 //拆分区位并合并偏移
-                offset1 = (m_qhwm[0] - 161) * 94 * i;
-                offset = (m_qhwm[1] - 161) * i;
+                rowOffset = (gbBytes[0] - 161) * 94 * fullBytes;
+                offset = (gbBytes[1] - 161) * fullBytes;
             }
             else
             {
-                // Single-byte characters use half-width glyphs after FNTOFFSET. At size 16, h =
+                // Single-byte characters use half-width glyphs after FNTOFFSET. At size 16, halfBytes =
                 // (8+7)/8*16 = 16, so byte 65 lands at FNTOFFSET + 1040.
-                int h = (font_size / 2 + 7) / 8 * font_size;//自动按字节取余
-                offset = FNTOFFSET + m_qhwm[0] * h;
+                int halfBytes = (font_size / 2 + 7) / 8 * font_size;//自动按字节取余
+                offset = FNTOFFSET + gbBytes[0] * halfBytes;
             }
-            return offset1 + offset;
+            return rowOffset + offset;
         }
 
         //按行逐位扫描点阵数据-------不管正负极性，只按是否绘制对待！
-        private static void DrawFontAsColumnScanWholeAngle(Point pt, Bitmap graph, List<byte> list, Size fontSize, rtgui_PmWidget pblcAttr, string drawstr, bool isSingle)
+        private static void DrawGlyphByRowScan(Point pt, Bitmap bitmap, List<byte> glyph, Size fontSize, rtgui_PmWidget pblcAttr, string drawstr, bool isSingle)
         {
             Color drawColor;
-            int tmpBit;
+            int mask;
             // A width of 12 gives Math.Ceiling(12/8) = 2 bytes per row.
-            int groupNum = (int)Math.Ceiling((decimal)fontSize.Width / 8);
+            int bytesPerRow = (int)Math.Ceiling((decimal)fontSize.Width / 8);
 
             int drawScanWidth = fontSize.Width;//取整后的扫描宽度
             // Half-width glyphs are half as wide, padded to whole bytes. At width 12, (6+7)/8 = 1
             // byte and a scan width of 8.
             if (isSingle)
             {
-                groupNum = (fontSize.Width / 2 + 7) / 8;
+                bytesPerRow = (fontSize.Width / 2 + 7) / 8;
                 drawScanWidth = (fontSize.Width / 2 + 7) / 8 * 8;
             }
 
-            List<byte>.Enumerator enumer = list.GetEnumerator();
+            List<byte>.Enumerator enumer = glyph.GetEnumerator();
             enumer.MoveNext();
             byte enumerByte = enumer.Current;
             Color frCol = pblcAttr.getControl().ForeColor;
@@ -599,14 +598,14 @@ namespace Library
             }
             for (int i = 0; i < fontSize.Height; i++)
             {
-                for (int j = 0; j < groupNum; j++)
+                for (int j = 0; j < bytesPerRow; j++)
                 {
-                    tmpBit = 0x80;
+                    mask = 0x80;
                     for (int k = 0; k < 8; k++)
                     {
-                        drawColor = (enumerByte & tmpBit) == tmpBit ? frCol : Color.Transparent;
-                        graph.SetPixel(pt.X, pt.Y, drawColor);
-                        tmpBit = tmpBit >> 1;
+                        drawColor = (enumerByte & mask) == mask ? frCol : Color.Transparent;
+                        bitmap.SetPixel(pt.X, pt.Y, drawColor);
+                        mask = mask >> 1;
                         pt.X += 1;
                         // This stops mid-byte once the scan width is reached, so padding bits in
                         // the last byte are not drawn.
@@ -631,21 +630,20 @@ namespace Library
         public static bool HaveTraditionalChinese(string str)
         {
             bool haveTraditional = false;
-            string qhwm2 = str;
-            for (int seg = 0; seg < qhwm2.Length; seg++)
+            for (int i = 0; i < str.Length; i++)
             {
-                char qq = qhwm2[seg];
-                byte[] u2312 = System.Text.Encoding.GetEncoding("UTF-8").GetBytes(qq + "");
+                char ch = str[i];
+                byte[] gbBytes = System.Text.Encoding.GetEncoding("UTF-8").GetBytes(ch + "");
                 //把UTF8编码转化为GB2312编码
-                u2312 = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("UTF-8"), System.Text.Encoding.GetEncoding("GB2312"), u2312);
-                int offset1 = 0, offset = 0;
-                if (u2312.Length == 2)//GB2312编码中的双字节编码为两位
+                gbBytes = System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding("UTF-8"), System.Text.Encoding.GetEncoding("GB2312"), gbBytes);
+                int rowOffset = 0, cellOffset = 0;
+                if (gbBytes.Length == 2)//GB2312编码中的双字节编码为两位
                 {
                     //拆分区位并合并偏移
-                    offset1 = (u2312[0] - 161) * 94;
-                    offset = (u2312[1] - 161);
+                    rowOffset = (gbBytes[0] - 161) * 94;
+                    cellOffset = (gbBytes[1] - 161);
                 }
-                if (offset1 + offset < 0)
+                if (rowOffset + cellOffset < 0)
                 {
                     haveTraditional = true;
                     break;
@@ -711,21 +709,21 @@ namespace Library
         /// <param name="e"></param>
         /// <param name="PmWidget"></param>
         /// <param name="siz"></param>
-        /// <param name="drawStr1"></param>
+        /// <param name="drawStr"></param>
         /// <param name="frCol"></param>
         public static void DrowTextOnWidget(PaintEventArgs e, rtgui_PmWidget PmWidget,
-            Size siz, string drawStr1, Color frCol)
+            Size siz, string drawStr, Color frCol)
         {
             try
             {
                 Graphics g = e.Graphics;
-                Point pointf = new Point(0, 0);
-                string tmepStr = PmWidget.font.ToLower();
-                if (tmepStr.EndsWith(".ttf") || "点阵" == tmepStr)
+                Point drawPoint = new Point(0, 0);
+                string fontName = PmWidget.font.ToLower();
+                if (fontName.EndsWith(".ttf") || "点阵" == fontName)
                 {
                     // A single & would be read as a mnemonic prefix by TextRenderer. Doubling it
                     // keeps the measured width in line with the text.
-                    string tempStr = drawStr1 == null ? "" : drawStr1.Replace("&", "&&"); //为了能正常显示&，加&转义
+                    string tempStr = drawStr == null ? "" : drawStr.Replace("&", "&&"); //为了能正常显示&，加&转义
                     Font font;
                     using (Font ctrlFont = PmWidget.GetCtrlFont) font = new Font(ctrlFont.FontFamily, ctrlFont.Size, FontStyle.Regular);
                     Size size = TextRenderer.MeasureText(tempStr, font); //可以读出空格+文字的长度
@@ -780,58 +778,58 @@ namespace Library
                         if (flag) { break; }
                     }
 
-                    Point locationRight = new Point(xRight, yBottom);
+                    Point bottomRight = new Point(xRight, yBottom);
                     Rectangle rectToDraw = new Rectangle(new Point(xLeft, yTop),
-                        new Size(locationRight.X - xLeft + 1, locationRight.Y - yTop + 1));
+                        new Size(bottomRight.X - xLeft + 1, bottomRight.Y - yTop + 1));
                     size = rectToDraw.Size;
                     TextFormatFlags thisFlags = TextFormatFlags.NoPadding;
                     switch (PmWidget.Align)
                     {
                         case RTGUI_ALIGN.TopLeft:      /* 左上 */
-                            pointf = new Point(0, 0);
+                            drawPoint = new Point(0, 0);
                             thisFlags |= TextFormatFlags.Default;
                             break;
                         case RTGUI_ALIGN.TopCenter://横向居中，纵向上边
                             // The position is computed from the cropped size. A 100-pixel-wide
                             // control with 40 pixels of text gives x = 30. Text wider than the
                             // control gives a negative offset and is clipped on both sides.
-                            pointf = new Point((siz.Width - size.Width) / 2, 0);
+                            drawPoint = new Point((siz.Width - size.Width) / 2, 0);
                             thisFlags |= TextFormatFlags.HorizontalCenter;
                             break;
                         case RTGUI_ALIGN.TopRight://横向右边，纵向上边
-                            pointf = new Point((siz.Width - size.Width), 0);
+                            drawPoint = new Point((siz.Width - size.Width), 0);
                             thisFlags |= TextFormatFlags.Right;
                             break;
                         case RTGUI_ALIGN.MiddleLeft:    /* 垂直居中 */
-                            pointf = new Point(0, (siz.Height - size.Height) / 2);
+                            drawPoint = new Point(0, (siz.Height - size.Height) / 2);
                             thisFlags |= TextFormatFlags.VerticalCenter;
                             break;
                         case RTGUI_ALIGN.MiddleCenter://横向垂直居中
-                            pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height) / 2);
+                            drawPoint = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height) / 2);
                             thisFlags |= TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter;
                             break;
                         case RTGUI_ALIGN.MiddleRight://横向右边，纵向垂直居中
-                            pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height) / 2);
+                            drawPoint = new Point((siz.Width - size.Width), (siz.Height - size.Height) / 2);
                             thisFlags |= TextFormatFlags.Right | TextFormatFlags.VerticalCenter;
                             break;
                         case RTGUI_ALIGN.BottomLeft:    /* 左下 */
-                            pointf = new Point(0, (siz.Height - size.Height));
+                            drawPoint = new Point(0, (siz.Height - size.Height));
                             thisFlags |= TextFormatFlags.Bottom;
                             break;
                         case RTGUI_ALIGN.BottomCenter://纵向下边，横向居中
-                            pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height));
+                            drawPoint = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height));
                             thisFlags |= TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter;
                             break;
                         case RTGUI_ALIGN.BottomRight://纵向底部，横向右边
-                            pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height));
+                            drawPoint = new Point((siz.Width - size.Width), (siz.Height - size.Height));
                             thisFlags |= TextFormatFlags.Bottom | TextFormatFlags.Right;
                             break;
                         default:
-                            pointf = new Point(0, 0);
+                            drawPoint = new Point(0, 0);
                             thisFlags |= TextFormatFlags.Default;
                             break;
                     }
-                    Rectangle rectDest = new Rectangle(pointf, new Size(locationRight.X - xLeft + 1, locationRight.Y - yTop + 1));
+                    Rectangle rectDest = new Rectangle(drawPoint, new Size(bottomRight.X - xLeft + 1, bottomRight.Y - yTop + 1));
                     //只绘制裁剪后的目标矩形，避免动态增减控件时界面卡顿
                     e.Graphics.DrawImage(demoImg, rectDest, rectToDraw, GraphicsUnit.Pixel);
                     demoImg.Dispose();
@@ -839,45 +837,44 @@ namespace Library
                 else
                 {
                     //点阵字体
-                    Bitmap bitm = SetFntByStream(drawStr1 == null ? "" : drawStr1, PmWidget);
+                    Bitmap bitm = SetFntByStream(drawStr == null ? "" : drawStr, PmWidget);
                     // Nothing is drawn when the bitmap-font path returns no image.
                     if (bitm == null) return;
                     Size size = bitm.Size;
                     switch (PmWidget.Align)
                     {
                         case RTGUI_ALIGN.TopLeft:      /* 左上 */
-                            pointf = new Point(0, 0);
+                            drawPoint = new Point(0, 0);
                             break;
                         case RTGUI_ALIGN.TopCenter:      //横向居中，纵向上边
-                            pointf = new Point((siz.Width - size.Width) / 2, 0);
+                            drawPoint = new Point((siz.Width - size.Width) / 2, 0);
                             break;
                         case RTGUI_ALIGN.TopRight://横向右边，纵向上边
-                            pointf = new Point((siz.Width - size.Width), 0);
+                            drawPoint = new Point((siz.Width - size.Width), 0);
                             break;
                         case RTGUI_ALIGN.MiddleLeft:    /* 垂直居中 */
-                            pointf = new Point(0, (siz.Height - size.Height) / 2);
+                            drawPoint = new Point(0, (siz.Height - size.Height) / 2);
                             break;
                         case RTGUI_ALIGN.MiddleCenter://横向垂直居中
-                            pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height) / 2);
+                            drawPoint = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height) / 2);
                             break;
                         case RTGUI_ALIGN.MiddleRight://横向右边，纵向垂直居中
-                            pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height) / 2);
+                            drawPoint = new Point((siz.Width - size.Width), (siz.Height - size.Height) / 2);
                             break;
                         case RTGUI_ALIGN.BottomLeft:    /* 左下 */
-                            pointf = new Point(0, (siz.Height - size.Height));
+                            drawPoint = new Point(0, (siz.Height - size.Height));
                             break;
                         case RTGUI_ALIGN.BottomCenter://纵向下边，横向居中
-                            pointf = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height));
+                            drawPoint = new Point((siz.Width - size.Width) / 2, (siz.Height - size.Height));
                             break;
                         case RTGUI_ALIGN.BottomRight://纵向底部，横向右边
-                            pointf = new Point((siz.Width - size.Width), (siz.Height - size.Height));
+                            drawPoint = new Point((siz.Width - size.Width), (siz.Height - size.Height));
                             break;
                         default:
-                            pointf = new Point(0, 0);
+                            drawPoint = new Point(0, 0);
                             break;
                     }
-                    Rectangle rct = new Rectangle(pointf, bitm.Size);
-                    g.DrawImage(bitm, rct);
+                    g.DrawImage(bitm, new Rectangle(drawPoint, bitm.Size));
                 }
             }
             catch (Exception ex)
@@ -890,21 +887,20 @@ namespace Library
         /// <summary>
         /// 组件中间位置
         /// </summary>
-        /// <param name="cc"></param>
+        /// <param name="ctrl"></param>
         /// <param name="size"></param>
-        public static void DesignSurfaceCenter(Control cc, Size size)
+        public static void DesignSurfaceCenter(Control ctrl, Size size)
         {
-            if (cc == null) return;
-            PropertyDescriptor pr = TypeDescriptor.GetProperties(cc)["Location"];
-            if (pr != null)
+            if (ctrl == null) return;
+            PropertyDescriptor locationProp = TypeDescriptor.GetProperties(ctrl)["Location"];
+            if (locationProp != null)
             {
                 // Location is assigned both directly and through the descriptor so that the
                 // control and the designer agree. The result centres the control. A 50-wide
                 // control in a 200-wide area sits at x = 75.
-                Point ButtonLocation = (Point)pr.GetValue(cc);
-                ButtonLocation = new Point((size.Width - cc.Width) / 2, (size.Height - cc.Height) / 2);
-                cc.Location = ButtonLocation;
-                pr.SetValue(cc, ButtonLocation);
+                Point location = new Point((size.Width - ctrl.Width) / 2, (size.Height - ctrl.Height) / 2);
+                ctrl.Location = location;
+                locationProp.SetValue(ctrl, location);
             }
         }
 
@@ -916,8 +912,7 @@ namespace Library
             {
                 string extension = string.Empty;
                 //根据MIME和扩展名对应关系用switch语句做判断
-                Guid imgFormat = img.RawFormat.Guid;
-                switch (imgFormat.ToString())
+                switch (img.RawFormat.Guid.ToString())
                 {
                     case "b96b3caa-0728-11d3-9d7b-0000f81ef32e":
                         extension = "memorybmp";

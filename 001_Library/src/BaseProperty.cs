@@ -37,7 +37,7 @@ namespace Library
             // An unlisted control type gives an empty string, and the output then reads "= new
             // ();".
             string type = FormatCtrlType(ctrl.GetType().Name);//得到控件类型的字符串
-            sb.Append(Environment.NewLine + "    " +"/* " + CtrlName + " Create */" + Environment.NewLine);
+            sb.Append(Environment.NewLine + Cpp_Indent +"/* " + CtrlName + " Create */" + Environment.NewLine);
             sb.AppendLine(Cpp_Indent + CtrlName + " = new " + type + "();");
             if (Cpp_ParentIsPage(ctrl))//是否只有一个父亲 = = page
             {
@@ -48,18 +48,18 @@ namespace Library
                 // Each ancestor between the control and its page or custompanel adds its Location,
                 // and -15 is applied once per axis. A control at (10,10) inside a panel at (20,30)
                 // on a page gives Rect(15,25,...).
-                int scroType_x = -15, scroType_y = -15;
+                int offsetX = -15, offsetY = -15;
                 Control tempCtrl = ctrl;
                 // Requires a page or custompanel somewhere up the parent chain; without one,
                 // Parent eventually becomes null and the loop throws.
                 while (tempCtrl.GetType() != typeof(page) && tempCtrl.GetType() != typeof(custompanel))
                 {
                     tempCtrl = tempCtrl.Parent;
-                    scroType_x += tempCtrl.Location.X;
-                    scroType_y += tempCtrl.Location.Y;
+                    offsetX += tempCtrl.Location.X;
+                    offsetY += tempCtrl.Location.Y;
 
                 }
-                tempStr = string.Format("{0}->setRect(Rect({1},{2},{3},{4}));", CtrlName, scroType_x + address_x, scroType_y + address_y, width, height);
+                tempStr = string.Format("{0}->setRect(Rect({1},{2},{3},{4}));", CtrlName, offsetX + address_x, offsetY + address_y, width, height);
 
             }
             sb.Append(Cpp_Indent + tempStr + Environment.NewLine);
@@ -103,12 +103,12 @@ namespace Library
         /// <summary>
         /// // 将字符串转换为要生成代码的标准格式
         /// </summary>
-        /// <param name="ctrlTp">形式 rtgui.XXX</param>
+        /// <param name="typeName">形式 rtgui.XXX</param>
         /// <returns></returns>
-        private static string FormatCtrlType(string ctrlTp)
+        private static string FormatCtrlType(string typeName)
         {
             string ret = string.Empty;
-            switch (ctrlTp.ToLower())
+            switch (typeName.ToLower())
             {
                 case ("label"):
                     ret = "Label";
