@@ -19,8 +19,8 @@ namespace Library
             e = eCtrl;
 
             // Marker offsets in pixels; any edge with no opaque run leaves its pair at zero.
-            int leftTop_Left=0, rightTop_Right=0, topLeft_Left=0, topRight_Right=0, bottomLeft_Left=0,
-                bottomRight_Right=0, rightLeft_Top=0, rightRight_Top=0;
+            int topStartX=0, topEndX=0, leftStartY=0, rightStartY=0, leftEndY=0,
+                rightEndY=0, bottomStartX=0, bottomEndX=0;
 
             // GetPixel needs a Bitmap, so the image is copied once at its own size before the
             // edges are scanned.
@@ -34,16 +34,15 @@ namespace Library
             {
                 Color pix = temp.GetPixel(0, i);
 
-                // The alpha is compared as text, so only exactly 255 starts a run and exactly 0
-                // ends it.
-                if (pix.A.ToString().Equals("255") && !start)
+                // Only an alpha of exactly 255 starts a run and exactly 0 ends it.
+                if (pix.A == 255 && !start)
                 {
-                    topLeft_Left = i;
+                    leftStartY = i;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    bottomLeft_Left = i - 1;
+                    leftEndY = i - 1;
                     start = false;
                 }
 
@@ -56,56 +55,56 @@ namespace Library
             {
                 Color pix = temp.GetPixel(img.Width - 1, i);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    topRight_Right = i;
+                    rightStartY = i;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    bottomRight_Right = i - 1;
+                    rightEndY = i - 1;
                     start = false;
                 }
 
             }
 
 
-            // The top edge gives the horizontal run, so leftTop_Left and rightTop_Right are x
+            // The top edge gives the horizontal run, so topStartX and topEndX are x
             // positions.
             start = false;
             for (int i = 0; i < img.Width; i++)
             {
                 Color pix = temp.GetPixel(i, 0);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    leftTop_Left = i;
+                    topStartX = i;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    rightTop_Right = i - 1;
+                    topEndX = i - 1;
                     start = false;
                 }
 
             }
 
 
-            // The bottom edge gives a second horizontal run, so rightLeft_Top and rightRight_Top
-            // are x positions despite their names.
+            // The bottom edge gives a second horizontal run, so bottomStartX and bottomEndX
+            // are x positions.
             start = false;
             for (int i = 0; i < img.Width; i++)
             {
                 Color pix = temp.GetPixel(i, img.Height - 1);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    rightLeft_Top = i;
+                    bottomStartX = i;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    rightRight_Top = i - 1;
+                    bottomEndX = i - 1;
                     start = false;
                 }
 
@@ -114,32 +113,32 @@ namespace Library
             // Each pair of opposite edges is forced to the smaller of its two values, so both
             // sides of the image use one slice line. For example, a top run starting at 6 and a
             // bottom run starting at 4 both become 4.
-            if (leftTop_Left > rightLeft_Top)
-                leftTop_Left = rightLeft_Top;
+            if (topStartX > bottomStartX)
+                topStartX = bottomStartX;
             else
-                rightLeft_Top = leftTop_Left;
+                bottomStartX = topStartX;
 
-            if (topLeft_Left > topRight_Right) 
-                topLeft_Left = topRight_Right;
+            if (leftStartY > rightStartY) 
+                leftStartY = rightStartY;
             else
-                topRight_Right = topLeft_Left;
+                rightStartY = leftStartY;
 
-            if (bottomLeft_Left > bottomRight_Right)
-                bottomLeft_Left = bottomRight_Right;
+            if (leftEndY > rightEndY)
+                leftEndY = rightEndY;
             else
-                bottomRight_Right = bottomLeft_Left;
+                rightEndY = leftEndY;
 
-            if (rightTop_Right > rightRight_Top)
-                rightTop_Right = rightRight_Top;
+            if (topEndX > bottomEndX)
+                topEndX = bottomEndX;
             else
-                rightRight_Top = rightTop_Right;
+                bottomEndX = topEndX;
 
             // Each point is an x from the top or bottom edge and a y from the left or right edge,
             // and the four feed Dot9DotPng as its TL, TR, BL and BR.
-            Point p1 = new Point(leftTop_Left, topLeft_Left);
-            Point p2 = new Point(rightTop_Right, topRight_Right);
-            Point p3 = new Point(rightLeft_Top, bottomLeft_Left);
-            Point p4 = new Point(rightRight_Top, bottomRight_Right);
+            Point p1 = new Point(topStartX, leftStartY);
+            Point p2 = new Point(topEndX, rightStartY);
+            Point p3 = new Point(bottomStartX, leftEndY);
+            Point p4 = new Point(bottomEndX, rightEndY);
 
             Dot9DotPng(temp, p1, p2, p3, p4);
             temp.Dispose();
@@ -229,13 +228,13 @@ namespace Library
         /// </summary>
         public static Image SetBgImg(Image img,Rectangle rect)
         {
-            Bitmap b = new Bitmap(img);
-            Bitmap temp = new Bitmap(rect.Width, rect.Height);
-            Graphics g = Graphics.FromImage(temp);
+            Bitmap source = new Bitmap(img);
+            Bitmap result = new Bitmap(rect.Width, rect.Height);
+            Graphics g = Graphics.FromImage(result);
             // Every offset here is recorded as the scan index minus one, which is one less than in
             // Draw9DotPng. The run start is the last transparent pixel before the markers.
-            int leftTop_Left = 0, rightTop_Right = 0, topLeft_Left = 0, topRight_Right = 0, bottomLeft_Left = 0,
-                bottomRight_Right = 0, rightLeft_Top = 0, rightRight_Top = 0;
+            int topStartX = 0, topEndX = 0, leftStartY = 0, rightStartY = 0, leftEndY = 0,
+                rightEndY = 0, bottomStartX = 0, bottomEndX = 0;
 
             Bitmap tempImg = new Bitmap(img, img.Size);
 
@@ -244,14 +243,14 @@ namespace Library
             {
                 Color pix = tempImg.GetPixel(0, i);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    topLeft_Left = i - 1;
+                    leftStartY = i - 1;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    bottomLeft_Left = i - 1;
+                    leftEndY = i - 1;
                     start = false;
                 }
 
@@ -263,14 +262,14 @@ namespace Library
             {
                 Color pix = tempImg.GetPixel(img.Width - 1, i);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    topRight_Right = i - 1;
+                    rightStartY = i - 1;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    bottomRight_Right = i - 1;
+                    rightEndY = i - 1;
                     start = false;
                 }
 
@@ -282,14 +281,14 @@ namespace Library
             {
                 Color pix = tempImg.GetPixel(i, 0);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    leftTop_Left = i - 1;
+                    topStartX = i - 1;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    rightTop_Right = i - 1;
+                    topEndX = i - 1;
                     start = false;
                 }
 
@@ -301,14 +300,14 @@ namespace Library
             {
                 Color pix = tempImg.GetPixel(i, img.Height - 1);
 
-                if (pix.A.ToString().Equals("255") && !start)
+                if (pix.A == 255 && !start)
                 {
-                    rightLeft_Top = i - 1;
+                    bottomStartX = i - 1;
                     start = true;
                 }
-                else if (pix.A.ToString().Equals("0") && start)
+                else if (pix.A == 0 && start)
                 {
-                    rightRight_Top = i - 1;
+                    bottomEndX = i - 1;
                     start = false;
                 }
 
@@ -316,50 +315,50 @@ namespace Library
 
             // Only three points are built, and the right and bottom slices take their sizes from
             // p2 and p3. Opposite edges are not reconciled here as they are in Draw9DotPng.
-            Point p1 = new Point(leftTop_Left, topLeft_Left);
-            Point p2 = new Point(rightTop_Right, topRight_Right);
-            Point p3 = new Point(rightLeft_Top, bottomLeft_Left);
+            Point p1 = new Point(topStartX, leftStartY);
+            Point p2 = new Point(topEndX, rightStartY);
+            Point p3 = new Point(bottomStartX, leftEndY);
 
             // The corner source starts at rect.X and rect.Y, so a rect that does not start at the
             // origin shifts which part of the image is copied.
-            g.DrawImage(b, new Rectangle(0, 0, p1.X, p1.Y), new Rectangle(rect.X, rect.Y, p1.X, p1.Y), GraphicsUnit.Pixel);//左上角
+            g.DrawImage(source, new Rectangle(0, 0, p1.X, p1.Y), new Rectangle(rect.X, rect.Y, p1.X, p1.Y), GraphicsUnit.Pixel);//左上角
 
-            g.DrawImage(b, new Rectangle(rect.Right - (img.Width - p2.X - 1), rect.Y + 1, img.Width - p2.X - 2, p1.Y),
+            g.DrawImage(source, new Rectangle(rect.Right - (img.Width - p2.X - 1), rect.Y + 1, img.Width - p2.X - 2, p1.Y),
                 new Rectangle(p2.X + 1, 1, img.Width - p2.X - 2, p1.Y), GraphicsUnit.Pixel);//右上角
 
-            g.DrawImage(b, new Rectangle(rect.X + 1, rect.Bottom - (img.Height - p3.Y - 1), p1.X, img.Height - p3.Y),
+            g.DrawImage(source, new Rectangle(rect.X + 1, rect.Bottom - (img.Height - p3.Y - 1), p1.X, img.Height - p3.Y),
                 new Rectangle(1, p3.Y + 1, p1.X, img.Height - p3.Y - 1), GraphicsUnit.Pixel);//左下角
 
-            g.DrawImage(b,
+            g.DrawImage(source,
                 new Rectangle(rect.Width - (img.Width - p2.X), rect.Height - (img.Height - p3.Y),
                 img.Width - p2.X - 1, img.Height - p3.Y),
                 new Rectangle(p2.X + 1, p3.Y + 1, img.Width - p2.X - 2, img.Height - p3.Y - 2),
                 GraphicsUnit.Pixel);//右下角            
 
             // The left strip ends where the bottom-left corner starts.
-            g.DrawImage(b,
+            g.DrawImage(source,
                 new Rectangle(rect.X + 1, rect.Y + p1.Y, p1.X, rect.Height - (img.Height - p3.Y - 1) - p1.Y),
                 new Rectangle(1, p1.Y, p1.X, img.Height - p1.Y - (img.Height - p3.Y)), GraphicsUnit.Pixel);//左侧
 
-            g.DrawImage(b, new Rectangle(rect.X + p1.X, rect.Y + 1, rect.Right - p1.X - (img.Width - p2.X) + 1,
+            g.DrawImage(source, new Rectangle(rect.X + p1.X, rect.Y + 1, rect.Right - p1.X - (img.Width - p2.X) + 1,
                 p1.Y), new Rectangle(p1.X, 1, p2.X - p1.X, p1.Y), GraphicsUnit.Pixel);//上
 
-            g.DrawImage(b, new Rectangle(rect.Width - (img.Width - p2.X), rect.Y + p1.Y + 1,
+            g.DrawImage(source, new Rectangle(rect.Width - (img.Width - p2.X), rect.Y + p1.Y + 1,
                 img.Width - p2.X - 1, rect.Height - (img.Height - (p3.Y - p1.Y)) - 1),
                 new Rectangle(p2.X + 1, p1.Y + 1, img.Width - p2.X - 2, p3.Y - p1.Y), GraphicsUnit.Pixel);//右侧
 
-            g.DrawImage(b, new Rectangle(rect.X + p1.X + 1, rect.Y + rect.Height - (img.Height - p3.Y),
+            g.DrawImage(source, new Rectangle(rect.X + p1.X + 1, rect.Y + rect.Height - (img.Height - p3.Y),
                 rect.Width - (img.Width - p2.X) - p1.X - 1, img.Height - p3.Y),
                 new Rectangle(p1.X + 1, p3.Y, p2.X - p1.X, img.Height - p3.Y - 1), GraphicsUnit.Pixel);//下
 
-            g.DrawImage(b, new Rectangle(rect.X + p1.X + 1, rect.Y + p1.Y + 1,
+            g.DrawImage(source, new Rectangle(rect.X + p1.X + 1, rect.Y + p1.Y + 1,
                 rect.Width - (img.Width - p2.X) - p1.X - 1, rect.Height - (img.Height - p3.Y) - p1.Y - 1),
                 new Rectangle(p1.X + 1, p1.Y + 1, p2.X - p1.X, p3.Y - p1.Y), GraphicsUnit.Pixel);//中
 
             g.Dispose();
-            b.Dispose();
+            source.Dispose();
             tempImg.Dispose();
-            return temp;
+            return result;
         }
 
 

@@ -41,18 +41,18 @@ namespace Library
         {
             try
             {
-                byte[] b;
+                byte[] data;
                 //判断类型
                 if (hdcPath is string)
                 {
                     FileStream fs = new FileStream((string)hdcPath, FileMode.Open);
-                    b = FileStreamToByte(fs);
+                    data = FileStreamToByte(fs);
                     fs.Close();
                     fs.Dispose();
                 }
                 else if (hdcPath is MemoryStream)
                 {
-                    b = (hdcPath as MemoryStream).ToArray();
+                    data = (hdcPath as MemoryStream).ToArray();
                 }
                 else
                 {
@@ -61,28 +61,27 @@ namespace Library
 
                 // The first 20 bytes are read as the Hdc_heard struct; a file shorter than 20
                 // bytes makes the copy throw and go to the fallback.
-                byte[] hdcHeard = b.Skip(0).Take(20).ToArray(); //文件头的信息
-                Hdc_heard t = new Hdc_heard();
-                t = (Hdc_heard)BytesToStruct(hdcHeard, t.GetType());
+                byte[] headerBytes = data.Take(20).ToArray(); //文件头的信息
+                Hdc_heard header = (Hdc_heard)BytesToStruct(headerBytes, typeof(Hdc_heard));
 
                 //准备byte[]
-                Bitmap yy = new Bitmap(t.width, t.height);
-                Rectangle rect = new Rectangle(0, 0, yy.Width, yy.Height);
-                BitmapData bmpData = yy.LockBits(rect, ImageLockMode.ReadWrite, yy.PixelFormat);
+                Bitmap bitmap = new Bitmap(header.width, header.height);
+                Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
+                BitmapData bmpData = bitmap.LockBits(rect, ImageLockMode.ReadWrite, bitmap.PixelFormat);
                 IntPtr ptr = bmpData.Scan0;
                 // Sized at 4 bytes per pixel for the default 32bpp ARGB bitmap. The same size is
                 // passed as maxout so the native decoder stays inside this buffer.
-                byte[] rgbValues = new byte[t.width * t.height * 4];
+                byte[] rgbValues = new byte[header.width * header.height * 4];
 
                 //获取后面的buffer字段
-                byte[] sutBuffer = b.Skip(20).Take(b.Length - 20).ToArray();
-                int nn = fastlz_decompress_xx(sutBuffer,
-                            sutBuffer.Length, rgbValues, t.width * t.height * 4);
+                byte[] compressed = data.Skip(20).ToArray();
+                int decodedLength = fastlz_decompress_xx(compressed,
+                            compressed.Length, rgbValues, header.width * header.height * 4);
 
                 //解压图片
-                Marshal.Copy(rgbValues, 0, ptr, nn);
-                yy.UnlockBits(bmpData);
-                return yy;
+                Marshal.Copy(rgbValues, 0, ptr, decodedLength);
+                bitmap.UnlockBits(bmpData);
+                return bitmap;
             }
             catch (Exception)
             {
@@ -98,16 +97,16 @@ namespace Library
             binaryReader.BaseStream.Seek(0, SeekOrigin.Begin);
             return binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
         }
-        private static Object BytesToStruct(byte[] bytes, Type strcutType)
+        private static Object BytesToStruct(byte[] bytes, Type structType)
         {
             // Copies exactly the marshalled size of the struct, so bytes must be at least that
             // long. The unmanaged buffer is always freed in the finally block.
-            int size = Marshal.SizeOf(strcutType);
+            int size = Marshal.SizeOf(structType);
             IntPtr buffer = Marshal.AllocHGlobal(size);
             try
             {
                 Marshal.Copy(bytes, 0, buffer, size);
-                return Marshal.PtrToStructure(buffer, strcutType);
+                return Marshal.PtrToStructure(buffer, structType);
             }
             finally
             {

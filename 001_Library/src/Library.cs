@@ -223,7 +223,7 @@ namespace Library
                 fun = "setBackground(getImage(\"" + PmWidget.PathBackImage.Substring(PmWidget.PathBackImage.IndexOf("\\") + 1) + "\"));";
                 sb.Append("    " + fun + Environment.NewLine);
             }
-            else if (int.Parse(this.BackColor.A.ToString()) == 0)
+            else if (this.BackColor.A == 0)
             {
                 sb.Append(AddWidgetStr.Cpp_setTransparentBackgroundByBackColor(this.Name, Path.GetFileName(this.PmWidget.PathBackImage)));
             }
@@ -235,8 +235,8 @@ namespace Library
                 // BkColor must hold four comma-separated integers in A,R,G,B order. For example,
                 // "255, 0, 128, 255" gives alpha 255, red 0, green 128 and blue 255. Fewer parts,
                 // or parts that are not numbers, throw.
-                string[] strs = PmWidget.BkColor.Replace(" ", "").Split(new char[] { ',' });
-                Color c = Color.FromArgb(int.Parse(strs[0]), int.Parse(strs[1]), int.Parse(strs[2]), int.Parse(strs[3]));
+                string[] argbParts = PmWidget.BkColor.Replace(" ", "").Split(new char[] { ',' });
+                Color c = Color.FromArgb(int.Parse(argbParts[0]), int.Parse(argbParts[1]), int.Parse(argbParts[2]), int.Parse(argbParts[3]));
                 sb.AppendLine("    setBackground(" + BaseProperty.Cpp_RTGUI_ARGB(c) + "); ");
             }
             #endregion
@@ -356,8 +356,7 @@ namespace Library
         }
         private bool IsMatch(string value)
         {
-            Regex r = new Regex("^[a-zA-Z]+$");
-            return r.IsMatch(value);
+            return new Regex("^[a-zA-Z]+$").IsMatch(value);
         }
         #endregion
 

@@ -52,16 +52,16 @@ namespace RTGUIBase
             return size;
         }
 
-        public static object BytesToStruct(byte[] bytes, Type strcutType)
+        public static object BytesToStruct(byte[] bytes, Type structType)
         {
-            int size = Marshal.SizeOf(strcutType);
+            int size = Marshal.SizeOf(structType);
             IntPtr buffer = Marshal.AllocHGlobal(size);
             try
             {
                 // The struct is read from the last size bytes of the array. An array shorter than
                 // the struct gives a negative start index and throws.
                 Marshal.Copy(bytes, bytes.Length - size, buffer, size);
-                return Marshal.PtrToStructure(buffer, strcutType);
+                return Marshal.PtrToStructure(buffer, structType);
             }
             finally
             {
