@@ -130,25 +130,24 @@ namespace Library
                 if (cbmplist.Count == 2)
                 {
                     //解决Dictionary<String, Image>的dic无法转化为Dictionary<String, System.IO.MemoryStream>的dic问题
-                    Dictionary<String, MemoryStream> dt = new Dictionary<string, MemoryStream>();
+                    Dictionary<String, MemoryStream> streams = new Dictionary<string, MemoryStream>();
                     if (cbmplist[0] is Dictionary<String, System.Drawing.Image>)
                     {
                         if (((Dictionary<String, System.Drawing.Image>)cbmplist[0]).Count > 0)
                         {
-                            dt = new Dictionary<string, MemoryStream>();
-                            foreach (KeyValuePair<String, System.Drawing.Image> a in ((Dictionary<String, System.Drawing.Image>)cbmplist[0]))
+                            foreach (KeyValuePair<String, System.Drawing.Image> pair in ((Dictionary<String, System.Drawing.Image>)cbmplist[0]))
                             {
                                 MemoryStream ms = new MemoryStream();
                                 // Re-encodes each image in its own RawFormat so the bytes can be
                                 // decoded again later by GetImgFrmStream.
-                                a.Value.Save(ms, a.Value.RawFormat);
-                                dt.Add(a.Key, ms);
+                                pair.Value.Save(ms, pair.Value.RawFormat);
+                                streams.Add(pair.Key, ms);
                             }
                         }
                     }
                     if (cbmplist[0] is Dictionary<String, System.Drawing.Image>)
                     {
-                        BmpListc = dt;
+                        BmpListc = streams;
                         // The converted stream dictionary replaces entry 0, so the cast in
                         // GetSortControls finds the type it expects.
                         cbmplist.RemoveAt(0);
@@ -259,15 +258,15 @@ namespace Library
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            int maxheigth = 0;
-            int hig = 0;
-            int dt = 0;
-            Dictionary<int, Image> aa = GetSortControls();
-            int _selectNum = selNum;
+            int maxHeight = 0;
+            int totalSize = 0;
+            int center = 0;
+            Dictionary<int, Image> images = GetSortControls();
+            int selectedIndex = selNum;
 
             // With no images, or with Zoom 0, nothing is painted at all, not even the foreground
             // overlay.
-            if (aa.Count == 0 || Zoom == 0) { foreach (Image img in aa.Values) img.Dispose(); return; }
+            if (images.Count == 0 || Zoom == 0) { foreach (Image img in images.Values) img.Dispose(); return; }
 
             if (Orient == RTGUI_ORIENTATION.水平)
             {
@@ -277,17 +276,17 @@ namespace Library
                 this.HorizontalScroll.Value = 0;
                 this.VerticalScroll.Value = 0;
 
-                foreach (KeyValuePair<int, Image> _cvs in aa)
+                foreach (KeyValuePair<int, Image> entry in images)
                 {
-                    Image ctrl = _cvs.Value;
-                    if (ctrl.Height > maxheigth)
-                        maxheigth = ctrl.Height;
+                    Image image = entry.Value;
+                    if (image.Height > maxHeight)
+                        maxHeight = image.Height;
 
-                    hig += ctrl.Height;
+                    totalSize += image.Height;
                 }
                 // The scroll bar is shown once the summed height of all images reaches the control
                 // height.
-                if (this.Height > hig)
+                if (this.Height > totalSize)
                 {
                     this.VerticalScroll.Visible = false;//不显示垂直滚动条
                     this.VerticalScroll.Enabled = false;//不显示垂直滚动条
@@ -301,47 +300,47 @@ namespace Library
                 Point ThisPoint;
                 Point NextPoint;
 
-                dt = this.Width / 2 - 1;
-                ThisPoint = new Point(dt, ((this.Height - maxheigth) / 2) - 1);
-                NextPoint = new Point(dt, ((this.Height - maxheigth) / 2) - 1);
+                center = this.Width / 2 - 1;
+                ThisPoint = new Point(center, ((this.Height - maxHeight) / 2) - 1);
+                NextPoint = new Point(center, ((this.Height - maxHeight) / 2) - 1);
 
                 // Converts the percentage to a fraction, for example 25 becomes 0.25.
-                double zoomSize = double.Parse(Zoom.ToString()) / 100;
+                double zoomSize = Zoom / 100.0;
                 //绘制选中项左边图片
                 for (int i = 0; i < ShowNum / 2; i++)
                 {
-                    int tempSize = ((ShowNum / 2) - i) * norSize;
+                    int pixelOffset = ((ShowNum / 2) - i) * norSize;
                     // Scale factor is 1 / (1 + zoom/100 * distance). With norSize 120, Zoom 25 and
-                    // distance 2: orpro ≈ 0.667, so a 90 px wide image is drawn
+                    // distance 2: scale ≈ 0.667, so a 90 px wide image is drawn
                     // 60 px wide, centred 240 * 0.667 = 160 px from the middle.
-                    double orpro = 1 / (1 + zoomSize * (ShowNum / 2 - i));
+                    double scale = 1 / (1 + zoomSize * (ShowNum / 2 - i));
                     Image cImage;
-                    if ((_selectNum - (ShowNum / 2 - i)) >= 0)
+                    if ((selectedIndex - (ShowNum / 2 - i)) >= 0)
                     {
-                        cImage = aa[_selectNum - (ShowNum / 2 - i)];
+                        cImage = images[selectedIndex - (ShowNum / 2 - i)];
                     }
                     else
                     {
-                        // A negative offset that is an exact multiple of aa.Count, such as -3 with
-                        // 3 images, has remainder 0. Adding aa.Count would then give aa.Count,
+                        // A negative offset that is an exact multiple of images.Count, such as -3 with
+                        // 3 images, has remainder 0. Adding images.Count would then give images.Count,
                         // which is past the last key, so index 0 is taken directly.
-                        if ((_selectNum - (ShowNum / 2 - i)) % aa.Count == 0)
+                        if ((selectedIndex - (ShowNum / 2 - i)) % images.Count == 0)
                         {
-                            cImage = aa[0];
+                            cImage = images[0];
                         }
                         else
                         {
-                            // C# % keeps the sign of the dividend, so adding aa.Count wraps a
+                            // C# % keeps the sign of the dividend, so adding images.Count wraps a
                             // negative offset back into range. With 3 images and offset -1 this
                             // gives 3 + (-1 % 3) = 2, the last image.
-                            cImage = aa[aa.Count + ((_selectNum - (ShowNum / 2) + i) % aa.Count)];
+                            cImage = images[images.Count + ((selectedIndex - (ShowNum / 2) + i) % images.Count)];
                         }
                     }
-                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * orpro), (int)(cImage.Height * orpro)));
+                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * scale), (int)(cImage.Height * scale)));
 
-                    // Places the centre of the scaled bitmap tempSize * orpro to the left of the
+                    // Places the centre of the scaled bitmap pixelOffset * scale to the left of the
                     // control's middle.
-                    NextPoint.X = this.Width / 2 - ((int)(tempSize * orpro) + cBitmap.Width / 2);
+                    NextPoint.X = this.Width / 2 - ((int)(pixelOffset * scale) + cBitmap.Width / 2);
                     NextPoint = new Point(NextPoint.X, ((this.Height - cBitmap.Height) / 2) - 1);
                     DrawImageByDot9Png(cBitmap, e, NextPoint);
                     cBitmap.Dispose();
@@ -350,14 +349,14 @@ namespace Library
                 //绘制选中项右边图片
                 for (int i = ShowNum - 1; i > ShowNum / 2; i--)
                 {
-                    int tempSize = (i - ShowNum / 2) * norSize;
-                    double orpro = 1 / (1 + zoomSize * (i - ShowNum / 2));
+                    int pixelOffset = (i - ShowNum / 2) * norSize;
+                    double scale = 1 / (1 + zoomSize * (i - ShowNum / 2));
                     // The % wraps forward past the last image. With 3 images, selection 0 and
                     // offset 4, this gives index 1.
-                    Image cImage = aa[(_selectNum + i - ShowNum / 2) % aa.Count];
-                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * orpro), (int)(cImage.Height * orpro)));
+                    Image cImage = images[(selectedIndex + i - ShowNum / 2) % images.Count];
+                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * scale), (int)(cImage.Height * scale)));
 
-                    ThisPoint.X = this.Width / 2 + ((int)(tempSize * orpro) - cBitmap.Width / 2);
+                    ThisPoint.X = this.Width / 2 + ((int)(pixelOffset * scale) - cBitmap.Width / 2);
                     ThisPoint = new Point(ThisPoint.X, ((this.Height - cBitmap.Height) / 2) - 1);
                     DrawImageByDot9Png(cBitmap, e, ThisPoint);
                     cBitmap.Dispose();
@@ -365,8 +364,8 @@ namespace Library
 
                 // The selected image is drawn at full size. Its top edge is placed as if it were
                 // the tallest image, while the neighbours are centred by their own scaled height.
-                ThisPoint = new Point(((this.Width - aa[_selectNum].Width) / 2) - 1, ((this.Height - maxheigth) / 2) - 1);
-                DrawImageByDot9Png(aa[_selectNum], e, ThisPoint);
+                ThisPoint = new Point(((this.Width - images[selectedIndex].Width) / 2) - 1, ((this.Height - maxHeight) / 2) - 1);
+                DrawImageByDot9Png(images[selectedIndex], e, ThisPoint);
             }
             else
             {
@@ -376,17 +375,17 @@ namespace Library
                 this.VerticalScroll.Value = 0;
                 this.HorizontalScroll.Value = 0;
 
-                foreach (KeyValuePair<int, Image> _cvs in aa)
+                foreach (KeyValuePair<int, Image> entry in images)
                 {
-                    Image ctrl = _cvs.Value;
-                    if (ctrl.Height > maxheigth)
-                        maxheigth = ctrl.Height;
+                    Image image = entry.Value;
+                    if (image.Height > maxHeight)
+                        maxHeight = image.Height;
 
-                    hig += ctrl.Width;
+                    totalSize += image.Width;
                 }
                 // The horizontal scroll bar is shown once the summed width of all images reaches
                 // the control width.
-                if (this.Width > hig)
+                if (this.Width > totalSize)
                 {
                     this.HorizontalScroll.Visible = false;//不显示水平滚动条
                     this.HorizontalScroll.Enabled = false;//不显示水平滚动条
@@ -397,34 +396,34 @@ namespace Library
                     this.HorizontalScroll.Enabled = true;
                 }
 
-                dt = this.Height / 2;
-                Point ThisPoint = new Point(((this.Width - maxheigth) / 2) - 1, dt);
-                Point NextPoint = new Point(((this.Width - maxheigth) / 2) - 1, dt);
-                double zoomSize = double.Parse(Zoom.ToString()) / 100;
+                center = this.Height / 2;
+                Point ThisPoint = new Point(((this.Width - maxHeight) / 2) - 1, center);
+                Point NextPoint = new Point(((this.Width - maxHeight) / 2) - 1, center);
+                double zoomSize = Zoom / 100.0;
                 //绘制选中项图片上边的图片
                 for (int i = 0; i < ShowNum / 2; i++)
                 {
-                    int tempSize = (ShowNum / 2 - i) * norSize;
-                    double orpro = 1 / (1 + zoomSize * (ShowNum / 2 - i));
+                    int pixelOffset = (ShowNum / 2 - i) * norSize;
+                    double scale = 1 / (1 + zoomSize * (ShowNum / 2 - i));
                     Image cImage;
-                    if ((_selectNum - (ShowNum / 2 - i)) >= 0)
+                    if ((selectedIndex - (ShowNum / 2 - i)) >= 0)
                     {
-                        cImage = aa[_selectNum - (ShowNum / 2 - i)];
+                        cImage = images[selectedIndex - (ShowNum / 2 - i)];
                     }
                     else
                     {
-                        if ((_selectNum - (ShowNum / 2 - i)) % aa.Count == 0)
+                        if ((selectedIndex - (ShowNum / 2 - i)) % images.Count == 0)
                         {
-                            cImage = aa[0];
+                            cImage = images[0];
                         }
                         else
                         {
-                            cImage = aa[aa.Count + ((_selectNum - (ShowNum / 2) + i) % aa.Count)];
+                            cImage = images[images.Count + ((selectedIndex - (ShowNum / 2) + i) % images.Count)];
                         }
                     }
-                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * orpro), (int)(cImage.Height * orpro)));
+                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * scale), (int)(cImage.Height * scale)));
 
-                    NextPoint.Y = this.Height / 2 - ((int)(tempSize * orpro) + cBitmap.Height / 2);
+                    NextPoint.Y = this.Height / 2 - ((int)(pixelOffset * scale) + cBitmap.Height / 2);
                     NextPoint = new Point(((this.Width - cBitmap.Width) / 2) - 1, NextPoint.Y);
                     DrawImageByDot9Png(cBitmap, e, NextPoint);
                     cBitmap.Dispose();
@@ -433,31 +432,31 @@ namespace Library
                 //绘制选中项图片下边的图片
                 for (int i = ShowNum - 1; i > ShowNum / 2; i--)
                 {
-                    int tempSize = (i - ShowNum / 2) * norSize;
-                    double orpro = 1 / (1 + zoomSize * (i - ShowNum / 2));
-                    Image cImage = aa[(_selectNum + i - ShowNum / 2) % aa.Count];
-                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * orpro), (int)(cImage.Height * orpro)));
+                    int pixelOffset = (i - ShowNum / 2) * norSize;
+                    double scale = 1 / (1 + zoomSize * (i - ShowNum / 2));
+                    Image cImage = images[(selectedIndex + i - ShowNum / 2) % images.Count];
+                    Bitmap cBitmap = new Bitmap(cImage, new System.Drawing.Size((int)(cImage.Width * scale), (int)(cImage.Height * scale)));
 
-                    ThisPoint.Y = this.Height / 2 + ((int)(tempSize * orpro) - cBitmap.Height / 2);
+                    ThisPoint.Y = this.Height / 2 + ((int)(pixelOffset * scale) - cBitmap.Height / 2);
                     ThisPoint = new Point(((this.Width - cBitmap.Width) / 2) - 1, ThisPoint.Y);
                     DrawImageByDot9Png(cBitmap, e, ThisPoint);
                     cBitmap.Dispose();
                 }
-                ThisPoint = new Point(((this.Width - aa[_selectNum].Width) / 2) - 1, ((this.Height - aa[_selectNum].Height) / 2) - 1);
-                DrawImageByDot9Png(aa[_selectNum], e, ThisPoint);
+                ThisPoint = new Point(((this.Width - images[selectedIndex].Width) / 2) - 1, ((this.Height - images[selectedIndex].Height) / 2) - 1);
+                DrawImageByDot9Png(images[selectedIndex], e, ThisPoint);
             }
 
             // The overlay is drawn last, centred in the control and above every carousel image.
             if (ForeImg.Length > 0)
             {
 
-                Image pimage = AddWidgetStr.GetImgFrmStream(ForeImg);
-                System.Drawing.Point LocationPoint = new System.Drawing.Point((this.Width - pimage.Width) / 2, (this.Height - pimage.Height) / 2);
-                Dot9Png.DrawImgWithImgFormat(e, pimage, ForeImagePath, LocationPoint, this);
-                pimage.Dispose();
+                Image foreImage = AddWidgetStr.GetImgFrmStream(ForeImg);
+                System.Drawing.Point LocationPoint = new System.Drawing.Point((this.Width - foreImage.Width) / 2, (this.Height - foreImage.Height) / 2);
+                Dot9Png.DrawImgWithImgFormat(e, foreImage, ForeImagePath, LocationPoint, this);
+                foreImage.Dispose();
             }
             // The images are decoded again on every paint, so each paint releases its own.
-            foreach (Image img in aa.Values)
+            foreach (Image img in images.Values)
             {
                 img.Dispose();
             }
@@ -477,7 +476,6 @@ namespace Library
         private Dictionary<int, Image> GetSortControls()
         {
             Dictionary<int, Image> dict = new Dictionary<int, Image>();
-            ArrayList maps = new ArrayList();
             if (cbmplist.Count > 0)
             {
                 // Going through the BmpListc setter resets the selection to 0 if it no longer fits
@@ -486,9 +484,8 @@ namespace Library
                 SList = new string[BmpListc.Count];
                 foreach (KeyValuePair<String, MemoryStream> entry in BmpListc)
                 {
-                    SList[dict.Count] = entry.Key.ToString();
+                    SList[dict.Count] = entry.Key;
                     dict.Add(dict.Count, AddWidgetStr.GetImgFrmStream(entry.Value));
-                    maps.Add(entry.Value);
                 }
             }
             return dict;
@@ -502,14 +499,13 @@ namespace Library
         {
             StringBuilder sbSetCode = new StringBuilder();
             sbSetCode.Append(BaseProperty.CppBaseProperty(this, PmWidget));
-            var upAlign = string.Format("{0}->setDirection(CarouselImage::{1});", Name,
-          Orient == RTGUI_ORIENTATION.水平 ? "HORIZONTAL" : "VERTICAL");
-            sbSetCode.AppendLine("    " + upAlign + "");
+            sbSetCode.AppendLine("    " + string.Format("{0}->setDirection(CarouselImage::{1});", Name,
+          Orient == RTGUI_ORIENTATION.水平 ? "HORIZONTAL" : "VERTICAL"));
             sbSetCode.AppendLine("    " + Name + "->setForeImage(getImage(" + BaseProperty.Cpp_ImgPathOrNULL(ForeImagePath) + "));");
-            var StrList = BmpListc.GetEnumerator();
-            while (StrList.MoveNext())
+            var entries = BmpListc.GetEnumerator();
+            while (entries.MoveNext())
             {
-                sbSetCode.AppendLine("    " + Name + "->addImage(getImage(\"" + StrList.Current.Key + "\"));");
+                sbSetCode.AppendLine("    " + Name + "->addImage(getImage(\"" + entries.Current.Key + "\"));");
             }
             sbSetCode.AppendLine(string.Format("{0}{1}->setShowItems({2});", "    ", Name, ShowNum));
             sbSetCode.AppendLine(string.Format("{0}{1}->zoom({2});", "    ", Name, Zoom));

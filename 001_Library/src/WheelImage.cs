@@ -308,7 +308,6 @@ namespace Library
             IsAdded = false;
 
             Graphics g = e.Graphics;
-            Rectangle r = new Rectangle(0, 0, this.Width, this.Height);
             base.OnPaint(e);
             int visibleItemHeight = 0;
             int itemsHeight = 0;
@@ -319,7 +318,6 @@ namespace Library
             // With no images only the border is drawn; the foreground overlay is skipped as well.
             if (sortItems.Count == 0) return;
 
-            Rectangle p = new Rectangle(new Point(0, 0), this.Size);
             if (Orient == RTGUI_ORIENTATION.水平)
             {
                 //隐藏水平滚动条
@@ -330,15 +328,15 @@ namespace Library
                 this.HorizontalScroll.Value = 0;
                 this.VerticalScroll.Value = 0;
 
-                foreach (KeyValuePair<int, Image> testItem in sortItems)
+                foreach (KeyValuePair<int, Image> entry in sortItems)
                 {
                     //计算控件集合的总的显示高度
-                    if (testItem.Value.Height > visibleItemHeight)
+                    if (entry.Value.Height > visibleItemHeight)
                     {
-                        visibleItemHeight = testItem.Value.Height;
+                        visibleItemHeight = entry.Value.Height;
                     }
                     //计算控件集合的总的高度
-                    itemsHeight = itemsHeight + testItem.Value.Height;
+                    itemsHeight = itemsHeight + entry.Value.Height;
                 }
 
                 //决定是否显示垂直滚动条
@@ -356,13 +354,12 @@ namespace Library
                 startPos = (this.Width - sortItems[_selNum].Width) / 2 - 1;//恒定的左侧XX
                 Point ptRight = new Point(startPos, (this.Height - visibleItemHeight) / 2);//右侧点
                 Point ptLeft = new Point(startPos, (this.Height - visibleItemHeight) / 2);
-                Point ptForward = new Point(this.Width / 2, this.Height / 2);
-                int region = 0;//左右移动的图片数目
+                int sideCount = 0;//左右移动的图片数目
                 Image mImg = null;
-                region = (_showNum - 1) / 2;
+                sideCount = (_showNum - 1) / 2;
                 // Draws the farthest neighbours first so nearer ones paint over them. The selected
                 // image is drawn last, after both sides, so it is always on top.
-                for (int i = region; i > 0; i--)
+                for (int i = sideCount; i > 0; i--)
                 {
                     int tempPoint = GetHImgPoint(i, ptRight.X, true);
                     // Wraps forward past the end, e.g. selNum 4, i 2, Count 5 gives index 1. When
@@ -370,7 +367,7 @@ namespace Library
                     mImg = sortItems[(_selNum + i) % sortItems.Count];
                     g.DrawImage(mImg, new Rectangle(new Point(tempPoint, (this.Height - mImg.Height) / 2), mImg.Size));
                 }
-                for (int i = region; i > 0; i--)
+                for (int i = sideCount; i > 0; i--)
                 {
                     int tempPoint = GetHImgPoint(i, ptLeft.X, false);
                     // C# % keeps the sign of the dividend, so stepping left from a low selection
@@ -400,15 +397,15 @@ namespace Library
                 this.VerticalScroll.Enabled = false;
                 this.VerticalScroll.Value = 0;
                 this.HorizontalScroll.Value = 0;
-                foreach (KeyValuePair<int, Image> testItem in sortItems)
+                foreach (KeyValuePair<int, Image> entry in sortItems)
                 {
                     //计算控件集合的总的显示高度
-                    if (testItem.Value.Width > visibleItemHeight)
+                    if (entry.Value.Width > visibleItemHeight)
                     {
-                        visibleItemHeight = testItem.Value.Width;
+                        visibleItemHeight = entry.Value.Width;
                     }
                     //计算控件集合的总的高度
-                    itemsHeight = itemsHeight + testItem.Value.Width;
+                    itemsHeight = itemsHeight + entry.Value.Width;
                 }
 
                 //决定是否显示水平滚动条
@@ -425,19 +422,18 @@ namespace Library
 
                 startPos = (this.Height - sortItems[_selNum].Height) / 2;
 
-                Point ptForward = new Point((this.Width - visibleItemHeight) / 2, startPos);
                 Point ptRight = new Point((this.Width - visibleItemHeight) / 2, startPos);
                 Point ptLeft = new Point((this.Width - visibleItemHeight) / 2, startPos);
                 Image mImg = null;
-                int num = 0;
-                num = (_showNum - 1) / 2;
-                for (int i = num; i > 0; i--)
+                int sideCount = 0;
+                sideCount = (_showNum - 1) / 2;
+                for (int i = sideCount; i > 0; i--)
                 {
                     int tempPoint = GetVImgPoint(i, ptRight.Y, true);
                     mImg = sortItems[(_selNum + i) % sortItems.Count];
                     g.DrawImage(mImg, new Rectangle(new Point((this.Width - mImg.Width) / 2, tempPoint), mImg.Size));
                 }
-                for (int i = num; i > 0; i--)
+                for (int i = sideCount; i > 0; i--)
                 {
                     int tempPoint = GetVImgPoint(i, ptLeft.Y, false);
                     if ((_selNum - i) % sortItems.Count >= 0)
@@ -564,35 +560,31 @@ namespace Library
         private Dictionary<int, Image> GetSortControls()
         {
             //记录排序后的控件信息
-            Dictionary<int, Image> d1 = new Dictionary<int, Image>();
+            Dictionary<int, Image> images = new Dictionary<int, Image>();
             //逐个遍历 控件集合
-            ArrayList d2 = new ArrayList();
             int j = 0;
             foreach (KeyValuePair<string, AnimData> item in items)
             {
-                d1.Add(j, AddWidgetStr.GetImgFrmStream(item.Value.ImgMemory));
-                d2.Add(item.Value);
+                images.Add(j, AddWidgetStr.GetImgFrmStream(item.Value.ImgMemory));
                 j++;
             }
-            return d1;
+            return images;
         }
         #region 代码生成
         public StringBuilder getCreateCode()
         {
             StringBuilder ret = new StringBuilder();
-            string line = string.Empty;
 
             ret.Append(BaseProperty.CppBaseProperty(this, PmWidget));
 
-            line = string.Format("{0}->setDirection(WheelImage::{1});", this.Name, (Orient == RTGUI_ORIENTATION.水平 ? "HORIZONTAL" : "VERTICAL"));
-            ret.AppendLine("    " + line);
+            ret.AppendLine("    " + string.Format("{0}->setDirection(WheelImage::{1});", this.Name, (Orient == RTGUI_ORIENTATION.水平 ? "HORIZONTAL" : "VERTICAL")));
 
             ret.AppendLine("    " + this.Name + "->setForeImage(getImage(" + BaseProperty.Cpp_ImgPathOrNULL(ForeImagePath) + "));");
 
-            IEnumerator it = BmpList.GetEnumerator();
+            var it = BmpList.GetEnumerator();
             while (it.MoveNext())
             {
-                ret.AppendLine("    " + this.Name + "->addImage(getImage(\"" + ((KeyValuePair<string, AnimData>)it.Current).Key + "\"));");
+                ret.AppendLine("    " + this.Name + "->addImage(getImage(\"" + it.Current.Key + "\"));");
             }
             ret.AppendLine(string.Format("{0}{1}->setShowItems({2});", "    ", this.Name, ShowNum));
             ret.AppendLine(string.Format("{0}{1}->setShowSize({2}, {3});", "    ", this.Name, norSize, selSize));

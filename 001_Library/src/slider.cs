@@ -320,7 +320,7 @@ namespace Library
             Graphics g = e.Graphics;
             base.OnPaint(e);
             // The range is at least 1, so Min == Max does not divide by zero.
-            int rage = max - min == 0 ? 1 : max - min;
+            int range = max - min == 0 ? 1 : max - min;
             int x = 0, y = 0;
 
             // A layer whose stream is empty becomes null and is not drawn.
@@ -353,11 +353,11 @@ namespace Library
                 if (barBmp != null)
                 {
                     // The bar fills upward from the bottom. For example, with Height 160 and a
-                    // thumb 20 high, maxheight is 140. With min 0, max 100 and val 50, currheigh
+                    // thumb 20 high, maxheight is 140. With min 0, max 100 and val 50, currheight
                     // is 70 and the bar starts at y 80, the thumb's centre.
-                    int currheigh = (val - min) * maxheight / rage;
+                    int currheight = (val - min) * maxheight / range;
                     x = (this.Width - (barBmp == null ? 0 : barBmp.Width)) / 2;
-                    y = this.Height - halfheight - currheigh;
+                    y = this.Height - halfheight - currheight;
                     // At Max the bar starts at the top end of the track.
                     if (val == max) { y = halfheight; }
                     while (this.Height - halfheight - y > 0)
@@ -383,7 +383,7 @@ namespace Library
                     else if (val == max)
                     { rect = new Rectangle(new Point(currpos, 0), sliderBmp.Size); }
                     else
-                    { rect = new Rectangle(new Point(currpos, maxheight - (val - min) * maxheight / rage), sliderBmp.Size); }
+                    { rect = new Rectangle(new Point(currpos, maxheight - (val - min) * maxheight / range), sliderBmp.Size); }
                     g.DrawImage(sliderBmp, rect);
                 }
             }
@@ -414,7 +414,7 @@ namespace Library
                     // The bar grows from the left end of the track to currwidth, the thumb's centre.
                     // For example, with Width 160, a thumb 20 wide, min 0, max 100 and val 50,
                     // currwidth is 80.
-                    int currwidth = halfwidth + (val - min) * maxwidth / rage;
+                    int currwidth = halfwidth + (val - min) * maxwidth / range;
                     y = (this.Height - (barBmp == null ? 0 : barBmp.Height)) / 2;
                     x = halfwidth;
                     // At Max the bar runs to the right end of the track.
@@ -445,7 +445,7 @@ namespace Library
                     else if (val == max)
                     { rect = new Rectangle(new Point(this.Width - sliderBmp.Width, currpos), sliderBmp.Size); }
                     else
-                    { rect = new Rectangle(new Point((maxwidth) * (val - min) / (max - min == 0 ? 1 : max - min), currpos), sliderBmp.Size); }
+                    { rect = new Rectangle(new Point((maxwidth) * (val - min) / range, currpos), sliderBmp.Size); }
                     g.DrawImage(sliderBmp, rect);
                 }
             }
@@ -459,7 +459,7 @@ namespace Library
             StringBuilder sb = new StringBuilder();
             string str = string.Empty;
             // Lines are emitted in this order: base properties, direction, images, limits, current
-            // value, and last the line that adds the widget to its parent.
+            // value, and last the str that adds the widget to its parent.
             sb.Append(BaseProperty.CppBaseProperty(this, this.PmWidget));
 
             str = Orient == RTGUI_ORIENTATION.垂直 ? "VERTICAL" : "HORIZONTAL";
@@ -487,7 +487,7 @@ namespace Library
             // For example, thumb_width 8 gives thumbsize 5 and Width 160 gives length 150. A click
             // at x 80 gives pos 75, and with min 0, max 100 the result is (100*75 + 75)/150 = 50.
             int dest;
-            int rage = max - min;
+            int range = max - min;
             int thumbsize = 1 + thumb_width / 2;
             int length, pos;
             if (orient == RTGUI_ORIENTATION.垂直)
@@ -518,7 +518,7 @@ namespace Library
             else
             {
                 // Adding length/2 rounds to the nearest value instead of truncating.
-                dest = (rage * pos + length / 2) / length;
+                dest = (range * pos + length / 2) / length;
                 dest += min;
             }
             value = dest;
@@ -531,7 +531,7 @@ namespace Library
             if (this.ismousedown)
             {
                 int dest;
-                int rage = max - min;
+                int range = max - min;
                 int thumbsize = 1 + thumb_width / 2;
                 int length, pos;
                 if (orient == RTGUI_ORIENTATION.垂直)
@@ -557,7 +557,7 @@ namespace Library
                 }
                 else
                 {
-                    dest = (rage * pos + length / 2) / length;
+                    dest = (range * pos + length / 2) / length;
                     dest += min;
                 }
                 value = dest;
