@@ -144,7 +144,7 @@ namespace Library
 
             // After removal, the first remaining child becomes the current page. With no children
             // left, the name "This" and index 0 mark the empty state.
-            if (((Panel)sender).Controls.Count > 0)
+            if (p.Controls.Count > 0)
             {
                 //重新显示
                 p.Controls[0].Show();
@@ -170,9 +170,9 @@ namespace Library
             Panel p = (Panel)sender;
             // Every child is shown first so that only the new one is left visible after the hide
             // loop below.
-            foreach (object c in p.Controls)
+            foreach (Control c in p.Controls)
             {
-                ((Control)c).Show();
+                c.Show();
             }
             // The newest child is always the last in Controls. It is made to fill the card and
             // becomes the current page.
@@ -201,9 +201,9 @@ namespace Library
                 // Negative values are clamped to 0. Values above the range are handled below.
                 _currentId = _currentId > 0 ? _currentId : 0;
                 //另一种处理方法，前面设置都Show再设置Hide
-                foreach (object c in this.Controls)
+                foreach (Control c in this.Controls)
                 {
-                    ((Control)c).Show();
+                    c.Show();
                 }
                 // Only an index inside Controls.Count selects a page. CTRLLIST is indexed
                 // directly, so it has to hold at least as many entries as Controls.
@@ -264,7 +264,7 @@ namespace Library
                 {
                     _currentCtrl = value;
                 }
-                bool isFind = false;
+                bool found = false;
                 // Shows the child with this name and hides the rest. _currentId follows that
                 // child's position in CTRLLIST.
                 foreach (Control c in this.Controls)
@@ -273,7 +273,7 @@ namespace Library
                     {
                         c.Show();
                         _currentId = CTRLLIST.IndexOf(c);
-                        isFind = true;
+                        found = true;
                     }
                     else
                     {
@@ -283,7 +283,7 @@ namespace Library
                 // An unknown name (with children present) shows a message and falls back to the
                 // page at _currentId. It then re-enters this setter with that page's name, which
                 // is found on the second pass.
-                if (!isFind)
+                if (!found)
                 {
                     if (this.Controls.Count == 0)
                     {
@@ -355,38 +355,37 @@ namespace Library
         /// Hides or shows the nested child widgets of container-type children in their PmWidget
         /// settings. A true value sets Visibled to false. Other control types are left unchanged.
         /// </summary>
-        private void setContainerCtrlVisiblity(bool visiblity)
+        private void setContainerCtrlVisiblity(bool hide)
         {
             foreach (Control ctrl in this.Controls)
             {
                 if (ctrl is panel)
                 {
-                    (ctrl as panel).PmWidget.Visibled = !visiblity;
+                    (ctrl as panel).PmWidget.Visibled = !hide;
                 }
                 else if (ctrl is listctrl)
                 {
-                    (ctrl as listctrl).PmWidget.Visibled = !visiblity;
+                    (ctrl as listctrl).PmWidget.Visibled = !hide;
                 }
                 else if (ctrl is card)
                 {
-                    (ctrl as card).PmWidget.Visibled = !visiblity;
+                    (ctrl as card).PmWidget.Visibled = !hide;
                 }
                 else if (ctrl is CircleProgress)
                 {
-                    (ctrl as CircleProgress).PmWidget.Visibled = !visiblity;
+                    (ctrl as CircleProgress).PmWidget.Visibled = !hide;
                 }
                 else if (ctrl is Clock)
                 {
-                    (ctrl as Clock).PmWidget.Visibled = !visiblity;
+                    (ctrl as Clock).PmWidget.Visibled = !hide;
                 }
             }
         }
 
         public StringBuilder getCreateCode()
         {
-            StringBuilder a = new StringBuilder();
-            string code = string.Empty;
-            a.Append(BaseProperty.CppBaseProperty(this, PmWidget));
+            StringBuilder sb = new StringBuilder();
+            sb.Append(BaseProperty.CppBaseProperty(this, PmWidget));
 
             // The direction is derived from the enum's text. A value whose text is exactly "垂直"
             // becomes VERTICAL, anything else HORIZONTAL, and text ending in "回环" adds the CYCLE
@@ -400,16 +399,15 @@ namespace Library
             {
                 dir += " | Card::CYCLE";
             }
-            a.AppendLine("    " + this.Name + "->setDirection(" + dir + ");");
+            sb.AppendLine("    " + this.Name + "->setDirection(" + dir + ");");
             // Both selectIndex and currentId are emitted as selectCardPage calls, in that order,
             // so the later call (currentId) decides the page on the device.
-            a.AppendLine(String.Format("{0}{1}->selectCardPage({2});", "    ", this.Name,this.selectIndex));
-            code = String.Format("{0}->selectCardPage({1});", this.Name,this.currentId)+Environment.NewLine;
-            a.Append("    " + code);
+            sb.AppendLine(String.Format("{0}{1}->selectCardPage({2});", "    ", this.Name,this.selectIndex));
+            sb.Append("    " + String.Format("{0}->selectCardPage({1});", this.Name,this.currentId)+Environment.NewLine);
             // Needs a Parent, since its type and name are used to add this widget to the parent in
             // the generated code.
-            a.Append(BaseProperty.Cpp_returnStrAddWidget(this.Parent.GetType().ToString(), this.Parent.Name, this.Name));
-            return a;
+            sb.Append(BaseProperty.Cpp_returnStrAddWidget(this.Parent.GetType().ToString(), this.Parent.Name, this.Name));
+            return sb;
         }
         public string getName { get { return this.Name; } }
         public string getType { get { return "Card"; } }

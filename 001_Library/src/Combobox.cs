@@ -206,48 +206,48 @@ namespace Library
         public StringBuilder getCreateCode()
         {
             StringBuilder code = new StringBuilder();
-            String pro = String.Empty;
+            String line = String.Empty;
             code.Append(Environment.NewLine + "/* " + this.Name + " Create */" + Environment.NewLine);
             code.Append("{" + Environment.NewLine);
 
-            pro = String.Format("RTGUI_RECT(rect,{0},{1},{2},{3});", this.Location.X, this.Location.Y, this.Width, this.Height) + Environment.NewLine;
-            code.Append(pro);
+            line = String.Format("RTGUI_RECT(rect,{0},{1},{2},{3});", this.Location.X, this.Location.Y, this.Width, this.Height) + Environment.NewLine;
+            code.Append(line);
 
             // Converts the rect to device coordinates relative to the parent, so a Parent is
             // required.
-            pro = String.Format("rtgui_widget_rect_to_device(RTGUI_WIDGET({0}),&rect);", this.Parent.Name);
-            code.Append(pro);
+            line = String.Format("rtgui_widget_rect_to_device(RTGUI_WIDGET({0}),&rect);", this.Parent.Name);
+            code.Append(line);
 
-            pro = this.Name + String.Format("=rtgui_combobox_create({0}_items," +
+            line = this.Name + String.Format("=rtgui_combobox_create({0}_items," +
                 "sizeof({1}_items) / sizeof({2}_items[0]),&rect);", this.Name, this.Name, this.Name) + Environment.NewLine;
-            code.Append(pro);
+            code.Append(line);
 
-            pro = String.Format("RTGUI_WIDGET_BACKGROUND({0}) = RTGUI_RGB({1}, {2}, {3});",
+            line = String.Format("RTGUI_WIDGET_BACKGROUND({0}) = RTGUI_RGB({1}, {2}, {3});",
                 this.Name, this.BackColor.R, this.BackColor.G, this.BackColor.B) + Environment.NewLine;
-            code.Append(pro);
+            code.Append(line);
 
             // FONT_NONE keeps the device default font, and no font line is emitted.
             if (this.font != RTGUI_FONT.DEFAULT)
             {
-                pro = String.Format("RTGUI_WIDGET_FONT({0}) = rtgui_font_refer(\"hz\", {1});",
+                line = String.Format("RTGUI_WIDGET_FONT({0}) = rtgui_font_refer(\"hz\", {1});",
               this.Name, (int)this.font) + Environment.NewLine;
-                code.Append(pro);
+                code.Append(line);
             }
 
             if (event_func != null && event_func.Trim() != string.Empty)
             {
-                pro = "rtgui_object_set_event_handler(RTGUI_OBJECT(" + this.Name + "), " + event_func + ");" + Environment.NewLine;
-                code.Append(pro);
+                line = "rtgui_object_set_event_handler(RTGUI_OBJECT(" + this.Name + "), " + event_func + ");" + Environment.NewLine;
+                code.Append(line);
             }
             if (onselected_func != null && onselected_func.Trim() != string.Empty)
             {
-                pro = "rtgui_combobox_set_onselected(" + this.Name + "," + onselected_func + ");" + Environment.NewLine;
-                code.Append(pro);
+                line = "rtgui_combobox_set_onselected(" + this.Name + "," + onselected_func + ");" + Environment.NewLine;
+                code.Append(line);
             }
 
             // Adding to the parent comes last, after every property and callback is set.
-            pro = String.Format("rtgui_container_add_child(RTGUI_CONTAINER({0}), RTGUI_WIDGET({1})); ", this.Parent.Name, this.Name) + Environment.NewLine;
-            code.Append(pro);
+            line = String.Format("rtgui_container_add_child(RTGUI_CONTAINER({0}), RTGUI_WIDGET({1})); ", this.Parent.Name, this.Name) + Environment.NewLine;
+            code.Append(line);
             code.Append("}");
 
             return code;

@@ -38,44 +38,43 @@ namespace Library
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            Graphics gd = e.Graphics;
         }
 
         public StringBuilder getCreateCode()
         {
             StringBuilder code = new StringBuilder();
             //定义变量
-            String pro = String.Empty;
+            String line = String.Empty;
 
             //生成代码
             code.Append(Environment.NewLine + "/* " + this.Name + " Create */" + Environment.NewLine);
-            pro = this.Name + "= new Container();" + Environment.NewLine;
-            code.Append(pro);
+            line = this.Name + "= new Container();" + Environment.NewLine;
+            code.Append(line);
 
-            pro = String.Format(this.Name + "->setRect(Rect({0},{1},{2},{3}));",
+            line = String.Format(this.Name + "->setRect(Rect({0},{1},{2},{3}));",
                 this.Location.X, this.Location.Y, this.Width, this.Height) + Environment.NewLine;
-            code.Append(pro);
+            code.Append(line);
 
             //前景色
-            pro = AddWidgetStr.Cpp_returnStrBg_FrColor(this.Name, this.ForeColor, false);
-            code.Append(pro);
+            line = AddWidgetStr.Cpp_returnStrBg_FrColor(this.Name, this.ForeColor, false);
+            code.Append(line);
 
             //背景色
-            pro = AddWidgetStr.Cpp_returnStrBg_FrColor(this.Name, this.BackColor, true);
-            code.Append(pro);
+            line = AddWidgetStr.Cpp_returnStrBg_FrColor(this.Name, this.BackColor, true);
+            code.Append(line);
 
             //图片设置
             if (this.BackgroundImage != null)
             {
                 // A fully transparent BackColor (alpha 0) makes the image a transparent
                 // background. Otherwise the image is set as an ordinary background.
-                if (int.Parse(this.BackColor.A.ToString()) == 0)
+                if (this.BackColor.A == 0)
                 { code.Append(AddWidgetStr.Cpp_setTransparentBackgroundByBackColor(this.Name, PmWidget.PathBackImage.Substring(PmWidget.PathBackImage.LastIndexOf("\\") + 1))); }
                 else
                 {
-                    pro = String.Format("{0}->setBackground(getImage(\"{1}\"));",
+                    line = String.Format("{0}->setBackground(getImage(\"{1}\"));",
                       this.Name, PmWidget.PathBackImage.Substring(PmWidget.PathBackImage.LastIndexOf("\\") + 1)) + Environment.NewLine;
-                    code.Append(pro);
+                    code.Append(line);
                 }
             }
 

@@ -76,7 +76,7 @@ namespace Library
             {
                 // A fully transparent BackColor (alpha 0) makes the image a transparent
                 // background; any other alpha sets it as a plain background.
-                if (int.Parse(this.BackColor.A.ToString()) == 0)
+                if (this.BackColor.A == 0)
                 {
                     // Only the file name after the last backslash is emitted, so "img\bg.bmp"
                     // gives "bg.bmp"; a name without a backslash is kept whole.

@@ -64,10 +64,10 @@ namespace Library
         /// </summary>
         private void setCtrlToDisplay(object sender)
         {
-            ArrayList _arrylist = new ArrayList();
+            ArrayList childNames = new ArrayList();
             for (int i = 0; i < ((Control)sender).Controls.Count; i++)
             {
-                _arrylist.Add(((Control)sender).Controls[i].Name);
+                childNames.Add(((Control)sender).Controls[i].Name);
 
             }
         }
@@ -214,8 +214,8 @@ namespace Library
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            Rectangle pincorrem_rect = new Rectangle(0, 0, Width, Height);
-            rtgui_draw.rtgui_draw_border(e.Graphics, pincorrem_rect, border_style);
+            Rectangle rect = new Rectangle(0, 0, Width, Height);
+            rtgui_draw.rtgui_draw_border(e.Graphics, rect, border_style);
             // Swaps Width and Height by addition and subtraction without a temporary; 100x40
             // becomes 40x100. Setting the size triggers a fresh paint, and clearing the flag keeps
             // it from swapping back.
@@ -285,21 +285,21 @@ namespace Library
         public StringBuilder getCreateCode()
         {
             StringBuilder strbuilder = new StringBuilder();
-            string _tempConstStr = string.Empty;
+            string line = string.Empty;
 
             strbuilder.Append(Environment.NewLine + string.Format("/* {0} Create */", Name) + Environment.NewLine);
 
-            _tempConstStr = string.Format(Name + " = new GroupBox(Rect({0},{1},{2},{3}));",this.Location.X,this.Location.Y,this.Width,this.Height) + Environment.NewLine;
+            line = string.Format(Name + " = new GroupBox(Rect({0},{1},{2},{3}));",this.Location.X,this.Location.Y,this.Width,this.Height) + Environment.NewLine;
 
-            strbuilder.Append(_tempConstStr);
+            strbuilder.Append(line);
 
-            _tempConstStr = AddWidgetStr.Cpp_returnStrBg_FrColor(Name, ForeColor, false);
-            strbuilder.Append(_tempConstStr);
+            line = AddWidgetStr.Cpp_returnStrBg_FrColor(Name, ForeColor, false);
+            strbuilder.Append(line);
 
 
-            _tempConstStr = AddWidgetStr.Cpp_returnStrBg_FrColor(Name, this.BackColor, true);
+            line = AddWidgetStr.Cpp_returnStrBg_FrColor(Name, this.BackColor, true);
 
-            strbuilder.Append(_tempConstStr);
+            strbuilder.Append(line);
 
 
             if (this.BackgroundImage != null)
@@ -307,15 +307,15 @@ namespace Library
                 // A background colour with zero alpha emits a transparent background made from the
                 // image; any other alpha emits a plain setBackground. Only the file name after the
                 // last backslash is used.
-                if (int.Parse(this.BackColor.A.ToString()) == 0)
+                if (this.BackColor.A == 0)
                 {
                     strbuilder.Append(AddWidgetStr.Cpp_setTransparentBackgroundByBackColor(Name, _backImagePath.Substring((_backImagePath.LastIndexOf("\\") + 1))));
                 }
                 else
                 {
-                    _tempConstStr = string.Format("{0}->setBackground(getImage(\"{1}\"));", Name, _backImagePath.Substring((_backImagePath.LastIndexOf("\\") + 1))) + Environment.NewLine;
+                    line = string.Format("{0}->setBackground(getImage(\"{1}\"));", Name, _backImagePath.Substring((_backImagePath.LastIndexOf("\\") + 1))) + Environment.NewLine;
 
-                    strbuilder.Append(_tempConstStr);
+                    strbuilder.Append(line);
 
                 }
             }
@@ -361,7 +361,7 @@ namespace Library
         {
             get
             {
-                return this.Name.ToString();
+                return this.Name;
             }
         }
 

@@ -58,7 +58,7 @@ namespace Library
             base.Size = new Size(200, 100);
             base.Resize += new EventHandler(this.ListCtrl_Resize);
             this.ControlAdded += new ControlEventHandler(this.Listctrl_ControlAdded);
-            this.ControlRemoved += new ControlEventHandler(this.Listctrl_ControlMoved);
+            this.ControlRemoved += new ControlEventHandler(this.Listctrl_ControlRemoved);
             Scroll += new ScrollEventHandler(this.Listctrl_Scroll);
         }
 
@@ -152,17 +152,17 @@ namespace Library
             else if (base.Controls.Count > 0)
             {
                 this.pointToNext = new Point(this.itemGap, 0);
-                foreach (Control control2 in base.Controls)
+                foreach (Control control in base.Controls)
                 {
-                    if (control2 != c)
+                    if (control != c)
                     {
-                        this.pointToNext = new Point(this.pointToNext.X + control2.Bounds.Width + this._itemGap, this.pointToNext.Y);
+                        this.pointToNext = new Point(this.pointToNext.X + control.Bounds.Width + this._itemGap, this.pointToNext.Y);
                     }
                 }
             }
         }
 
-        private void Listctrl_ControlMoved(object sender, ControlEventArgs e)
+        private void Listctrl_ControlRemoved(object sender, ControlEventArgs e)
         {
             e.Control.LocationChanged -= new EventHandler(this.AddedControl_LocationChanged);
             e.Control.SizeChanged -= new EventHandler(this.AddedControl_SizeChanged);
@@ -269,24 +269,21 @@ namespace Library
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            List<string> itmName = new List<string>();
+            List<string> childNames = new List<string>();
             for (int i = 0; i < base.Controls.Count; i++)
             {
                 Control item = base.Controls[(base.Controls.Count - 1) - i];
-                itmName.Add(item.Name);
+                childNames.Add(item.Name);
             }
-            this.Tag = itmName;
+            this.Tag = childNames;
 
             if (this.needRePaint)
             {
                 // Cleared first so the location changes made below are the only relayout for this
                 // paint.
-                this.needRePaint = !this.needRePaint;
-                Graphics graphics = e.Graphics;
-                Rectangle rect = new Rectangle(0, 0, base.Width, base.Height);
+                this.needRePaint = false;
                 int maxPropertyLength = 0;
                 int totalLength = 0;
-                Rectangle cliRect = new Rectangle(new Point(0, 0), this.Size);
                 if (this.Orient == RTGUI_ORIENTATION.垂直)
                 {
                     this.HorizontalScroll.Visible = false;
@@ -326,13 +323,13 @@ namespace Library
                 {
                     this.VerticalScroll.Visible = false;
                     this.HorizontalScroll.Value = 0;
-                    foreach (Control control3 in base.Controls)
+                    foreach (Control control in base.Controls)
                     {
-                        if (control3.Height > maxPropertyLength)
+                        if (control.Height > maxPropertyLength)
                         {
-                            maxPropertyLength = control3.Height;
+                            maxPropertyLength = control.Height;
                         }
-                        totalLength += control3.Width;
+                        totalLength += control.Width;
                     }
                     if (this.Width > totalLength)
                     {

@@ -197,51 +197,51 @@ namespace Library
         public StringBuilder getCreateCode(string parent)
         {
             StringBuilder strbuilder = new StringBuilder();
-            string flagsString = string.Empty;
+            string line = string.Empty;
             strbuilder.Append(Environment.NewLine + string.Format("/* {0} Create */", this.Name) + Environment.NewLine);
             strbuilder.Append("{" + Environment.NewLine);
             // Each set flag adds "|NAME" after the "RT_NULL" seed, and the seed plus the first bar
             // is cut off afterwards.
-            string falgStr = "RT_NULL";
+            string flags = "RT_NULL";
             if (TIMER_FLAG_DEACTIVATED)
             {
-                falgStr += "|RT_TIMER_FLAG_DEACTIVATED";
+                flags += "|RT_TIMER_FLAG_DEACTIVATED";
             }
             if (TIMER_FLAG_ACTIVATED)
             {
-                falgStr += "|RT_TIMER_FLAG_ACTIVATED";
+                flags += "|RT_TIMER_FLAG_ACTIVATED";
             }
             if (TIMER_FLAG_PERIODIC)
             {
-                falgStr += "|RT_TIMER_FLAG_PERIODIC";
+                flags += "|RT_TIMER_FLAG_PERIODIC";
             }
             if (TIMER_FLAG_ONE_SHOT)
             {
-                falgStr += "|RT_TIMER_FLAG_ONE_SHOT";
+                flags += "|RT_TIMER_FLAG_ONE_SHOT";
             }
             if (TIMER_FLAG_HARD_TIMER)
             {
-                falgStr += "|RT_TIMER_FLAG_HARD_TIMER";
+                flags += "|RT_TIMER_FLAG_HARD_TIMER";
             }
             if (TIMER_FLAG_SOFT_TIMER)
             {
-                falgStr += "|RT_TIMER_FLAG_SOFT_TIMER";
+                flags += "|RT_TIMER_FLAG_SOFT_TIMER";
             }
             // "RT_NULL" is 7 characters, so a length above 7 means at least one flag was added.
             // Substring(8) drops "RT_NULL|": "RT_NULL|RT_TIMER_FLAG_PERIODIC" becomes
             // "RT_TIMER_FLAG_PERIODIC". With no flags the argument stays RT_NULL.
-            if (falgStr.Length > 7)
+            if (flags.Length > 7)
             {
-                falgStr = falgStr.Substring(8, falgStr.Length - 8);
+                flags = flags.Substring(8, flags.Length - 8);
             }
             // Argument order follows the generated rtgui_timer_create call: period, flags,
             // callback, then the parent passed in as the callback parameter.
-            flagsString = this.Name + string.Format("=rtgui_timer_create({0},{1},{2},{3});", this.time, falgStr, Timeout_func, parent) + Environment.NewLine;
-            strbuilder.Append(flagsString);
+            line = this.Name + string.Format("=rtgui_timer_create({0},{1},{2},{3});", this.time, flags, Timeout_func, parent) + Environment.NewLine;
+            strbuilder.Append(line);
             // Every generated timer is started right after it is created, whatever the activation
             // flags say.
-            flagsString = string.Format("rtgui_timer_start({0});", this.Name) + Environment.NewLine;
-            strbuilder.Append(flagsString);
+            line = string.Format("rtgui_timer_start({0});", this.Name) + Environment.NewLine;
+            strbuilder.Append(line);
             strbuilder.Append("}");
             return strbuilder;
         }
