@@ -63,7 +63,7 @@ namespace Library
         protected override void OnPaint(PaintEventArgs pe)
         {
             base.OnPaint(pe);
-            Image pbCode = new BarCode128
+            Image codeImage = new BarCode128
             {
                 Width = Width,
                 Height = Height
@@ -72,12 +72,12 @@ namespace Library
             // Centers the image: a 200 by 80 control with a 180 by 60 image draws it at (10, 10);
             // an image larger than the control gets negative offsets and is clipped evenly.
             pe.Graphics.DrawImage(
-                pbCode,
-                new Rectangle((Width - pbCode.Width) / 2,
-                (Height - pbCode.Height) / 2,
-                pbCode.Width,
-                pbCode.Height));
-            pbCode.Dispose();
+                codeImage,
+                new Rectangle((Width - codeImage.Width) / 2,
+                (Height - codeImage.Height) / 2,
+                codeImage.Width,
+                codeImage.Height));
+            codeImage.Dispose();
         }
         public string getName
         {

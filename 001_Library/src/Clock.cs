@@ -295,8 +295,8 @@ namespace Library
             }
 
 
-            Bitmap tmp = new Bitmap(w, h, pf);
-            Graphics g = Graphics.FromImage(tmp);
+            Bitmap padded = new Bitmap(w, h, pf);
+            Graphics g = Graphics.FromImage(padded);
             g.Clear(bkColor);
             g.DrawImageUnscaled(bmp, 1, 1);
             g.Dispose();
@@ -307,20 +307,20 @@ namespace Library
             mtrx.Rotate(angle);
             // The bounds of the rotated rectangle size the output; at 90 degrees a 12x22 source
             // gives a 22x12 bitmap.
-            RectangleF rct = path.GetBounds(mtrx);
+            RectangleF bounds = path.GetBounds(mtrx);
 
-            Bitmap dst = new Bitmap((int)rct.Width, (int)rct.Height, pf);
+            Bitmap dst = new Bitmap((int)bounds.Width, (int)bounds.Height, pf);
             g = Graphics.FromImage(dst);
             g.Clear(bkColor);
             // Translating by the negative bounds origin moves the rotated image back into positive
             // coordinates so none of it falls outside the bitmap.
-            g.TranslateTransform(-rct.X, -rct.Y);
+            g.TranslateTransform(-bounds.X, -bounds.Y);
             g.RotateTransform(angle);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
-            g.DrawImageUnscaled(tmp, 0, 0);
+            g.DrawImageUnscaled(padded, 0, 0);
             g.Dispose();
 
-            tmp.Dispose();
+            padded.Dispose();
             path.Dispose();
             mtrx.Dispose();
             return dst;

@@ -89,7 +89,7 @@ namespace Library
             set
             {
                 // A negative gap is stored as 0, so dots touch but never overlap.
-                _gap = (int)(value < 0 ? 0 : value);
+                _gap = (value < 0 ? 0 : value);
                 this.Invalidate();
             }
         }
@@ -101,7 +101,7 @@ namespace Library
             set
             {
                 // A negative count is stored as 0, and a count of 0 draws no dots.
-                _nums = (int)(value < 0 ? 0 : value);
+                _nums = (value < 0 ? 0 : value);
                 this.Invalidate();
             }
         }
@@ -236,7 +236,7 @@ namespace Library
             {
                 using (SolidBrush brush = new System.Drawing.SolidBrush(this.BackColor)) { g.FillRectangle(brush, r); }
             }
-            Rectangle src = new Rectangle(new Point(0, 0), this.Size);
+            Rectangle dest;
             Image selImg = AddWidgetStr.GetImgFrmStream(selImage);
             Image norImg = AddWidgetStr.GetImgFrmStream(norImage);
             int ix, iy, i;
@@ -256,14 +256,14 @@ namespace Library
                     // leaves every dot normal.
                     if (i == selNum)
                     {
-                        src = new Rectangle(new Point(ix, iy), selImg.Size);
+                        dest = new Rectangle(new Point(ix, iy), selImg.Size);
 
-                        g.DrawImage(selImg, src);
+                        g.DrawImage(selImg, dest);
                     }
                     else if (norImg != null)
                     {
-                        src = new Rectangle(new Point(ix, iy), norImg.Size);
-                        g.DrawImage(norImg, src);
+                        dest = new Rectangle(new Point(ix, iy), norImg.Size);
+                        g.DrawImage(norImg, dest);
                     }
                 }
             }
@@ -281,13 +281,13 @@ namespace Library
                     }
                     if (j == selNum)
                     {
-                        src = new Rectangle(new Point(x, y), selImg.Size);
-                        g.DrawImage(selImg, src);
+                        dest = new Rectangle(new Point(x, y), selImg.Size);
+                        g.DrawImage(selImg, dest);
                     }
                     else if (norImg != null)
                     {
-                        src = new Rectangle(new Point(x, y), norImg.Size);//最简单调用：x,y,原始大小
-                        g.DrawImage(norImg, src);
+                        dest = new Rectangle(new Point(x, y), norImg.Size);//最简单调用：x,y,原始大小
+                        g.DrawImage(norImg, dest);
                     }
                 }
             }

@@ -27,7 +27,7 @@ namespace Library
             get { return this._widget; }
             set
             {
-                this._widget = AddWidgetStr.SetPmWidget(value, this._widget); ;
+                this._widget = AddWidgetStr.SetPmWidget(value, this._widget);
             }
         }
         private int rowHeight = 20;
@@ -46,7 +46,6 @@ namespace Library
 
             if (Textd != null && Textd.Length > 0)
             {
-                string str = Textd;
                 // Fonts ending in .ttf or named "点阵" are drawn with GDI and wrapped here; others
                 // are drawn from a bitmap.
                 if (PmWidget.font.ToLower().EndsWith(".ttf") || "点阵" == PmWidget.font)
@@ -54,59 +53,59 @@ namespace Library
                     System.Drawing.Font font = PmWidget.GetCtrlFont;
                     // TextRenderer treats a single & as a mnemonic prefix and hides it; doubling
                     // it draws a literal ampersand.
-                    string content = str.Replace("&", "&&");
+                    string content = Textd.Replace("&", "&&");
                     System.Drawing.Size mSize = TextRenderer.MeasureText(content, font);
                     ///垂直居中行高减字体高
                     System.Drawing.Point startPoint = new System.Drawing.Point(0, rowHeight - mSize.Height > 0 ? (rowHeight - mSize.Height) / 2 : 0);
                     // The first row is centred in the row height: rowHeight 20 and text height 14
                     // give y = 3, and taller text starts at 0.
                     string displayStr = string.Empty;
-                    string str1 = content;
-                    // tempstr starts as each line and drops one character for each one drawn, so
-                    // after a row str1 holds what is left of that line.
-                    string tempstr = string.Empty;
+                    string rest = content;
+                    // remaining starts as each line and drops one character for each one drawn, so
+                    // after a row rest holds what is left of that line.
+                    string remaining = string.Empty;
                     int linecount = 0;
                     ///先拆分换行
-                    foreach (string str2 in content.Split(new[] { "\r\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                    foreach (string line in content.Split(new[] { "\r\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        str1 = tempstr = str2;
-                        mSize = TextRenderer.MeasureText(str1, font);
+                        rest = remaining = line;
+                        mSize = TextRenderer.MeasureText(rest, font);
                         ///再分行
-                        for (int i = 0; i <= mSize.Width / this.Width + 1 && str1.Length > 0; i++)
+                        for (int i = 0; i <= mSize.Width / this.Width + 1 && rest.Length > 0; i++)
                         {
                             displayStr = string.Empty;
-                            int pchw = str1.Length;
-                            int wc = 0;
-                            for (int j = 0; j < pchw; j++)
+                            int restLength = rest.Length;
+                            int charWidth = 0;
+                            for (int j = 0; j < restLength; j++)
                             {
                                 // The next character's width is estimated as 16 px for ideographs
                                 // in U+4E00–U+9FBB and 8 px for anything else. With 90 px drawn in
                                 // a 100 px control, a Latin letter fits (98) and an ideograph
                                 // wraps (106).
-                                if (str1[j] >= '\u4e00' && str1[j] <= '\u9fbb')
+                                if (rest[j] >= '\u4e00' && rest[j] <= '\u9fbb')
                                 {
-                                    wc = 16;
+                                    charWidth = 16;
                                 }
                                 else
                                 {
-                                    wc = 8;
+                                    charWidth = 8;
                                 }
                                 System.Drawing.Size textSize = TextRenderer.MeasureText(displayStr, font);
-                                if (textSize.Width + wc > this.Width)
+                                if (textSize.Width + charWidth > this.Width)
                                 {
                                     break;
                                 }
-                                displayStr += str1[j];
+                                displayStr += rest[j];
                                 ///下一行显示从这里
-                                tempstr = tempstr.Length >= 1 ? tempstr.Substring(1) : tempstr;
+                                remaining = remaining.Length >= 1 ? remaining.Substring(1) : remaining;
                                 // The split removes only "\r\n", so a lone '\n' ends the row here.
-                                if (str1[j] == '\n')
+                                if (rest[j] == '\n')
                                 {
                                     break;
                                 }
                             }
 
-                            str1 = tempstr;
+                            rest = remaining;
 
                             TextRenderer.DrawText(g, displayStr, font, startPoint, this.ForeColor);
                             linecount++;
@@ -127,14 +126,14 @@ namespace Library
                     //垂直居中行高减字体高
                     System.Drawing.Point startPoint = new System.Drawing.Point(0, rowHeight - bmpSize.Height > 0 ? (rowHeight - bmpSize.Height) / 2 : 0);
                     System.Drawing.Size rectSize = new System.Drawing.Size(this.Width, bmpSize.Height);
-                    int y = 0;
+                    int sourceX = 0;
                     for (int i = 0; i <= bmpSize.Width / Math.Max(this.Width - this.Width % 8, 1); i++)
                     {
                         // The slice width is the width rounded down to a multiple of 8, and each row
                         // reads on from the last. At Width 100, row 2 reads from x 192, 96 px wide.
-                        y = (this.Width - this.Width % 8) * i;
+                        sourceX = (this.Width - this.Width % 8) * i;
                         System.Drawing.Size displayRectSize = new System.Drawing.Size(this.Width - (this.Width % 8), rectSize.Height);
-                        g.DrawImage(bmp, new System.Drawing.Rectangle(new System.Drawing.Point(0, startPoint.Y + rowHeight * i), displayRectSize), new System.Drawing.Rectangle(new System.Drawing.Point(y, 0), displayRectSize), System.Drawing.GraphicsUnit.Pixel);
+                        g.DrawImage(bmp, new System.Drawing.Rectangle(new System.Drawing.Point(0, startPoint.Y + rowHeight * i), displayRectSize), new System.Drawing.Rectangle(new System.Drawing.Point(sourceX, 0), displayRectSize), System.Drawing.GraphicsUnit.Pixel);
                     }
                 }
             }
@@ -145,12 +144,12 @@ namespace Library
         #region # Code #
         public StringBuilder getCreateCode()
         {
-            StringBuilder str1 = new StringBuilder();
-            str1.Append(BaseProperty.CppBaseProperty(this, PmWidget));
+            StringBuilder code = new StringBuilder();
+            code.Append(BaseProperty.CppBaseProperty(this, PmWidget));
             // Textd is written as a C string literal, its quotes, backslashes and line breaks escaped.
-            str1.AppendLine("    " + this.Name + "->addText(\"" + Textd.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\");");
-            str1.AppendLine(string.Format("{0}{1}->setRowHeight({2});", "    ", this.Name, RowHeight));
-            return str1;
+            code.AppendLine("    " + this.Name + "->addText(\"" + Textd.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\");");
+            code.AppendLine(string.Format("{0}{1}->setRowHeight({2});", "    ", this.Name, RowHeight));
+            return code;
         }
         public string getName
         {

@@ -46,7 +46,7 @@ namespace Library
             // The pen is created with ForeColor but its colour is overwritten by Line_color, so
             // ForeColor has no effect on the stroke.
             this.pen?.Dispose();
-            this.pen = new Pen(this.ForeColor, (float)this.Thickness);
+            this.pen = new Pen(this.ForeColor, this.Thickness);
             if (this.AntiAlias)
             {
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;

@@ -159,9 +159,9 @@ namespace Library
             // The region is slightly larger than the drawn slice, so the outline is not clipped.
             // Points outside the slice are not part of the control.
             gp.AddPie(0, 0, R * 2 + 2, R * 2 + 2, Start_angle, End_angle);
-            System.Drawing.Region rg = new Region(gp);
+            System.Drawing.Region region = new Region(gp);
             gp.Dispose();
-            Region = rg;
+            Region = region;
         }
 
         /// <summary>

@@ -192,7 +192,6 @@ namespace Library
         {
             Graphics g = pe.Graphics;
             GraphicsPath gPath = new GraphicsPath();
-            Rectangle rect = new Rectangle(0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
             Point[] pts = new Point[] { 
                 p1,p2,p3,p4,p5,p6   
             };
@@ -219,10 +218,9 @@ namespace Library
                 g.FillPath(fillBrush, gPath);
                 fillBrush.Dispose();
             }
-            Pen drawPen = null;
             // LineAlpha replaces the alpha of LineColor, so a translucent LineColor still draws at
             // LineAlpha.
-            drawPen = new Pen(Color.FromArgb(this.LineAlpha, this.LineColor));
+            Pen drawPen = new Pen(Color.FromArgb(this.LineAlpha, this.LineColor));
             // The width is centred on the path, so half of a wide line falls outside the vertices
             // and can be clipped at the control edge.
             drawPen.Width = this.LineWidth;

@@ -36,8 +36,8 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
     #endregion
 
     #region  属性设置
-    private string norImg;
-    private string downImg;
+    private string pathUnpressed;
+    private string pathPressed;
     
     [Editor(typeof(UIFilenameEditor), typeof(System.Drawing.Design.UITypeEditor))]
     [TypeConverter(typeof(FileNameConverter))]
@@ -47,23 +47,23 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
     {
         get
         {
-            return downImg;
+            return pathPressed;
         }
         set
         {
-            downImg=value;
+            pathPressed=value;
             // The stream is reloaded only for a rooted path; a relative path keeps the current
             // image.
-            if (AddWidgetStr.Ctrl_haveRec(downImg))
+            if (AddWidgetStr.Ctrl_haveRec(pathPressed))
             {
-                if (AddWidgetStr.Ctrl_IsPathRooted(downImg))
+                if (AddWidgetStr.Ctrl_IsPathRooted(pathPressed))
                 {
-                    this.Pressed_image = AddWidgetStr.SetImageMemory(downImg, false);
+                    this.Pressed_image = AddWidgetStr.SetImageMemory(pathPressed, false);
                 }
                 // The path is stored in whatever form saveBgResource returns, and that is the form
                 // later written into the generated code. _widget must already exist here, so the
                 // constructor creates it first.
-                downImg = _widget.saveBgResource(downImg);
+                pathPressed = _widget.saveBgResource(pathPressed);
                 // The control resizes to whichever image was set most recently, so setting the
                 // unpressed path last decides the final size. When the path is not rooted, the
                 // stream is not reloaded and the size comes from the image already held.
@@ -86,18 +86,18 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
     {
         get
         {
-            return norImg;
+            return pathUnpressed;
         }
         set
         {
-            norImg=value;
-            if (AddWidgetStr.Ctrl_haveRec(norImg)) 
+            pathUnpressed=value;
+            if (AddWidgetStr.Ctrl_haveRec(pathUnpressed)) 
             {
-                if (AddWidgetStr.Ctrl_IsPathRooted(norImg)) 
+                if (AddWidgetStr.Ctrl_IsPathRooted(pathUnpressed)) 
                 {
-                    this.Unpressed_image = AddWidgetStr.SetImageMemory(norImg, false);
+                    this.Unpressed_image = AddWidgetStr.SetImageMemory(pathUnpressed, false);
                 }
-                norImg = _widget.saveBgResource(norImg);
+                pathUnpressed = _widget.saveBgResource(pathUnpressed);
                 this.Size = AddWidgetStr.GetImgFrmStream(Unpressed_image).Size;                
             }
             else
@@ -154,8 +154,8 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
         this.Size = new Size(50, 50);
         Library.Properties.Resources.checkbox_maru_sel.Save(pressed_image, System.Drawing.Imaging.ImageFormat.Png);
         Library.Properties.Resources.checkbox_maru_nor.Save(unpressed_image, System.Drawing.Imaging.ImageFormat.Png);
-        downImg = RTGUIBase.GlobalSetting.Settings.DefaultPictureRecPath + "checkbox_maru_sel.png";
-        norImg = RTGUIBase.GlobalSetting.Settings.DefaultPictureRecPath + "checkbox_maru_nor.png";
+        pathPressed = RTGUIBase.GlobalSetting.Settings.DefaultPictureRecPath + "checkbox_maru_sel.png";
+        pathUnpressed = RTGUIBase.GlobalSetting.Settings.DefaultPictureRecPath + "checkbox_maru_nor.png";
         // This replaces the 50x50 size set above with the default unpressed image's own size.
         this.Size = AddWidgetStr.GetImgFrmStream(Unpressed_image).Size;
 
@@ -179,21 +179,21 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
         // When the box is checked but has no pressed image, the unpressed image is drawn instead.
         if (Checked && Pressed_image.Length>0)
         {
-            Image PreImg = AddWidgetStr.GetImgFrmStream(Pressed_image);
+            Image pressedImg = AddWidgetStr.GetImgFrmStream(Pressed_image);
             // The image is centred and then shifted one pixel up and left. For example, a 40-pixel
             // image in a 50-pixel control sits at (50-40)/2-1 = 4.
-            Dot9Png.DrawImgWithImgFormat(e, PreImg, PathPressed_image,
-                new Point((this.Width - PreImg.Width) / 2 - 1, (this.Height - PreImg.Height) / 2 - 1), this);
-            PreImg.Dispose();
+            Dot9Png.DrawImgWithImgFormat(e, pressedImg, PathPressed_image,
+                new Point((this.Width - pressedImg.Width) / 2 - 1, (this.Height - pressedImg.Height) / 2 - 1), this);
+            pressedImg.Dispose();
         }
         else 
         {
             if(Unpressed_image.Length>0)
             {
-            Image UnPreImg = AddWidgetStr.GetImgFrmStream(Unpressed_image);
-            Dot9Png.DrawImgWithImgFormat(e, UnPreImg, PathUnpressed_image,
-                new Point((this.Width - UnPreImg.Width) / 2 - 1, (this.Height - UnPreImg.Height) / 2 - 1), this);  
-            UnPreImg.Dispose();
+            Image unpressedImg = AddWidgetStr.GetImgFrmStream(Unpressed_image);
+            Dot9Png.DrawImgWithImgFormat(e, unpressedImg, PathUnpressed_image,
+                new Point((this.Width - unpressedImg.Width) / 2 - 1, (this.Height - unpressedImg.Height) / 2 - 1), this);  
+            unpressedImg.Dispose();
             }
         }
 
@@ -216,13 +216,13 @@ public class checkbox : UserControl, RTGUIBase.rtgui_widget
     public System.Text.StringBuilder  getCreateCode()
     {
         System.Text.StringBuilder strBuilder = new System.Text.StringBuilder();
-        string tmpStr = string.Empty;
+        string line = string.Empty;
         strBuilder.Append(BaseProperty.CppBaseProperty(this, PmWidget));
 
-        tmpStr = this.Name + "->setNormalImg(" + BaseProperty.Cpp_setCppImgStr(this.PathUnpressed_image) +");" + System.Environment.NewLine;
-         strBuilder.Append("    " + tmpStr);
-        tmpStr = this.Name + "->setSelectedImg(" + BaseProperty.Cpp_setCppImgStr(PathPressed_image) + ");" + System.Environment.NewLine;
-         strBuilder.Append("    " + tmpStr);
+        line = this.Name + "->setNormalImg(" + BaseProperty.Cpp_setCppImgStr(this.PathUnpressed_image) +");" + System.Environment.NewLine;
+         strBuilder.Append("    " + line);
+        line = this.Name + "->setSelectedImg(" + BaseProperty.Cpp_setCppImgStr(PathPressed_image) + ");" + System.Environment.NewLine;
+         strBuilder.Append("    " + line);
          // The initial checked state is emitted as a C++ boolean literal.
          strBuilder.Append("    " + this.Name + "->enableSelected(" + (this._checked ? "true" : "false") + ");" + System.Environment.NewLine);
 

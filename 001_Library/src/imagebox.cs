@@ -85,15 +85,14 @@ namespace Library
             // An empty stream, as left by a rejected path, draws nothing.
             if (MSImage.Length > 0)
             {
-                Image imgd;
-                imgd = AddWidgetStr.GetImgFrmStream(MSImage);
+                Image img = AddWidgetStr.GetImgFrmStream(MSImage);
                 // The image is centred. For a 100 px wide control and a 60 px image, x is 20. An
                 // image larger than the control gets a negative offset and is cropped on both
                 // sides.
-                int x = (this.Width - imgd.Width) / 2;
-                int y = (this.Height - imgd.Height) / 2;
-                Dot9Png.DrawImgWithImgFormat(e, imgd, ImagePath, new Point(x, y),this);
-                imgd.Dispose();
+                int x = (this.Width - img.Width) / 2;
+                int y = (this.Height - img.Height) / 2;
+                Dot9Png.DrawImgWithImgFormat(e, img, ImagePath, new Point(x, y),this);
+                img.Dispose();
             }
             
         }

@@ -36,14 +36,14 @@ namespace Library
 
             this.Size = new Size(100, 22);
             this.DoubleBuffered = true;
-            this.Load += new EventHandler(Button_Load);
+            this.Load += new EventHandler(label_Load);
         }
 
         /// <summary>
         /// Only the untouched placeholder is replaced. Any other text, including an empty string,
         /// is kept.
         /// </summary>
-        private void Button_Load(object sender, EventArgs e)
+        private void label_Load(object sender, EventArgs e)
         {
             if (Textd == "Rttlabel")
             {

@@ -127,9 +127,7 @@ namespace Library
 
 		public static void rtgui_draw_selected(Graphics g,Rectangle rect)
 		{
-            Color c = new Color();
-            c = Color.FromArgb(192, 192, 192);
-            Pen p = new Pen(c);
+            Pen p = new Pen(Color.FromArgb(192, 192, 192));
             Brush brush = new SolidBrush(Color.FromArgb(192, 192, 192));
 
             // The fill is inset 3 pixels on the left, 2 on the right, 1 on top and 2 at the

@@ -148,8 +148,7 @@ namespace Library
             Graphics g = e.Graphics;
             base.OnPaint(e);
 
-            Rectangle rec = new Rectangle(new Point(0, 0), this.Size);
-            Point position = new Point(0, 0);
+            Point position;
 
             // O2O.开 draws the selected image and any other value draws the normal one. The image
             // is centred; for example, a 50x20 image in a 60x30 control is drawn at (5,5).

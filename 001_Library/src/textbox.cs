@@ -68,7 +68,7 @@ namespace Library
                 // values outside the int range, only shows a message, and isDigit stays set.
                 if (isDigit && Textd.Length > 0)
                 {
-                    try { int i = int.Parse(Textd); }
+                    try { int.Parse(Textd); }
                     catch (Exception) { ErrorInfo.MessageBox.MsgSysErr(Language.StringValueNotDigit); }
                 }
             }
