@@ -13,8 +13,8 @@ namespace Library
         {
             // Matches on the type's short name, so any type named "String" or "Color" in any
             // namespace is accepted here.
-            string tyString = destinationType.Name.ToUpper();
-            if (tyString == "STRING" || tyString == "COLOR")
+            string typeName = destinationType.Name.ToUpper();
+            if (typeName == "STRING" || typeName == "COLOR")
             {
                 return true;
             }
@@ -36,15 +36,14 @@ namespace Library
             }
             else if (destinationType == typeof(System.Drawing.Color) && value is System.Drawing.Color)
             {
-                System.Drawing.Color c = (System.Drawing.Color)value;
-                return c;
+                return (System.Drawing.Color)value;
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            string tyString = sourceType.Name.ToString().ToUpper();
-            if (tyString == "STRING" || tyString == "COLOR")
+            string typeName = sourceType.Name.ToUpper();
+            if (typeName == "STRING" || typeName == "COLOR")
             {
                 return true;
             }
@@ -58,7 +57,7 @@ namespace Library
         {
             if (value is string)
             {
-                return (string)value;
+                return value;
             }
             else if (value is System.Drawing.Color)
             {

@@ -6,7 +6,7 @@ namespace Library
     public partial class FontForm : Form
     {
         private List<string> fontlist;
-        private string ParaFont = string.Empty;
+        private string currentFont = string.Empty;
         private string selectedFont;
         private Dictionary<string, string> keyValues = new Dictionary<string, string>();
         public FontForm(List<string> Fontlist, string value)
@@ -15,7 +15,7 @@ namespace Library
             fontlist = Fontlist;
             // A bare "点阵" value gets the same " 16" suffix as the first entry inserted at load, so
             // the two can match.
-            ParaFont = value == "点阵" ? Language.StringMatrix + " 16" : value;
+            currentFont = value == "点阵" ? Language.StringMatrix + " 16" : value;
         }
 
         public string SelectedFont()
@@ -30,18 +30,18 @@ namespace Library
             fontlist.Insert(0, Language.StringMatrix + " 16");
 
             listView.DoubleClick += new System.EventHandler(btnOk_Click);
-            string strArr = Language.StringNo + "：{0}    {1}";
+            string lineFormat = Language.StringNo + "：{0}    {1}";
             string strDefaultSelected = string.Empty;
-            foreach (string strIndex in fontlist)
+            foreach (string font in fontlist)
             {
                 // The running number keeps every display line distinct, so keyValues.Add does not
                 // throw when two fonts share a name.
-                string value = string.Format(strArr, listView.Items.Count + 1, strIndex);
+                string value = string.Format(lineFormat, listView.Items.Count + 1, font);
                 listView.Items.Add(value);
-                keyValues.Add(value, strIndex);
+                keyValues.Add(value, font);
                 // The match ignores case and the last match wins. With no match, the empty string
                 // leaves no item selected.
-                if (ParaFont.ToUpper() == strIndex.ToUpper())
+                if (currentFont.ToUpper() == font.ToUpper())
                 {
                     strDefaultSelected = listView.Items[listView.Items.Count - 1].ToString();
                 }

@@ -106,22 +106,22 @@ namespace Library
             string name = Path.GetFileName(fontPath).ToUpper();
             // An entry with the same file name only moves the highlight to it. The lookup ignores
             // case and searches nested controls, and nothing is copied again.
-            Control[] sn = flpPic.Controls.Find(name, true);
-            if (sn.Length > 0)
+            Control[] existing = flpPic.Controls.Find(name, true);
+            if (existing.Length > 0)
             {
-                B_Click(sn[0], null);
+                FontItem_Click(existing[0], null);
                 return;
             }
-            Label B = new rtgui_FontItem();
-            B.AutoSize = false;
-            B.Width = flpPic.Width - 23;
-            B.Click += B_Click;
-            B.DoubleClick += B_DoubleClick;
-            B.FlatStyle = FlatStyle.Flat;
-            B.TextAlign = ContentAlignment.MiddleLeft;
+            Label item = new rtgui_FontItem();
+            item.AutoSize = false;
+            item.Width = flpPic.Width - 23;
+            item.Click += FontItem_Click;
+            item.DoubleClick += FontItem_DoubleClick;
+            item.FlatStyle = FlatStyle.Flat;
+            item.TextAlign = ContentAlignment.MiddleLeft;
             // Name keeps the file's original case. fontList() returns it, and delete removes
             // entries by it.
-            B.Name = Path.GetFileName(fontPath);
+            item.Name = Path.GetFileName(fontPath);
             if (name.EndsWith(".TTF"))
             {
                 System.Threading.Thread.Sleep(10);
@@ -138,11 +138,11 @@ namespace Library
             {
                 // Only .fnt entries get a Tag, holding the header struct at index 0 and a stream
                 // over the whole file at index 1. TTF entries keep a null Tag.
-                B.Tag = GetFntStreams(fontPath);
+                item.Tag = GetFntStreams(fontPath);
             }
             // The count is taken before Add, so numbering starts at 0. The third entry shows "2 --
             // name".
-            B.Text = flpPic.Controls.Count.ToString() + " -- " + Path.GetFileName(fontPath);
+            item.Text = flpPic.Controls.Count.ToString() + " -- " + Path.GetFileName(fontPath);
 
             string homePath = Application.StartupPath + "/temp";
             if (!Directory.Exists(homePath))
@@ -154,10 +154,10 @@ namespace Library
             {
                 File.Copy(fontPath, Path.Combine(homePath, Path.GetFileName(fontPath)), true);
             }
-            // B_Click runs before Add, so its reset loop covers only the existing entries before
+            // FontItem_Click runs before Add, so its reset loop covers only the existing entries before
             // the new one is highlighted.
-            B_Click(B, null);
-            flpPic.Controls.Add(B);
+            FontItem_Click(item, null);
+            flpPic.Controls.Add(item);
             lblNum.Text = flpPic.Controls.Count.ToString();
             return;
         }
@@ -196,10 +196,10 @@ namespace Library
         /// <summary>
         /// 双击预览字体
         /// </summary>
-        private void B_DoubleClick(object sender, EventArgs e)
+        private void FontItem_DoubleClick(object sender, EventArgs e)
         {
-            Label sd = (Label)sender;
-            if (!sd.Name.ToUpper().EndsWith(".TTF"))
+            Label item = (Label)sender;
+            if (!item.Name.ToUpper().EndsWith(".TTF"))
             {
                 return;
             }
@@ -214,21 +214,21 @@ namespace Library
                 f.ShowIcon = false;
                 f.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
                 GroupBox gb = new GroupBox();
-                gb.Text = Path.GetFileName(sd.Name);
+                gb.Text = Path.GetFileName(item.Name);
                 gb.Location = new Point(20, 20);
                 // With a 600×450 form this gives a 540×370 group box.
                 gb.Size = new System.Drawing.Size(f.Width - gb.Location.X * 3, f.Height - (gb.Location.Y*4));
-                Label l = new Label();
-                l.AutoSize = false;
-                l.Location = new Point(20, 20);
-                l.Text = " abcdefghijklmnopqrstuvwxyz \n "
+                Label sample = new Label();
+                sample.AutoSize = false;
+                sample.Location = new Point(20, 20);
+                sample.Text = " abcdefghijklmnopqrstuvwxyz \n "
                        + "ABCDEFGHIJKLMNOPQRSTUVWXYZ \n "
                        + "1234567890.:,;'\"(!?)+-*/=";
                 fc = new PrivateFontCollection();
-                fc.AddFontFile(Path.Combine(Application.StartupPath + "/temp", sd.Name));
-                l.Font = new Font(fc.Families[0], l.Font.Size);
-                l.Size = new Size(gb.Width - (l.Location.X * 2), gb.Height - (l.Location.Y * 2));
-                gb.Controls.Add(l);
+                fc.AddFontFile(Path.Combine(Application.StartupPath + "/temp", item.Name));
+                sample.Font = new Font(fc.Families[0], sample.Font.Size);
+                sample.Size = new Size(gb.Width - (sample.Location.X * 2), gb.Height - (sample.Location.Y * 2));
+                gb.Controls.Add(sample);
                 gb.Controls[0].Location = new Point(20, 20);
                 f.Controls.Add(gb);
                 f.ShowDialog();
@@ -238,7 +238,7 @@ namespace Library
         /// <summary>
         /// 选择按钮实现
         /// </summary>
-        private void B_Click(object sender, EventArgs e)
+        private void FontItem_Click(object sender, EventArgs e)
         {
             focusName = ((Label)sender).Name;
             // Every control in flpPic is cast to Label, so only labels may be added to it.
@@ -283,7 +283,7 @@ namespace Library
                 // Selects the first remaining entry. focusName stays empty when none are left.
                 if (flpPic.Controls.Count > 0)
                 {
-                    B_Click(flpPic.Controls[0], null);
+                    FontItem_Click(flpPic.Controls[0], null);
                 }
                 lblNum.Text = flpPic.Controls.Count.ToString();
             }

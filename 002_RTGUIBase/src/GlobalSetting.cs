@@ -76,7 +76,7 @@ namespace RTGUIBase
         {
             // Path.Combine throws if ProjectPath or the project name is null, so both should stay
             // non-null.
-            string codeDir = Path.Combine(ProjectPath, GetProjectNameParentName(), codeFileDir);
+            string codeDir = Path.Combine(ProjectPath, GetProjectFolderName(), codeFileDir);
             if (!Directory.Exists(codeDir))
             {
                 Directory.CreateDirectory(codeDir);
@@ -85,12 +85,12 @@ namespace RTGUIBase
         }
         public string getResourceFileDirectory()
         {
-            return Path.Combine(ProjectPath, GetProjectNameParentName(), resFileDir);
+            return Path.Combine(ProjectPath, GetProjectFolderName(), resFileDir);
         }
         
         public string getFullProjectPath()
         {
-            return Path.Combine(ProjectPath, GetProjectNameParentName());
+            return Path.Combine(ProjectPath, GetProjectFolderName());
         }
         /// <summary>
         /// With ProjectPath "D:\work", ProjectName "demo" and no parent name, this gives
@@ -98,7 +98,7 @@ namespace RTGUIBase
         /// </summary>
         public string getProjectFullName()
         {
-            return Path.Combine(ProjectPath, GetProjectNameParentName(), ProjectName + ExtensionName);
+            return Path.Combine(ProjectPath, GetProjectFolderName(), ProjectName + ExtensionName);
         }
         
         public void setDefaultWinSize(int w, int h)
@@ -108,16 +108,16 @@ namespace RTGUIBase
         }
         public string PictureRecPath()
         {
-            return Path.Combine(ProjectPath, GetProjectNameParentName(), ProjectName, "resource");
+            return Path.Combine(ProjectPath, GetProjectFolderName(), ProjectName, "resource");
         }
         public string getFullProjectResourcePath()
         {
-            return Path.Combine(ProjectPath, GetProjectNameParentName(), ProjectName);
+            return Path.Combine(ProjectPath, GetProjectFolderName(), ProjectName);
         }
         /// <summary>
         /// The folder name comes from ProjectParentName when it is set, otherwise from ProjectName.
         /// </summary>
-        private string GetProjectNameParentName()
+        private string GetProjectFolderName()
         {
             if (!string.IsNullOrEmpty(ProjectParentName))
             {
